@@ -1,0 +1,71 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity;
+
+using Wavegram.RxControls.Data.Entity;
+
+namespace PelneZa.Core.Model.BS
+{
+    /// <summary>
+    /// 회사 코드
+    /// </summary>
+    [Table("V_ComCodes", Schema = "BS")]
+    public partial class V_ComCodes : BaseEntity
+    {
+        [DisplayName("회사명(전체이름)")]
+        public string ComName { get; }
+
+        [DisplayName("사업자번호")]
+        public string BizNo { get; }
+
+        public long CodeId { get; }
+
+        public long GroupCodeID { get; }
+
+        public string GroupCode { get; }
+
+        /// <summary>
+        /// 회사 코드
+        /// </summary>
+        [DisplayName("회사")]
+        public string CodeName { get; }
+
+        public string CodeValue { get; }
+
+        public string ComCode { get; }
+
+        public string DivCode { get; }
+
+        /// <summary>
+        /// Nullable: a null matches neither IsUse == true nor IsUse == false, so filters on this
+        /// flag must decide how to treat it.
+        /// </summary>
+        [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 1)]
+        [DisplayName("사용")]
+        public bool? IsUse { get; }
+
+        /// <summary>
+        /// Same null rule as IsUse applies to the delete flag.
+        /// </summary>
+        [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 0)]
+        [DisplayName("삭제")]
+        public bool? IsRemove { get; }
+
+        /// <summary>
+        /// Non-nullable DateTime: a null in the column fails materialization.
+        /// </summary>
+        [DisplayName("생성일")]
+        public DateTime CreateDate { get; }
+
+        [DisplayName("생성자")]
+        public string CreateUser { get; }
+
+        [DisplayName("수정일")]
+        public DateTime UpdateDate { get; }
+
+        [DisplayName("수정자")]
+        public string UpdateUser { get; }
+    }
+}
