@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using Wavegram.RxEntityFramework.DbDac;
-using Wavegram.RxEntityFramework.DbUtility.Query;
  
 
 namespace PelneZa.Core.DB

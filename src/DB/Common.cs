@@ -1,7 +1,5 @@
 using System.Data.SqlTypes;
-using Wavegram.RxControls.Data.DbAccess;
 using Wavegram.RxControls.Data.Entity;
-using Wavegram.RxControls.Common;
 
 namespace PelneZa.Core.DB
 {

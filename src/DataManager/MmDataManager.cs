@@ -13,8 +13,6 @@ using Wavegram.RxControls.Data;
 using Wavegram.RxControls.Data.Entity;
 using Wavegram.RxEntityFramework;
 using PelneZa.Core.Model.BS;
-using PelneZa.Core.Model.TMS;
-using PelneZa.Core.Model.MM.Background;
 using PelneZa.Core.Model.SD;
 
 namespace PelneZa.Core.DataManager

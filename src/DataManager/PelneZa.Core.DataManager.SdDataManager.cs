@@ -12,7 +12,6 @@ namespace PelneZa.Core.DataManager
     using PelneZa.Core.DB;
     using PelneZa.Core.Model;
     using PelneZa.Core.Model.BS;
-    using PelneZa.Core.Model.EQ;
     using PelneZa.Core.Model.MM;
     using PelneZa.Core.Model.PP;
     using PelneZa.Core.Model.SD;

@@ -1,7 +1,5 @@
 using PelneZa.Core.DB;
-using PelneZa.Core.Enum;
 using PelneZa.Core.Model.BS;
-using PelneZa.Core.Model.PD;
 using PelneZa.Core.Model.PP2;
 using PelneZa.Core.Model.ST;
 using PelneZa.Core.Model.SY;
@@ -11,7 +9,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Wavegram.RxControls.Data.Entity;
 using Wavegram.RxEntityFramework;
-using PelneZa.Core.Model.QC;
 
 namespace PelneZa.Core.DataManager
 {

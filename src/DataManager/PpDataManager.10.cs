@@ -12,7 +12,6 @@ using Wavegram.RxControls.Data;
 using Wavegram.RxControls.Data.Entity;
 using Wavegram.RxEntityFramework;
 using Wavegram.RxEntityFramework.DbDac;
-using Wavegram.RxEntityFramework.Model;
 
 using Model = PelneZa.Core.Model;
 using PelneZa.Core.Model.MM;

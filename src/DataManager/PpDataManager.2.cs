@@ -12,7 +12,6 @@ using Wavegram.RxControls.Data;
 using Wavegram.RxControls.Data.Entity;
 using System.Data;
 using PelneZa.Core.Model.BS;
-using PelneZa.Core.Model.CM;
 using PelneZa.Core.Model.MM;
 using System.ComponentModel;
 

@@ -5,16 +5,10 @@ using System.Threading.Tasks;
 
 using Wavegram.RxEntityFramework;
 using Wavegram.RxEntityFramework.DbDac;
-using Wavegram.RxEntityFramework.DbDac.Model;
 
-using Wavegram.RxControls.Data.AutoPrint;
 using Wavegram.RxControls.Data.Entity;
-using Wavegram.RxControls.Data.Extensions;
-using Wavegram.RxControls.Data.Message;
-using Wavegram.RxControls.Data.NumberingRuleSetting;
 
 using PelneZa.Core;
-using PelneZa.Core.DataModel;
 using PelneZa.Core.DB;
 using PelneZa.Core.DataManager;
 using PelneZa.Core.Model.BS;

@@ -1,20 +1,8 @@
 using PelneZa.Core.DB;
-using PelneZa.Core.DB.Dac.ST;
-using PelneZa.Core.DB.Dac.WH;
-using PelneZa.Core.FnExpression;
-using PelneZa.Core.Model.BD;
 using PelneZa.Core.Model.BS;
-using PelneZa.Core.Model.EQ;
-using PelneZa.Core.Model.EQ.IPC;
 using PelneZa.Core.Model.PP;
-using PelneZa.Core.Model.Q;
-using PelneZa.Core.Model.QC;
-using PelneZa.Core.Model.RV;
 using PelneZa.Core.Model.SD;
 using PelneZa.Core.Model.ST;
-using PelneZa.Core.Model.V;
-using PelneZa.Core.Model.WA;
-using PelneZa.Core.Util;
 
 using NCalc;
 

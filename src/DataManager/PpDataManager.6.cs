@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
-using Elvavo.RxEntityFramework;
-using Elvavo.RxEntityFramework.DbDac;
-using PelneZa.Core.CustomException;
+using Wavegram.RxEntityFramework;
+using Wavegram.RxEntityFramework.DbDac;
 using PelneZa.Core.DB;
 using PelneZa.Core.DB.BS;
 using PelneZa.Core.Model.BS;
-using PelneZa.Core.Model.DV;
-using PelneZa.Core.Model.OB;
 using PelneZa.Core.Model.PP;
 using PelneZa.Core.Model.ST;
-using PelneZa.Core.Model.EQ;
-using Elvavo.RxControls.Data.Interop;
-using Elvavo.RxControls.Data.Entity;
+using Wavegram.RxControls.Data.Entity;
 using NCalc;
 
 namespace PelneZa.Core.DataManager

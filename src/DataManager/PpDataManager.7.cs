@@ -1,7 +1,6 @@
 using NCalc;
 using PelneZa.Core.Model;
 using PelneZa.Core.Model.MM;
-using PelneZa.Core.Model.PD;
 using PelneZa.Core.Model.PP;
 using PelneZa.Core.Model.ST;
 using System;
@@ -9,7 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
-using System.Runtime.Remoting.Contexts;
 using System.Threading.Tasks;
 using Wavegram.RxControls.Data.Entity;
 using Wavegram.RxEntityFramework;

@@ -1,8 +1,5 @@
 using Newtonsoft.Json;
-using PelneZa.Core.DataManager.BS;
-using PelneZa.Core.DataManager.PM;
 using PelneZa.Core.Model.BS;
-using PelneZa.Core.Model.HR;
 using PelneZa.Core.Model.MM;
 using PelneZa.Core.Model.PM;
 using PelneZa.Core.Model.PP;

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using Wavegram.RxEntityFramework;
 using Wavegram.RxControls.Data;
 using Wavegram.RxControls.Data.Entity;
-using Wavegram.RxEntityFramework.Model;
 using Wavegram.RxEntityFramework.DbDac;
 
 using PelneZa.Core;

@@ -15,7 +15,6 @@ namespace PelneZa.Core.DataManager
     using PelneZa.Core.Model.ST;
     using Wavegram.RxControls.Data.Entity;
     using System.Globalization;
-    using Wavegram.RxControls.Data.Extentions;
 
     public class StDataManager
     {

@@ -1,6 +1,3 @@
-using PelneZa.Core.EntityFramework;
-using PelneZa.Core.JsonFramework;
-using PelneZa.Core.MainFrame;
 using System;
 
 namespace PelneZa.Core.V2

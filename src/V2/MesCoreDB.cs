@@ -1,5 +1,4 @@
 using Wavegram.RxEntityFramework;
-using Wavegram.RxEntityFramework.Attribute;
 
 using PelneZa.Core.Model.MM;
 using PelneZa.Core.Model.ST;

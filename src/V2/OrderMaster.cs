@@ -2,7 +2,6 @@ using PelneZa.Core.Model.SD;
 using System;
 using System.Collections.Generic;
 using PelneZa.Data;
-using PelneZa.Cores.Common;
 using PelneZa.Core.Model;
 
 namespace PelneZa.Core.V2

@@ -1,5 +1,4 @@
 using PelneZa.Core.Model.MM;
-using PelneZa.Core.Model.WH;
 
 namespace PelneZa.Core.V2
 {

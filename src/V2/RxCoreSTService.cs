@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Wavegram.RxControls.Data;
 using Wavegram.RxEntityFramework.DbDac;
 using System.Data.SqlClient;
-using PelneZa.Core.Model.PD;
 
 namespace PelneZa.Core.V2
 {

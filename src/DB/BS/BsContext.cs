@@ -1,7 +1,6 @@
 using Wavegram.RxControls.Data.Entity;
 using Wavegram.RxEntityFramework;
 using Wavegram.RxEntityFramework.DbDac;
-using Wavegram.RxEntityFramework.Exceptions;
 using PelneZa.Core.DataManager;
 using PelneZa.Core.Model;
 using PelneZa.Core.Model.BS;

@@ -1,5 +1,5 @@
 using PelneZa.Core.DataManager;
-using PelneZa.Core.Model.System;
+using PelneZa.Core.Model.SY;
 using Wavegram.RxEntityFramework;
 using Wavegram.RxEntityFramework.DbDac;
 

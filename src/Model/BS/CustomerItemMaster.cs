@@ -188,8 +188,6 @@ namespace PelneZa.Core.Model.BS
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
     using Wavegram.RxControls.Data.Entity;
-    using Wavegram.RxControls.Data.Entity.I18n;
-    using Extension;
     using PelneZa.Core.Model.MM;
 
 

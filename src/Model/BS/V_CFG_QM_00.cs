@@ -6,7 +6,6 @@ namespace PelneZa.Core.Model.BS
 
     using Wavegram.RxControls.Data;
     using Wavegram.RxControls.Data.Entity;
-    using Wavegram.RxControls.Data.Attribute;
 
 
     /// <summary>

@@ -3,8 +3,8 @@ using System.Data.Common;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Elvavo.RxControls.Data.Entity;
-using Elvavo.RxEntityFramework;
+using Wavegram.RxControls.Data.Entity;
+using Wavegram.RxEntityFramework;
 using NCalc;
 
 namespace PelneZa.Core.Model.Base

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Elvavo.RxControls.Data.Entity;
-using Elvavo.RxEntityFramework;
+using Wavegram.RxControls.Data.Entity;
+using Wavegram.RxEntityFramework;
 using NCalc;
 
 namespace PelneZa.Core.Model.Base

@@ -1,5 +1,5 @@
-using Elvavo.RxControls.Data;
-using Elvavo.RxControls.Data.Entity;
+using Wavegram.RxControls.Data;
+using Wavegram.RxControls.Data.Entity;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

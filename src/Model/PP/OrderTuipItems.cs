@@ -6,7 +6,6 @@ namespace PelneZa.Core.Model.PP
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
-    using Elvavo.RxControls.Data.Entity;
     
     /// <summary>
     /// One row per material lot fed into an order. Every property is get-only, so values reach the

@@ -3,8 +3,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using Wavegram.RxControls.Data;
-using Wavegram.RxControls.Data.Annotations;
-using Wavegram.RxControls.Snow;
 using System.ComponentModel;
 using Wavegram.RxControls.Data.Entity;
 namespace PelneZa.Core.Model.PP

@@ -5,7 +5,6 @@ namespace PelneZa.Core.Model.PP
     using System;
     using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
-    using Elvavo.RxControls.Data.Entity;
     
     /// <summary>
     /// Package header for one target item and one piece of equipment. Code and name are copied next

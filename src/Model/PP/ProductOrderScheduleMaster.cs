@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Wavegram.RxControls.Data.Attribute;
 using Wavegram.RxControls.Data.Entity;
-using Wavegram.RxControls.Data.EntityFramework;
 using PelneZa.Core.Model.BS;
 using PelneZa.Core.Model.MM;
 

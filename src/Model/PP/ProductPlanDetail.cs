@@ -6,11 +6,8 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 using Wavegram.RxControls.Data.Entity;
-using Wavegram.RxControls.Data.Filter;
 using PelneZa.Core.Model.MM;
 using PelneZa.Core.Model.BS;
-using static PelneZa.Core.Model.BS.SystemUserSettings_ViewModel;
-using static PelneZa.Core.Model.PP.ProductPlan_ViewModels;
 using PelneZa.Core.Model.SD;
 
 namespace PelneZa.Core.Model.PP

@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Wavegram.RxControls.Data.Entity;
 using PelneZa.Core.Model.BS;
-using Wavegram.RxControls.Data.Entity.Utilities;
 
 namespace PelneZa.Core.Model.PP
 {

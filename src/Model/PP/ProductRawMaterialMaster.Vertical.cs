@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System;
-using PelneZa.Core.Model.EQ;
 using PelneZa.Core.Model.MM;
 
 namespace PelneZa.Core.Model.PP;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System;
-using PelneZa.Core.Model.EQ;
 using PelneZa.Core.Model.MM;
 using PelneZa.Core.Model.ST;
 

@@ -1,4 +1,4 @@
-using Elvavo.RxControls.Data.Entity;
+using Wavegram.RxControls.Data.Entity;
 
 using System;
 using System.ComponentModel;

@@ -1,5 +1,4 @@
 using PelneZa.Core.Model.BS;
-using PelneZa.Core.Model.WIP;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

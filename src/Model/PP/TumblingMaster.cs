@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Wavegram.RxControls.Data.Attribute;
-using Wavegram.RxControls.Data.Controls;
 using Wavegram.RxControls.Data.Entity;
 
 namespace PelneZa.Core.Model.PP

@@ -1,6 +1,5 @@
 using System;
 using Wavegram.RxControls.Data.Entity;
-using Wavegram.RxControls.Data.Query;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Diagnostics;
 using System.Linq.Expressions;
@@ -8,7 +7,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
 using PelneZa.Core.Model.MM;
 using PelneZa.Core.Model.PM;
-using PelneZa.Core.Model.HR;
 
 namespace PelneZa.Core.Model.QM
 {

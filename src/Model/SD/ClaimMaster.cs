@@ -1,21 +1,16 @@
 namespace PelneZa.Core.Model.SD
 {
-    using Microsoft.Extensions.Configuration;
     using Newtonsoft.Json;
     using System;
     using System.ComponentModel;
     using System.Data.Common;
     using Wavegram.RxControls.Data;
     using Wavegram.RxControls.Data.Entity;
-    using Wavegram.RxControls.Http;
-    using Wavegram.RxEntityFramework.SqlServer;
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
     using PelneZa.Core.Model.MM;
     using PelneZa.Core.Model.BS;
     using PelneZa.Core.Model.PP;
-    using PelneZa.Core.Model.RP;
-    using PelneZa.Core.Model.IV;
     /// <summary>
     /// Complaint record for a delivered item, mapped to table SD.ClaimMaster. Every property is
     /// get-only, so values reach an instance only through the entity library's mapping, not through

@@ -1,19 +1,15 @@
 namespace PelneZa.Core.Model.SD
 {
-    using Microsoft.Extensions.Configuration;
     using Newtonsoft.Json;
     using System;
     using System.ComponentModel;
     using System.Data.Common;
     using Wavegram.RxControls.Data;
     using Wavegram.RxControls.Data.Entity;
-    using Wavegram.RxControls.Http;
-    using Wavegram.RxEntityFramework.SqlServer;
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
     using PelneZa.Core.Model.BS;
     using PelneZa.Core.Model.MM;
-    using PelneZa.Core.Model.IV;
     
 
     /// <summary>

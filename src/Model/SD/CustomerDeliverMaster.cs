@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using PelneZa.Core.Model.BS;
-using PelneZa.Core.Model.WM;
 
 namespace PelneZa.Core.Model.SD  {
 

@@ -1,6 +1,6 @@
 using System;
 
-using Elvavo.RxControls.Data.Entity;
+using Wavegram.RxControls.Data.Entity;
 
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

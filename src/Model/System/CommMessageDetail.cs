@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Wavegram.RxControls.Data.Entity;
 
-namespace PelneZa.Core.Model.System
+namespace PelneZa.Core.Model.SY
 {
 
     /// <summary>
