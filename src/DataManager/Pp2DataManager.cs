@@ -123,7 +123,7 @@ namespace PelneZa.Core.DataManager
                             qty,
                             act_code,             // 조치코드,작업코드
                             dtl_stock,
-                            qty_de03: dtl_stock.Qty_DeAttr03);
+                            qty_deAttr03: dtl_stock.Qty_DeAttr03);
                         }
                     }
 

@@ -20,10 +20,8 @@ using PelneZa.Core.Model.BS;
 
 namespace PelneZa.Core.DataManager
 {
-    public class PpDataManager
+    public partial class PpDataManager
     {        
-        public DbContext DbContext { get; set; }
-        public V_CFG_PP_00 PpConfig { get; set; }
 
         public async Task<bool> ProductOrderInsertOrUpdate(ProductOrderMaster master, string userName)
         {

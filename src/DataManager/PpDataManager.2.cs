@@ -19,8 +19,6 @@ namespace PelneZa.Core.DataManager
 {
     public partial class PpDataManager
     {
-        public DbContext DbContext { get; set; }
-        public V_CFG_PP_00 PpConfig { get; set; }
 
         //CASE 1. 생산계획, 생산지시(제품) - 실적등록
         public async Task<ProductResultMaster> CreateProductResult_Case1(ProductResultMaster item, IEnumerable<ProductResultDetail> details, bool isFifoCheck, bool isFifoPass, string userid, DateTime? stock_date, bool isAllConsume = false)

@@ -18,10 +18,8 @@ using PelneZa.Core.Model.ST;
 
 namespace PelneZa.Core.DataManager
 {
-    public class PpDataManager
+    public partial class PpDataManager
     {
-        public PelneZa.Core.DB.DbContext DbContext { get; set; }
-        public PelneZa.Core.Model.BS.V_CFG_PP_00 PpConfig { get; set; }
 
         #region [  PRIVATE FUNCTION  ]
 

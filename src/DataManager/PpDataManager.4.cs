@@ -17,9 +17,7 @@ namespace PelneZa.Core.DataManager
 {
     public partial class PpDataManager
     {
-        public DbContext DbContext { get; set; }
         
-        public V_CFG_PP_00 PpConfig { get; set; }
 
         /// <summary>
         /// Records one production result. Without isMix, each detail moves its own lot. With isMix,

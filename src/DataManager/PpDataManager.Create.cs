@@ -141,8 +141,8 @@ namespace PelneZa.Core.DataManager
                 // target warehouse. It runs after the detail insert so the movement can refer to
                 // the saved detail.
                 await DbContext.St.DataManager.StockInOutUpdate(newStock, "15"
-                                    , newStock.Qty, act_code: act_code, pmaster: resMaster
-                                    , pdetail: detailItem, toWhCode: toWhCode
+                                    , newStock.Qty, actCode: act_code, master: resMaster
+                                    , detail: detailItem, toWhCode: toWhCode
                                     , toRouteMasterCode: toRouteMasterCode
                                     , toRouteDetailCode: toRouteDetailCode
                 );
@@ -261,12 +261,12 @@ namespace PelneZa.Core.DataManager
                                 targetDtl.PrdID = resBadDtl.PrdID;
 
                                 await DbContext.St.DataManager.StockInOutUpdate(stock, "25", bad_item.BadQty,
-                                    act_code: act_code, pmaster: resMaster, pdetail: targetDtl
+                                    actCode: act_code, master: resMaster, detail: targetDtl
                                     , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
-                                    , event_tag_name: badStock.LotNo);
+                                    , toLotNo: badStock.LotNo);
 
                                 await DbContext.St.DataManager.StockInOutUpdate(badStock, "15", bad_item.BadQty,
-                                    act_code: act_code, pmaster: resMaster, pdetail: targetDtl, toWhCode: toBadWhCode
+                                    actCode: act_code, master: resMaster, detail: targetDtl, toWhCode: toBadWhCode
                                     , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode);
                             }
                         }
@@ -281,12 +281,12 @@ namespace PelneZa.Core.DataManager
                         if (!isNewLotno)
                         {
                             await DbContext.St.DataManager.StockInOutUpdate(stock, "25", dtl.ToGoodQty,
-                                act_code: act_code, pmaster: resMaster, pdetail: dtl
+                                actCode: act_code, master: resMaster, detail: dtl
                                 , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
-                                , event_tag_name: stock.LotNo);
+                                , toLotNo: stock.LotNo);
 
                             await DbContext.St.DataManager.StockInOutUpdate(stock, "15", dtl.ToGoodQty,
-                                act_code: act_code, pmaster: resMaster, pdetail: dtl, toWhCode: toWhCode
+                                actCode: act_code, master: resMaster, detail: dtl, toWhCode: toWhCode
                                 , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode);
                         }
                         else
@@ -298,12 +298,12 @@ namespace PelneZa.Core.DataManager
                             newStock.Qty = 0;
                             dtl.ToLotNo = newStock.LotNo;
                             await DbContext.St.DataManager.StockInOutUpdate(stock, "25", dtl.ToGoodQty,
-                                act_code: act_code, pmaster: resMaster, pdetail: dtl
+                                actCode: act_code, master: resMaster, detail: dtl
                                 , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
-                                , event_tag_name: newStock.LotNo);
+                                , toLotNo: newStock.LotNo);
 
                             await DbContext.St.DataManager.StockInOutUpdate(newStock, "15", dtl.ToGoodQty,
-                                act_code: act_code, pmaster: resMaster, pdetail: dtl, toWhCode: toWhCode
+                                actCode: act_code, master: resMaster, detail: dtl, toWhCode: toWhCode
                                 , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode);
                         }
                     }
@@ -411,9 +411,9 @@ namespace PelneZa.Core.DataManager
                             }
 
                             await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25", qty,
-                                act_code: act_code, pmaster: resMaster, pdetail: dtl
+                                actCode: act_code, master: resMaster, detail: dtl
                                 , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
-                                , event_tag_name: newStock.LotNo);
+                                , toLotNo: newStock.LotNo);
 
                             // The in-memory lot quantity is lowered, so later boxes and the
                             // bad-lot loop see only what is left. The Qty > 0 filters above depend
@@ -435,7 +435,7 @@ namespace PelneZa.Core.DataManager
                         // The full box quantity is booked into the new lot only after every source
                         // lot has been moved out.
                         await DbContext.St.DataManager.StockInOutUpdate(newStock, "15", stockQty,
-                            act_code: act_code, pmaster: resMaster, pdetail: firstDtl, toWhCode: toWhCode
+                            actCode: act_code, master: resMaster, detail: firstDtl, toWhCode: toWhCode
                             , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode);
                         firstDtl = null;
                     }
@@ -475,9 +475,9 @@ namespace PelneZa.Core.DataManager
                                 await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(targetDtl);
 
                                 await DbContext.St.DataManager.StockInOutUpdate(dtl.StockItem, "25",
-                                    qty, act_code: act_code, pmaster: resMaster, pdetail: dtl
+                                    qty, actCode: act_code, master: resMaster, detail: dtl
                                     , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
-                                    , event_tag_name: newStock.LotNo);
+                                    , toLotNo: newStock.LotNo);
                             }
 
                             if (newStockQty > 0)
@@ -486,7 +486,7 @@ namespace PelneZa.Core.DataManager
                             }
 
                             await DbContext.St.DataManager.StockInOutUpdate(newStock, "15", badItem.BadQty,
-                                act_code: act_code, pmaster: resMaster, pdetail: firstDtl, toWhCode: toBadWhCode
+                                actCode: act_code, master: resMaster, detail: firstDtl, toWhCode: toBadWhCode
                                 , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode);
                             firstDtl = null;
                         }

@@ -15,7 +15,7 @@ namespace PelneZa.Core.DataManager
     /// Builds and loads plan and order rows through DbContext, which must be set before any member
     /// that queries is used.
     /// </summary>
-    public class PpDataManager
+    public partial class PpDataManager
     {
         public DbContext DbContext { get; set; }
         private V_CFG_PP_00 _PpConfig = null;
