@@ -39,7 +39,7 @@ namespace Wavegram.RxEntityFramework
         public IEnumerable<T> Items { get; set; }
     }
 
-    public class EntityRepository<T> : Collection<T> where T : class, new()
+    public class EntityRepository<T> : Collection<T>, IEnumerable<T> where T : class, new()
     {
         class Filter
         {
@@ -75,6 +75,23 @@ namespace Wavegram.RxEntityFramework
         }
 
         static EntityMeta Meta => EntityMeta.Of(typeof(T));
+
+        /// <summary>Enumerates a snapshot, so items can be removed from the collection inside a foreach over it.</summary>
+        public new IEnumerator<T> GetEnumerator()
+        {
+            return new List<T>(Items).GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        /// <summary>Takes the item out of the collection only; nothing is written.</summary>
+        public bool Remove2(T item)
+        {
+            return Remove(item);
+        }
 
         #region pending query
         public EntityRepository<T> SetFilter<TProp>(Expression<Func<T, TProp>> member, FilterTypes filterType, object value)

@@ -180,7 +180,7 @@ namespace PelneZa.Core.Model.MM
 		public virtual V_DivCodes DivCodeItem { get { return this.divcodeitem; } }
 
 		[EntityJoin(Mapping = new string[] { "ItemID = ItemID" }, Mode = EntityJoinMode.Auto)]
-		public virtual ItemMaster Item { get { return this.item; } }
+		public virtual ItemMaster Item { get { return this.item; } set { this.item = value; } }
 
 		/// <summary>
 		/// ItemPr is joined on the component's ItemID, the same key as Item. The BOM price
@@ -210,7 +210,7 @@ namespace PelneZa.Core.Model.MM
 		/// </summary>
 		[DisplayName("레벨")]
 		[NotMapped]
-		public int DisplayLevel { get { return this.displaylevel; } }
+		public int DisplayLevel { get { return this.displaylevel; } set { this.displaylevel = value; } }
 
 		/// <summary>
 		/// 생산계획수량

@@ -30,41 +30,41 @@ namespace PelneZa.Core.Model.MM
         /// 출고 부모테이블의 일련번호입니다.
         /// </summary>
         [DisplayName("출고아이디")]
-        public long SotID { get; }
+        public long SotID { get; set; }
 
         /// <summary>
         /// 공급사에서 넘겨받는 상세 문서번호입니다.
         /// </summary>
         [DisplayName("상세문서번호")]
-        public string SodNo { get; }
+        public string SodNo { get; set; }
 
         /// <summary>
         /// 자재의 아이디입니다.
         /// </summary>
         [DisplayName("품목아이디")]
-        public long ItemID { get; }
+        public long ItemID { get; set; }
 
         /// <summary>
         /// 자재의 코드입니다.
         /// </summary>
         [DisplayName("품목코드")]
-        public String ItemCode { get; }
+        public String ItemCode { get; set; }
 
         /// <summary>
         /// 출고되는 수량입니다.
         /// </summary>
         [DisplayName("출고수량")]
-        public decimal Qty { get; }
+        public decimal Qty { get; set; }
         /// <summary>
         /// 로트 번호입니다.
         /// </summary>
         [DisplayName("로트번호")]
-        public string LotNo { get; }
+        public string LotNo { get; set; }
         /// <summary>
         /// 출고창고 코드입니다.
         /// </summary>
         [DisplayName("출고창고")]
-        public string WhCode { get; }
+        public string WhCode { get; set; }
 
         /// <summary>
         /// 자재의 판매단가입니다.
@@ -308,13 +308,13 @@ namespace PelneZa.Core.Model.MM
         /// 테이블 스키마에 지정된 회사  컬럼입니다.
         /// </summary> 
         [DisplayName("회사")]
-        public string ComCode { get; }
+        public string ComCode { get; set; }
 
         /// <summary>
         /// 테이블 스키마에 지정된 사업부분  컬럼입니다.
         /// </summary> 
         [DisplayName("사업부")]
-        public string DivCode { get; }
+        public string DivCode { get; set; }
 
         /// <summary>
         /// 테이블 스키마에 지정된 비고 컬럼입니다.
@@ -328,38 +328,38 @@ namespace PelneZa.Core.Model.MM
         /// </summary>
         [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 1)]
         [DisplayName("사용")]
-        public bool? IsUse { get; }
+        public bool? IsUse { get; set; }
 
         /// <summary>
         /// 테이블 스키마에 지정된 삭제여부 컬럼입니다.
         /// </summary>
         [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 0)]
         [DisplayName("삭제")]
-        public bool? IsRemove { get; }
+        public bool? IsRemove { get; set; }
 
         /// <summary>
         /// 레코드가 생성된 날짜 시간을 나타냅니다.
         /// </summary>
         [DisplayName("생성일")]
-        public DateTime CreateDate { get; }
+        public DateTime CreateDate { get; set; }
 
         /// <summary>
         /// 레코드를 생성한 사용자의 아이디를 나타냅니다.
         /// </summary>
         [DisplayName("생성자")]
-        public string CreateUser { get; }
+        public string CreateUser { get; set; }
 
         /// <summary>
         /// 레코드가 수정된 날짜 시간을 나타냅니다.
         /// </summary>
         [DisplayName("수정일")]
-        public DateTime UpdateDate { get; }
+        public DateTime UpdateDate { get; set; }
 
         /// <summary>
         /// 레코드를 수정한 사용자의 아이디를 나타냅니다.
         /// </summary>
         [DisplayName("수정자")]
-        public string UpdateUser { get; }
+        public string UpdateUser { get; set; }
 
 
         /// <summary>

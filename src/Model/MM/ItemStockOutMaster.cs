@@ -23,7 +23,7 @@ namespace PelneZa.Core.Model.MM
         [DisplayName("출고구분")]
         public string SotType { get; }
         [DisplayName("출고문서번호")]
-        public string SotNo { get; }
+        public string SotNo { get; set; }
         [DisplayName("거래처")]
         public string CustCode { get; }
         [DisplayName("출고일")]
@@ -94,22 +94,22 @@ namespace PelneZa.Core.Model.MM
         /// </summary>
         [DbValue(IsNew = true, Value = 1, ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty)]
         [DisplayName("사용")]
-        public bool? IsUse { get; }
+        public bool? IsUse { get; set; }
         /// <summary>
         /// On a new row, a null or empty IsRemove is written as 0, so new records are not marked
         /// removed.
         /// </summary>
         [DbValue(IsNew = true, Value = 0, ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty)]
         [DisplayName("삭제")]
-        public bool? IsRemove { get; }
+        public bool? IsRemove { get; set; }
         [DisplayName("생성일")]
-        public DateTime CreateDate { get; }
+        public DateTime CreateDate { get; set; }
         [DisplayName("생성자")]
-        public string CreateUser { get; }
+        public string CreateUser { get; set; }
         [DisplayName("수정일")]
-        public DateTime UpdateDate { get; }
+        public DateTime UpdateDate { get; set; }
         [DisplayName("수정자")]
-        public string UpdateUser { get; }
+        public string UpdateUser { get; set; }
 
         [EntityJoin(Mode = EntityJoinMode.Manual, IsAlwaysJoin = false, Mapping = new string[] { "CustCode = CustCode" })]
         public virtual PelneZa.Core.Model.BS.Customer CustomerItem { get; }

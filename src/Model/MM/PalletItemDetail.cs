@@ -21,17 +21,17 @@ namespace PelneZa.Core.Model.MM
         /// <summary>
         /// 파레트아이디
         /// </summary>
-        public long PimID { get; }
+        public long PimID { get; set; }
 
         /// <summary>
         /// 파레트번호
         /// </summary>
-        public string PidNo { get; }
+        public string PidNo { get; set; }
 
         /// <summary>
         /// 로트번호
         /// </summary>
-        public string LotNo { get; }
+        public string LotNo { get; set; }
 
         /// <summary>
         /// 순서
@@ -41,12 +41,12 @@ namespace PelneZa.Core.Model.MM
         /// <summary>
         /// 유효기간
         /// </summary>
-        public DateTime ExpiryDate { get; }
+        public DateTime ExpiryDate { get; set; }
 
         /// <summary>
         /// 품목아이디
         /// </summary>
-        public long ItemID { get; }
+        public long ItemID { get; set; }
 
         /// <summary>
         /// 상세수량
@@ -106,41 +106,41 @@ namespace PelneZa.Core.Model.MM
         /// <summary>
         /// 회사
         /// </summary>
-        public string ComCode { get; }
+        public string ComCode { get; set; }
 
         /// <summary>
         /// 사업부
         /// </summary>
-        public string DivCode { get; }
+        public string DivCode { get; set; }
 
         /// <summary>
         /// 사용
         /// </summary>
-        public bool IsUse { get; }
+        public bool IsUse { get; set; }
 
         /// <summary>
         /// 삭제
         /// </summary>
-        public bool IsRemove { get; }
+        public bool IsRemove { get; set; }
 
         /// <summary>
         /// 생성일
         /// </summary>
-        public DateTime CreateDate { get; }
+        public DateTime CreateDate { get; set; }
 
         /// <summary>
         /// 생성자
         /// </summary>
-        public string CreateUser { get; }
+        public string CreateUser { get; set; }
 
         /// <summary>
         /// 수정일
         /// </summary>
-        public DateTime UpdateDate { get; }
+        public DateTime UpdateDate { get; set; }
 
         /// <summary>
         /// 수정자
         /// </summary>
-        public string UpdateUser { get; }
+        public string UpdateUser { get; set; }
     }
 }

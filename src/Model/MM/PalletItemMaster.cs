@@ -32,17 +32,17 @@ namespace PelneZa.Core.Model.MM
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string pimNo;
         public string PimNo {
-            get { return pimNo; }
+            get { return pimNo; } set { pimNo = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string custCode;
         public string CustCode {
-            get { return custCode; }
+            get { return custCode; } set { custCode = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private DateTime palletDate;
         public DateTime PalletDate {
-            get { return palletDate; }
+            get { return palletDate; } set { palletDate = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private long itemID;
@@ -65,12 +65,12 @@ namespace PelneZa.Core.Model.MM
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private decimal leftQty;
         public decimal LeftQty {
-            get { return leftQty; }
+            get { return leftQty; } set { leftQty = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private decimal compQty;
         public decimal CompQty {
-            get { return compQty; }
+            get { return compQty; } set { compQty = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool isCompleted;
@@ -79,7 +79,7 @@ namespace PelneZa.Core.Model.MM
         /// if only one of them is updated.
         /// </summary>
         public bool IsCompleted {
-            get { return isCompleted; }
+            get { return isCompleted; } set { isCompleted = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string pimAttr01;
@@ -139,12 +139,12 @@ namespace PelneZa.Core.Model.MM
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool isUse;
         public bool IsUse {
-            get { return isUse; }
+            get { return isUse; } set { isUse = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool isRemove;
         public bool IsRemove {
-            get { return isRemove; }
+            get { return isRemove; } set { isRemove = value; }
         }
         /// <summary>
         /// CreateDate and UpdateDate are non-nullable DateTime values, so a missing value reads as
@@ -153,22 +153,22 @@ namespace PelneZa.Core.Model.MM
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private DateTime createDate;
         public DateTime CreateDate {
-            get { return createDate; }
+            get { return createDate; } set { createDate = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string createUser;
         public string CreateUser {
-            get { return createUser; }
+            get { return createUser; } set { createUser = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private DateTime updateDate;
         public DateTime UpdateDate {
-            get { return updateDate; }
+            get { return updateDate; } set { updateDate = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string updateUser;
         public string UpdateUser {
-            get { return updateUser; }
+            get { return updateUser; } set { updateUser = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private ItemMaster item;

@@ -154,7 +154,7 @@ namespace PelneZa.Core.Model.MM
         /// it is not checked at compile time.
         /// </summary>
         [EntityJoin(Mapping = new string[] { "ItemID = ItemID" }, Mode = EntityJoinMode.Auto)]
-        public virtual ItemMaster Item { get; }
+        public virtual ItemMaster Item { get; set; }
 
         #endregion
 

@@ -15,7 +15,7 @@ namespace PelneZa.Core.Model.PM
 		[Key]
 		[DatabaseGenerated(DatabaseGeneratedOption.Identity)]
 		[DisplayName("설비아이디")]
-		public long EquipID { get; }
+		public long EquipID { get; set; }
 
 		[DisplayName("회사")]
 		public string ComCode { get; }
@@ -37,7 +37,7 @@ namespace PelneZa.Core.Model.PM
 		public string EquipCode { get; }
 
 		[DisplayName("설비명")]
-		public string EquipName { get; }
+		public string EquipName { get; set; }
 
 		/// <summary>
 		/// On a new record, a null or empty value is stored as an empty string per the DbValue

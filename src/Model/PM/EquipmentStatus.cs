@@ -26,7 +26,7 @@ namespace PelneZa.Core.Model.PM
         /// master record.
         /// </summary>
         [DisplayName("설비아이디")]
-        public long EquipID { get; }
+        public long EquipID { get; set; }
 
         [DisplayName("설비코드")]
         public string EquipCode { get; }
@@ -37,7 +37,7 @@ namespace PelneZa.Core.Model.PM
         /// Holds the whole lot list in one string.
         /// </summary>
         [DisplayName("투입 로트 목록")]
-        public string TuipLots { get; }
+        public string TuipLots { get; set; }
 
         public string Attr01 { get; }
         public string Attr02 { get; }
@@ -48,28 +48,28 @@ namespace PelneZa.Core.Model.PM
         public string Status01 { get; }
         public string Status02 { get; }
         public string Status03 { get; }
-        public string RunStatus { get; }
+        public string RunStatus { get; set; }
 
         /// <summary>
         /// Not nullable, so a row with no work order or product reads 0 here.
         /// </summary>
-        public long PodID { get; }
-        public long ProdID { get; }
+        public long PodID { get; set; }
+        public long ProdID { get; set; }
 
         /// <summary>
         /// Count01 and Count02 share one display name but differ in type: whole counts versus
         /// decimal amounts.
         /// </summary>
         [DisplayName("설비 생산 카운트")]
-        public int Count01 { get; }
+        public int Count01 { get; set; }
         [DisplayName("설비 생산 카운트")]
-        public decimal Count02 { get; }
+        public decimal Count02 { get; set; }
 
-        public DateTime CreateDate { get; }
-        public string CreateUser { get; }
+        public DateTime CreateDate { get; set; }
+        public string CreateUser { get; set; }
 
-        public DateTime UpdateDate { get; }
-        public string UpdateUser { get; }
+        public DateTime UpdateDate { get; set; }
+        public string UpdateUser { get; set; }
 
         /// <summary>
         /// 설비마스터

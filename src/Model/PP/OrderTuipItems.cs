@@ -6,6 +6,7 @@ namespace PelneZa.Core.Model.PP
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
+    using Wavegram.RxControls.Data.Entity;
     
     /// <summary>
     /// One row per material lot fed into an order. Every property is get-only, so values reach the
@@ -55,22 +56,22 @@ namespace PelneZa.Core.Model.PP
     
 		public System.String OrderType
 		{
-		    get { return orderType; }
+		    get { return orderType; } set { orderType = value; }
 		}
     
 		public System.Int64 OrderID
 		{
-		    get { return orderID; }
+		    get { return orderID; } set { orderID = value; }
 		}
     
 		public System.String OrderNo
 		{
-		    get { return orderNo; }
+		    get { return orderNo; } set { orderNo = value; }
 		}
     
 		public System.Int32 Seq
 		{
-		    get { return seq; }
+		    get { return seq; } set { seq = value; }
 		}
     
 		/// <summary>
@@ -79,12 +80,12 @@ namespace PelneZa.Core.Model.PP
 		/// </summary>
 		public System.Int64 SmID
 		{
-		    get { return smID; }
+		    get { return smID; } set { smID = value; }
 		}
     
 		public System.String SmLotNo
 		{
-		    get { return smLotNo; }
+		    get { return smLotNo; } set { smLotNo = value; }
 		}
     
 		public System.Int64 EquipID
@@ -143,17 +144,17 @@ namespace PelneZa.Core.Model.PP
     
 		public System.String ComCode
 		{
-		    get { return comCode; }
+		    get { return comCode; } set { comCode = value; }
 		}
     
 		public System.String DivCode
 		{
-		    get { return divCode; }
+		    get { return divCode; } set { divCode = value; }
 		}
     
 		public System.Boolean IsUse
 		{
-		    get { return isUse; }
+		    get { return isUse; } set { isUse = value; }
 		}
     
 		/// <summary>
@@ -162,27 +163,27 @@ namespace PelneZa.Core.Model.PP
 		/// </summary>
 		public System.Boolean IsRemove
 		{
-		    get { return isRemove; }
+		    get { return isRemove; } set { isRemove = value; }
 		}
     
 		public System.DateTime CreateDate
 		{
-		    get { return createDate; }
+		    get { return createDate; } set { createDate = value; }
 		}
     
 		public System.String CreateUser
 		{
-		    get { return createUser; }
+		    get { return createUser; } set { createUser = value; }
 		}
     
 		public System.DateTime UpdateDate
 		{
-		    get { return updateDate; }
+		    get { return updateDate; } set { updateDate = value; }
 		}
     
 		public System.String UpdateUser
 		{
-		    get { return updateUser; }
+		    get { return updateUser; } set { updateUser = value; }
 		}
     
     }

@@ -5,6 +5,7 @@ namespace PelneZa.Core.Model.PP
     using System;
     using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
+    using Wavegram.RxControls.Data.Entity;
     
     /// <summary>
     /// Line of a package: PkmID points to the PackageMaster header and PmID repeats the header's

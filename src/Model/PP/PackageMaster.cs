@@ -5,6 +5,7 @@ namespace PelneZa.Core.Model.PP
     using System;
     using System.ComponentModel.DataAnnotations;
 	using System.ComponentModel.DataAnnotations.Schema;
+    using Wavegram.RxControls.Data.Entity;
     
     /// <summary>
     /// Package header for one target item and one piece of equipment. Code and name are copied next

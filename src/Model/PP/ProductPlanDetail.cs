@@ -313,7 +313,7 @@ namespace PelneZa.Core.Model.PP
         /// <summary>
         /// 등록상세품목 연결 객체
         /// </summary>
-        public virtual IEnumerable<ProductPlanDetailRelItems> RelItems { get; private set; }
+        public virtual IEnumerable<ProductPlanDetailRelItems> RelItems { get; set; }
 
         /// <summary>
         /// 생산계획마스터 + 상세계획수량 합친 값 (ModelView)

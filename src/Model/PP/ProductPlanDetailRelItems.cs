@@ -48,11 +48,11 @@ namespace PelneZa.Core.Model.PP
 
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("품번")]
-        public long ItemID { get; }
+        public long ItemID { get; set; }
 
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("품번코드")]
-        public string ItemCode { get; }
+        public string ItemCode { get; set; }
 
         /// <summary>
         /// Level of this item in the requirement tree shown under the plan line. ParentItemID links
@@ -60,7 +60,7 @@ namespace PelneZa.Core.Model.PP
         /// </summary>
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("레벨")]
-        public int DisplayLevel { get; }
+        public int DisplayLevel { get; set; }
 
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace PelneZa.Core.Model.PP
         /// </summary>
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("소요량")]
-        public decimal Requirements { get; }
+        public decimal Requirements { get; set; }
 
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("수량")]
@@ -84,7 +84,7 @@ namespace PelneZa.Core.Model.PP
         /// </summary>
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("생산계획포함")]
-        public bool IsPlanItem { get; }
+        public bool IsPlanItem { get; set; }
 
 
 
@@ -101,7 +101,7 @@ namespace PelneZa.Core.Model.PP
         /// </summary>
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("자재소요량포함")]
-        public bool IsMrpItem { get; }
+        public bool IsMrpItem { get; set; }
 
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace PelneZa.Core.Model.PP
         /// </summary>
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("발주예정")]
-        public bool IsMrpRegItem { get; }
+        public bool IsMrpRegItem { get; set; }
 
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DisplayName("속성1")]
@@ -164,14 +164,14 @@ namespace PelneZa.Core.Model.PP
         /// </summary>
         [DbValue(Value = true, ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true)]
         [DisplayName("사용")]
-        public bool? IsUse { get; }
+        public bool? IsUse { get; set; }
 
         /// <summary>
         /// 삭제
         /// </summary>
         [DbValue(Value = false, ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true)]
         [DisplayName("삭제")]
-        public bool? IsRemove { get; }
+        public bool? IsRemove { get; set; }
 
 
         [DisplayName("생성일")]
@@ -195,16 +195,16 @@ namespace PelneZa.Core.Model.PP
         /// Always joined, so every load of this record also pulls the item master row by ItemID.
         /// </summary>
         [EntityJoin(IsAlwaysJoin = true, Mapping = new string[] { "ItemID = ItemID" }, Mode = EntityJoinMode.Auto)]
-        public virtual ItemMaster Item { get; }
+        public virtual ItemMaster Item { get; set; }
 
 
         /// <summary>
         /// Parent item in the requirement tree. It is a plain long, so zero rather than null marks
         /// a missing parent.
         /// </summary>
-        public long ParentItemID { get; }
+        public long ParentItemID { get; set; }
 
-        public virtual ItemMaster ParentItem { get; }
+        public virtual ItemMaster ParentItem { get; set; }
 
         /// <summary>
         /// Joins PlanItemID to PpdID, so it resolves only once PlanItemID is set. While it is null

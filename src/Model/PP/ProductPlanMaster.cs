@@ -152,11 +152,11 @@ namespace PelneZa.Core.Model.PP
         [EntityJoin(Mapping = new[] { "CustCode = CustCode" }, IsAlwaysJoin = true, Mode = EntityJoinMode.Auto)]
         public virtual Customer CustomerItem { get; }
 
-        public virtual IEnumerable<ProductPlanDetail> PlanItems { get; }
+        public virtual IEnumerable<ProductPlanDetail> PlanItems { get; set; }
 
-        public virtual ProductPlanDetail MainPlanItem { get; }
+        public virtual ProductPlanDetail MainPlanItem { get; set; }
 
         
-        public virtual IEnumerable<ProductPlanDetailRelItems> RelItems { get; }        
+        public virtual IEnumerable<ProductPlanDetailRelItems> RelItems { get; set; }        
     }
 }

@@ -30,34 +30,34 @@ namespace PelneZa.Core.Model.PP
         /// <summary>
         /// Parent master key; MasterItem joins on it.
         /// </summary>
-        public long PrmmID { get; }
+        public long PrmmID { get; set; }
 
         /// <summary>
         /// 생산실적일자
         /// </summary>
         [DisplayName("생산기준일")]
-        public DateTime? ResultDate { get; }
+        public DateTime? ResultDate { get; set; }
 
         /// <summary>
         /// 원천 실적 번호
         /// </summary>
-        public string PrmdNo { get; }
+        public string PrmdNo { get; set; }
 
         /// <summary>
         /// Produced item's ID, the join key for Item.
         /// </summary>
-        public long ItemID { get; }
+        public long ItemID { get; set; }
 
         /// <summary>
         /// 생산품 품목코드
         /// </summary>
         [DisplayName("생산품 품목")]
-        public string ItemCode { get; }
+        public string ItemCode { get; set; }
 
         /// <summary>
         /// 원부자재 LOT 번호
         /// </summary>
-        public string LotNo { get; }
+        public string LotNo { get; set; }
 
         /// <summary>
         /// 원부자재 소비량
@@ -140,7 +140,7 @@ namespace PelneZa.Core.Model.PP
         public virtual ItemMaster Item { get; }
 
         [EntityJoin(Mapping = new[] { nameof(PrmmID) + " = " + nameof(PrmmID) })]
-        public virtual ProductRawMaterialMaster MasterItem { get; }
+        public virtual ProductRawMaterialMaster MasterItem { get; set; }
 
         /// <summary>
         /// Warehouse name comes from group code M0030, matched on both the code value and the
@@ -172,40 +172,40 @@ namespace PelneZa.Core.Model.PP
         /// since IsAlwaysJoin is false.
         /// </summary>
         [DisplayName("회사")]
-        public string ComCode { get; }
+        public string ComCode { get; set; }
 
         /// <summary>
         /// Division code; the warehouse join also uses it, so a row without one finds no warehouse
         /// name.
         /// </summary>
         [DisplayName("사업부")]
-        public string DivCode { get; }
+        public string DivCode { get; set; }
 
         // 사용(Y-1, N-0)
         [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 1)]
         [DisplayName("사용")]
-        public bool? IsUse { get; }
+        public bool? IsUse { get; set; }
 
         // 삭제(Y-1, N-0)
         [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 0)]
         [DisplayName("삭제")]
-        public bool? IsRemove { get; }
+        public bool? IsRemove { get; set; }
 
         // 생성일
         [DisplayName("생성일")]
-        public DateTime CreateDate { get; }
+        public DateTime CreateDate { get; set; }
 
         // 생성자
         [DisplayName("생성자")]
-        public string CreateUser { get; }
+        public string CreateUser { get; set; }
 
         // 수정일
         [DisplayName("수정일")]
-        public DateTime UpdateDate { get; }
+        public DateTime UpdateDate { get; set; }
 
         // 수정자
         [DisplayName("수정자")]
-        public string UpdateUser { get; }
+        public string UpdateUser { get; set; }
 
         /// <summary>
         /// Optional join; leave IsAlwaysJoin false unless every query needs the company name.

@@ -26,7 +26,7 @@ public class ProductRawMaterialMaster : BaseEntity
     /// 생산실적 문서번호
     /// </summary>
     [DisplayName("생산실적 문서번호")]
-    public string PrmmNo { get; }
+    public string PrmmNo { get; set; }
 
     /// <summary>
     /// 생산기준일
@@ -37,7 +37,7 @@ public class ProductRawMaterialMaster : BaseEntity
     /// <summary>
     /// Key of the raw material item. The Item join matches it against ItemMaster.ItemID.
     /// </summary>
-    public long RawMaterialItemID { get; }
+    public long RawMaterialItemID { get; set; }
 
     /// <summary>
     /// 품목코드
@@ -120,7 +120,7 @@ public class ProductRawMaterialMaster : BaseEntity
     /// <summary>
     /// Stored as plain text. No rule for its values is shown here.
     /// </summary>
-    public string AddActCode { get; }
+    public string AddActCode { get; set; }
 
     /// <summary>
     /// PrmmAttr01 to PrmmAttr05 are free-form text attribute columns that no code here interprets.
@@ -169,38 +169,38 @@ public class ProductRawMaterialMaster : BaseEntity
     /// </summary>
     [DisplayName("사용")]
     [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 1)]
-    public bool? IsUse { get; }
+    public bool? IsUse { get; set; }
 
     /// <summary>
     /// 삭제
     /// </summary>
     [DisplayName("삭제")]
     [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 0)]
-    public bool? IsRemove { get; }
+    public bool? IsRemove { get; set; }
 
     /// <summary>
     /// 생성일
     /// </summary>
     [DisplayName("생성일")]
-    public DateTime CreateDate { get; }
+    public DateTime CreateDate { get; set; }
 
     /// <summary>
     /// 생성자
     /// </summary>
     [DisplayName("생성자")]
-    public string CreateUser { get; }
+    public string CreateUser { get; set; }
 
     /// <summary>
     /// 수정일
     /// </summary>
     [DisplayName("수정일")]
-    public DateTime UpdateDate { get; }
+    public DateTime UpdateDate { get; set; }
 
     /// <summary>
     /// 수정자
     /// </summary>
     [DisplayName("수정자")]
-    public string UpdateUser { get; }
+    public string UpdateUser { get; set; }
 
     /// <summary>
     /// Optional join, loaded only when asked for, that resolves ComCode against the company code

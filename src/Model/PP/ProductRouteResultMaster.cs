@@ -125,7 +125,7 @@ namespace PelneZa.Core.Model.PP
 
         /// <summary>라우터작지아이디</summary>
         [DisplayName("라우터작지아이디")]
-        public long ProdID { get { return this.prodID; } }
+        public long ProdID { get { return this.prodID; } set { this.prodID = value; } }
 
         /// <summary>설비아이디</summary>
         [DisplayName("설비아이디")]
@@ -137,27 +137,27 @@ namespace PelneZa.Core.Model.PP
 
         /// <summary>실적날짜</summary>
         [DisplayName("실적날짜")]
-        public DateTime PrmDate { get { return this.prmDate; } }
+        public DateTime PrmDate { get { return this.prmDate; } set { this.prmDate = value; } }
 
         /// <summary>문서번호</summary>
         [DisplayName("문서번호")]
-        public string PrmNo { get { return this.prmNo; } }
+        public string PrmNo { get { return this.prmNo; } set { this.prmNo = value; } }
 
         /// <summary>품번</summary>
         [DisplayName("품번")]
-        public long ItemID { get { return this.itemID; } }
+        public long ItemID { get { return this.itemID; } set { this.itemID = value; } }
 
         /// <summary>품목코드</summary>
         [DisplayName("품목코드")]
-        public string ItemCode { get { return this.itemCode; } }
+        public string ItemCode { get { return this.itemCode; } set { this.itemCode = value; } }
 
         /// <summary>쉬프트</summary>
         [DisplayName("쉬프트")]
-        public string ShiftCode { get { return this.shiftCode; } }
+        public string ShiftCode { get { return this.shiftCode; } set { this.shiftCode = value; } }
 
         /// <summary>메인작업자</summary>
         [DisplayName("메인작업자")]
-        public string MainWorkerCode { get { return this.mainWorkerCode; } }
+        public string MainWorkerCode { get { return this.mainWorkerCode; } set { this.mainWorkerCode = value; } }
 
         /// <summary>서브작업자</summary>
         [DisplayName("서브작업자")]
@@ -169,15 +169,15 @@ namespace PelneZa.Core.Model.PP
 
         /// <summary>누계</summary>
         [DisplayName("누계")]
-        public decimal Qty { get { return this.qty; } }
+        public decimal Qty { get { return this.qty; } set { this.qty = value; } }
 
         /// <summary>양품수량</summary>
         [DisplayName("양품수량")]
-        public decimal GoodQty { get { return this.goodQty; } }
+        public decimal GoodQty { get { return this.goodQty; } set { this.goodQty = value; } }
 
         /// <summary>불량수량</summary>
         [DisplayName("불량수량")]
-        public decimal BadQty { get { return this.badQty; } }
+        public decimal BadQty { get { return this.badQty; } set { this.badQty = value; } }
 
         /// <summary>불량항목</summary>
         [DisplayName("불량항목")]
@@ -192,7 +192,7 @@ namespace PelneZa.Core.Model.PP
         public bool IsBadQty { get { return this.isBadQty; } }
 
         /// <summary>추가작업코드</summary>
-        public string AddActCode { get { return this.addActCode; } }
+        public string AddActCode { get { return this.addActCode; } set { this.addActCode = value; } }
 
         /// <summary>PrmAttr01</summary>
         public string PrmAttr01 { get { return this.prmAttr01; } }
@@ -223,39 +223,39 @@ namespace PelneZa.Core.Model.PP
 
         /// <summary>회사</summary>
         [DisplayName("회사")]
-        public string ComCode { get { return this.comCode; } }
+        public string ComCode { get { return this.comCode; } set { this.comCode = value; } }
 
         /// <summary>사업부</summary>
         [DisplayName("사업부")]
-        public string DivCode { get { return this.divCode; } }
+        public string DivCode { get { return this.divCode; } set { this.divCode = value; } }
 
         /// <summary>비고</summary>
         [DisplayName("비고")]
-        public string Remark { get { return this.remark; } }
+        public string Remark { get { return this.remark; } set { this.remark = value; } }
 
         /// <summary>사용</summary>
         [DisplayName("사용")]
-        public bool IsUse { get { return this.isUse; } }
+        public bool IsUse { get { return this.isUse; } set { this.isUse = value; } }
 
         /// <summary>삭제</summary>
         [DisplayName("삭제")]
-        public bool IsRemove { get { return this.isRemove; } }
+        public bool IsRemove { get { return this.isRemove; } set { this.isRemove = value; } }
 
         /// <summary>생성일</summary>
         [DisplayName("생성일")]
-        public DateTime CreateDate { get { return this.createDate; } }
+        public DateTime CreateDate { get { return this.createDate; } set { this.createDate = value; } }
 
         /// <summary>생성자</summary>
         [DisplayName("생성자")]
-        public string CreateUser { get { return this.createUser; } }
+        public string CreateUser { get { return this.createUser; } set { this.createUser = value; } }
 
         /// <summary>수정일</summary>
         [DisplayName("수정일")]
-        public DateTime UpdateDate { get { return this.updateDate; } }
+        public DateTime UpdateDate { get { return this.updateDate; } set { this.updateDate = value; } }
 
         /// <summary>수정자</summary>
         [DisplayName("수정자")]
-        public string UpdateUser { get { return this.updateUser; } }
+        public string UpdateUser { get { return this.updateUser; } set { this.updateUser = value; } }
 
         /// <summary>시작일</summary>
         [DisplayName("시작일")]
@@ -270,12 +270,12 @@ namespace PelneZa.Core.Model.PP
         /// <summary>BOX당 수량</summary>
         [DisplayName("BOX당 수량")]
         [NotMapped]
-        public int BoxQty { get { return this.boxQty; } }
+        public int BoxQty { get { return this.boxQty; } set { this.boxQty = value; } }
 
         /// <summary>BOX갯수</summary>
         [DisplayName("BOX갯수")]
         [NotMapped]
-        public decimal? BoxCount { get { return this.boxCount; } }
+        public decimal? BoxCount { get { return this.boxCount; } set { this.boxCount = value; } }
 
         /// <summary>공정이동마스터</summary>
         [DisplayName("공정이동마스터")]
@@ -320,14 +320,14 @@ namespace PelneZa.Core.Model.PP
         /// allow for it being unset.
         /// </summary>
         [EntityJoinAttribute(Mapping = new string[] { "ItemID = ItemID" }, Mode = EntityJoinMode.Auto)]
-        public virtual PelneZa.Core.Model.MM.ItemMaster Item { get { return item; } }
+        public virtual PelneZa.Core.Model.MM.ItemMaster Item { get { return item; } set { item = value; } }
 
         /// <summary>
         /// ProdID links this result to the routed order line and is marked to always join. A change
         /// to the mapping string must still name properties that exist on both sides.
         /// </summary>
         [EntityJoinAttribute(Mapping = new string[] { "ProdID = ProdID" }, IsAlwaysJoin = true, Mode = EntityJoinMode.Auto)]
-        public virtual ProductRouteOrderDetail RouteOrderItem { get { return routeOrderItem; } }
+        public virtual ProductRouteOrderDetail RouteOrderItem { get { return routeOrderItem; } set { routeOrderItem = value; } }
 
         /// <summary>
         /// The equipment join pairs EquipID on both sides and is always requested. EquipID is a
@@ -356,13 +356,13 @@ namespace PelneZa.Core.Model.PP
         /// No join attribute or mapping is declared here. Nothing in this class fills the detail
         /// list, so it may be null rather than empty.
         /// </summary>
-        public virtual IEnumerable<ProductRouteResultDetail> DetailItems { get { return detailItems; } }
+        public virtual IEnumerable<ProductRouteResultDetail> DetailItems { get { return detailItems; } set { detailItems = value; } }
 
         /// <summary>
         /// Stock history has no join attribute either. Treat a null value as "not loaded", not as
         /// "no history".
         /// </summary>
-        public virtual IEnumerable<PelneZa.Core.Model.ST.ItemStockHistory> StockHistoryItems { get { return stockHistoryItems; } }
+        public virtual IEnumerable<PelneZa.Core.Model.ST.ItemStockHistory> StockHistoryItems { get { return stockHistoryItems; } set { stockHistoryItems = value; } }
         #endregion 
     }
 }

@@ -51,13 +51,13 @@ namespace PelneZa.Core.Model.SD
         /// 영업계획버전
         /// </summary>
         [DisplayName("버전")]
-        public int SmpVer { get; }
+        public int SmpVer { get; set; }
 
         /// <summary>
         /// 판매번호
         /// </summary>
         [DisplayName("판매번호")]
-        public string SmpNo { get; }
+        public string SmpNo { get; set; }
 
         /// <summary>
         /// 납품구분
@@ -70,20 +70,20 @@ namespace PelneZa.Core.Model.SD
         /// </summary>
         [NotMapped]
         [DisplayName("납품구분")]
-        public string SmpTypeName { get; }
+        public string SmpTypeName { get; set; }
 
         /// <summary>
         /// 계획 상태
         /// </summary>
         [DisplayName("계획상태")]
-        public string SmpStatus { get; }
+        public string SmpStatus { get; set; }
 
         /// <summary>
         /// 계획 상태 명칭
         /// </summary>
         [NotMapped]
         [DisplayName("계획상태")]
-        public string SmpStatusName { get; }
+        public string SmpStatusName { get; set; }
 
         /// <summary>
         /// 출하 예정일
@@ -225,31 +225,31 @@ namespace PelneZa.Core.Model.SD
         /// </summary>
         [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 0)]
         [DisplayName("삭제")]
-        public bool? IsRemove { get; }
+        public bool? IsRemove { get; set; }
 
         /// <summary>
         /// 생성일
         /// </summary>
         [DisplayName("생성일")]
-        public DateTime CreateDate { get; }
+        public DateTime CreateDate { get; set; }
 
         /// <summary>
         /// 생성자
         /// </summary>
         [DisplayName("생성자")]
-        public string CreateUser { get; }
+        public string CreateUser { get; set; }
         
         /// <summary>
         /// 수정일
         /// </summary>
         [DisplayName("수정일")]
-        public DateTime UpdateDate { get; }
+        public DateTime UpdateDate { get; set; }
         
         /// <summary>
         /// 수정자
         /// </summary>
         [DisplayName("수정자")]
-        public string UpdateUser { get; }
+        public string UpdateUser { get; set; }
         #endregion
 
         #region 매핑 정보
@@ -283,21 +283,21 @@ namespace PelneZa.Core.Model.SD
         /// </summary>
         [NotMapped]
         [DisplayName("출하예정일")]
-        public string ShipDateString { get; }
+        public string ShipDateString { get; set; }
 
         /// <summary>
         /// 납기일
         /// </summary>
         [NotMapped]
         [DisplayName("납기일")]
-        public string DueDateString { get; }
+        public string DueDateString { get; set; }
 
         #endregion
 
         /// <summary>
         /// 계획 상세 리스트
         /// </summary>
-        public virtual IEnumerable<ShipmentPlanDetail> PlanItems { get;  }
+        public virtual IEnumerable<ShipmentPlanDetail> PlanItems { get; set;  }
 
         /// <summary>
         /// 품목코드
