@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using Npgsql;
+using Xunit;
+
+// The stock services keep static caches and shared repositories, so test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace PelneZa.Core.Tests
 {
