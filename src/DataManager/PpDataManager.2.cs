@@ -347,6 +347,7 @@ namespace PelneZa.Core.DataManager
             // shared command object.
             DbContext.Dac.CommandText = "PP.USP_ORDER_DTL_UPDATE_I";
             DbContext.Dac.Command.CommandType = System.Data.CommandType.StoredProcedure;
+            DbContext.Dac.ClearParameter();
             DbContext.Dac.AddParameter("@p1", (long)podId);
             DbContext.Dac.ExecuteNonQuery();
             DbContext.Dac.Command.CommandType = System.Data.CommandType.Text;
@@ -358,6 +359,7 @@ namespace PelneZa.Core.DataManager
 
             DbContext.Dac.CommandText = "dbo.USP_UPDATE_RAW_HISTORYCODE";
             DbContext.Dac.Command.CommandType = CommandType.StoredProcedure;
+            DbContext.Dac.ClearParameter();
             DbContext.Dac.AddParameter("@V_LOT_NO", lotno);
             DbContext.Dac.AddParameter("@V_HISTORY_CODE", historyCode);
 
