@@ -396,9 +396,8 @@ namespace PelneZa.Core.DataManager
                     DbContext.Dac.BeginTran();
 
 
-                // This fresh code tags the reversing stock movements; RemoveActCode on the master
-                // holds a separate code.
-                string act_code = Guid.NewGuid().ToString().ToUpper();
+                // The reversing stock movements are tagged with the master's RemoveActCode.
+                string act_code = actCode;
 
                 //환원 시킨다.
                 foreach (ProductResultDetail detail in details)
