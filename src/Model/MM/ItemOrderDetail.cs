@@ -14,5 +14,6 @@ namespace PelneZa.Core.Model.MM
     public class ItemOrderDetail : BaseEntity
     {
         [Key, DatabaseGenerated(DatabaseGeneratedOption.Identity), DisplayName("발주상세아이디")] public long IodID { get; set; }
+        [DisplayName("입고수량")] public decimal StockInQty { get; set; }
     }
 }
