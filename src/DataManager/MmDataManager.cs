@@ -172,7 +172,7 @@ namespace PelneZa.Core.DataManager
             {
                 item.DisplayLevel = level;
                 bomItems.Add(item);
-                GetItemMasterWithBomMaster(item.Item, level, bomItems);
+                GetItemMasterWithBomMasterReverse(item.ParentItem, level, bomItems);
             }
             return bomItems;
         }
