@@ -236,14 +236,14 @@ namespace PelneZa.Core.DataManager
             foreach (var item in lv1List)
             {
                 bomItems.Add(item);
-                GetItemMasterWithBomMaster2(item.Item, level, bomItems);
+                GetItemMasterWithBomMasterReverse2(item.ParentItem, level, bomItems);
             }
             return bomItems;
         }
 
         public IEnumerable<SimulBomMaster> Get_Lv1_BomMaster2(ItemMaster parentItem)
         {
-            return DbContext.Mm.SimulBomMaster.SetFilter(x => x.IsUse, FilterTypes.Equle, true).SetFilter(x => x.IsRemove, FilterTypes.Equle, false).GetOnlyItems();
+            return DbContext.Mm.SimulBomMaster.SetFilter(x => x.ParentItemID, FilterTypes.Equle, parentItem.ItemID).SetFilter(x => x.IsUse, FilterTypes.Equle, true).SetFilter(x => x.IsRemove, FilterTypes.Equle, false).GetOnlyItems();
         }
 
         public IEnumerable<SimulBomMaster> Get_Lv1_BomMasterReverse2(ItemMaster childItem)

@@ -37,6 +37,7 @@ namespace PelneZa.Core.Model.MM
         /// resolve.
         /// </summary>
         public long ItemID { get; }
+        public long ParentItemID { get; }
 
         #endregion
 
@@ -155,6 +156,9 @@ namespace PelneZa.Core.Model.MM
         /// </summary>
         [EntityJoin(Mapping = new string[] { "ItemID = ItemID" }, Mode = EntityJoinMode.Auto)]
         public virtual ItemMaster Item { get; set; }
+
+        [EntityJoin(Mapping = new string[] { "ParentItemID = ItemID" }, Mode = EntityJoinMode.Auto)]
+        public virtual ItemMaster ParentItem { get; }
 
         #endregion
 
