@@ -609,6 +609,7 @@ namespace PelneZa.Core.DataManager
                     new_stock_item.Attr01 = routeItem.CodeAttr01;
                     new_stock_item.Attr02 = routeItem.CodeValue;
                     item.LotNo = new_stock_item.LotNo;
+                    await DbContext.Mm.ItemStockInDetail.OnlyEntityUpdate(item);
                     //New그룹에 필요수량만큼 부족할때까지 Merge
                     foreach (var customers_stock in customers_stocks)
                     {
@@ -684,10 +685,6 @@ namespace PelneZa.Core.DataManager
                     // The merged lot is reversed first, under code C62, and only then are the
                     // source lots restored.
                     await DbContext.St.DataManager.StockInOutUpdate(remove_stock_item, "C62", item.Qty, act_code, master, item);
-                    if (item.Qty != remove_stock_item.Qty)
-                    {
-                        throw new Exception("취소 재고가 이미 사용되었거나 수량이 부족합니다. 작업이 취소되었습니다.");
-                    }
 
                     // These are the code 60 moves of the same action that fed this merged lot.
                     // Each is reversed with code C60 for the quantity it moved.
