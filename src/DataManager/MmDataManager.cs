@@ -1505,13 +1505,12 @@ namespace PelneZa.Core.DataManager
                 // the same transaction, so a shortage rolls back the whole save.
                 await DbContext.Mm.DataManager.CreateItemStockMasterFromStockOut(res, itemsSource, loginId);
 
-                // On failure here the transaction is left open, because this catch does not roll
-                // back.
                 if (isTest) DbContext.Dac.RollBack();
                 else DbContext.Dac.Commit();
             }
             catch (Exception)
             {
+                DbContext.Dac.RollBack();
                 throw;
             }
         }
