@@ -224,13 +224,12 @@ namespace PelneZa.Core.V2
         }
 
         /// <summary>
-        /// Always returns null.
+        /// Lists the item masters.
         /// </summary>
         public async Task<IEnumerable<ItemMaster>> GetItemMaster(SqlDac dac = null)
         {
-            await Task.Delay(0);
-
-            return null;
+            MesCoreDB.DB_MM_ItemMaster.Dac = dac;
+            return await MesCoreDB.DB_MM_ItemMaster.GetOnlyItemsAsync();
         }
 
 
