@@ -680,6 +680,7 @@ namespace PelneZa.Core.V2
                         ComCode = opts.ComCode,
                         DivCode = opts.DivCode,
                         ItemID = item.ItemID,
+                        TargetLotSmID = item.TargetLotSmID,
                         User = opts.User,
                         UpdateType = opts.UpdateType,
                         Qty = item.Qty,
