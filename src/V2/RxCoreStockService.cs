@@ -553,7 +553,7 @@ namespace PelneZa.Core.V2
 
                 // The query uses opts.ItemID, not the itemID parameter. Both receive the same
                 // value here.
-                cmd = string.Format(@"SELECT TOP {0} SMID, LOTNO, FifoIndex1, ITEMID, QTY, GOODQTY, BADQTY 
+                cmd = string.Format(@"SELECT TOP {0} SMID, LOTNO, FifoIndex1, ITEMID, QTY, GOODQTY, BADQTY, ITEMCODE, WHCODE, WHCODELOCATION, ATTR01, ATTR02, DEATTR01, DEATTR02, DEATTR03, COMCODE, DIVCODE, UPDATEDATE, UPDATEUSER 
                                 FROM [ST].[ItemStockMaster] 
                                 WHERE ITEMID = {1} 
                                 AND ISUSE = 1 
