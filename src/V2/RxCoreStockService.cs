@@ -442,8 +442,7 @@ namespace PelneZa.Core.V2
                 if (isBeginTrans == false) dac.BeginTran();
 
                 MesCoreDB.DB_ST_ItemStockMaster.Dac = dac;
-                // Draw-down rows written in this call share one ActCode. Whole lots use this
-                // value, while a partially drawn lot gets its own new ActCode.
+                // Draw-down rows written in this call share one ActCode.
                 var act_code = Guid.NewGuid().ToString().ToUpper();
 
                 ///품목 재고정보 검색
@@ -622,7 +621,7 @@ namespace PelneZa.Core.V2
                         var stockOpt = new CreateStockHistoryOptions
                         {
                             Stock = item,
-                            ActCode = Guid.NewGuid().ToString().ToUpper(),
+                            ActCode = act_code,
                             Qty = target_qty,
                             SbCode = opts.SbCode,
                             SbCodeType = opts.SbCodeType,
