@@ -716,9 +716,49 @@ namespace PelneZa.Core.V2
         }
 
 
+        /// <summary>
+        /// Reverses the stock movements posted under act_code: each history row is posted again on its
+        /// lot with the cancel code ("C" + SdCode) and its own quantity, under one new ActCode.
+        /// </summary>
         public async Task CancelStockItem(Wavegram.RxEntityFramework.DbDac.SqlDac dac = null, string act_code = null)
         {
-            await Task.Delay(0);
+            var isBeginTrans = dac.IsBeginTran();
+            try
+            {
+                if (isBeginTrans == false) dac.BeginTran();
+
+                MesCoreDB.DB_ST_ItemStockHistory.Dac = dac;
+                MesCoreDB.DB_ST_ItemStockMaster.Dac = dac;
+                var cancel_code = Guid.NewGuid().ToString().ToUpper();
+                var history_items = MesCoreDB.DB_ST_ItemStockHistory.SetFilter(x => x.ActCode, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, act_code).GetOnlyItems();
+                foreach (var history in history_items)
+                {
+                    var item = MesCoreDB.DB_ST_ItemStockMaster.SetFilter(x => x.SmID, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, history.SmID).GetOnlyItems().First();
+                    var stockOpt = new CreateStockHistoryOptions
+                    {
+                        Stock = item,
+                        ActCode = cancel_code,
+                        Qty = history.Qty,
+                        SbCode = "C" + history.SdCode,
+                        TargetLotSmID = item.SmID,
+                        RouteMasterCode = item.Attr01,
+                        RouteDetailCode = item.Attr02,
+                    };
+                    var history_result = await RxCoreService.StockService.CreateStockHistory(stockOpt, dac);
+
+                    item.Qty = history_result.HistoryItem.NewQty;
+                    item.GoodQty = item.IsGoodStock ? item.Qty : 0;
+                    item.BadQty = item.IsBadStock ? item.Qty : 0;
+                    await MesCoreDB.DB_ST_ItemStockMaster.OnlyEntityUpdate(item, dac);
+                }
+
+                if (isBeginTrans == false) dac.Commit();
+            }
+            catch (Exception)
+            {
+                if (isBeginTrans == false) dac.RollBack();
+                throw;
+            }
         }
     }
 }
