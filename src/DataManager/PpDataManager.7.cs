@@ -408,13 +408,11 @@ namespace PelneZa.Core.DataManager
                     }
                 }
 
-                // Commit and rollback run even when the caller owns the transaction, unlike in the
-                // cancel.
-                DbContext.Dac.Commit();
+                if (!isBeginTrans) DbContext.Dac.Commit();
             }
             catch (Exception ex)
             {
-                DbContext.Dac.RollBack();
+                if (!isBeginTrans) DbContext.Dac.RollBack();
                 throw ex;
             }
 
