@@ -352,9 +352,6 @@ namespace PelneZa.Core.DataManager
 
                 if(badItems is object && badItems.Count() > 0)
                 {
-                    // Defective lots restart numbering at 01 and so share PrdNo suffixes with good
-                    // boxes.
-                    dtlCount = 0;
                     foreach(var badItem in badItems)
                     {
                         var newStock = DbContext.St.DataManager.CreateStockItem(master);
