@@ -42,7 +42,6 @@ namespace PelneZa.Core.DataManager
                 var route_master_code = res_master.RouteOrderItem.RouteMasterCode;
                 foreach (var dtl in res_details)
                 {
-                    var frStock = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, dtl.FrLotNo).GetOnlyItems().FirstOrDefault();
                     var toStock = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, dtl.ToLotNo).GetOnlyItems().FirstOrDefault();
 
                     // Qty and weight are captured before any update so the source lot gets back
@@ -74,6 +73,8 @@ namespace PelneZa.Core.DataManager
                     }
 
                     await DbContext.St.DataManager.StockInOutUpdate(toStock, "C15", dtl.Qty, act_code, res_master, dtl);
+                    // Read after C15, so a line that moved its whole lot (FrLotNo == ToLotNo) sees what C15 left.
+                    var frStock = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, dtl.FrLotNo).GetOnlyItems().FirstOrDefault();
 
                     if(frStock != null)
                     {
