@@ -180,6 +180,7 @@ namespace PelneZa.Core.DataManager
                             var newStock = DbContext.St.DataManager.CreateStockItem(stock);
                             newStock.Qty = 0;
                             dtl.ToLotNo = newStock.LotNo;
+                            await DbContext.Pp.ProductRouteResultDetail.OnlyEntityUpdate(dtl);
 
                             // 기존재고에 출고이력 생성
                             await DbContext.St.DataManager.StockInOutUpdate(

@@ -183,6 +183,7 @@ namespace PelneZa.Core.DataManager
                             newStock1.Qty = 0;
                             // The detail must point at the new lot before the movements record it.
                             dtl.ToLotNo = newStock1.LotNo;
+                            await DbContext.Pp.ProductRouteResultDetail.OnlyEntityUpdate(dtl);
                             // 투입
                             // 전 로트 감량 처리
                             await DbContext.St.DataManager.StockInOutUpdate(stock, "25", dtl.ToGoodQty, act_code, resMaster, dtl, 

@@ -297,6 +297,7 @@ namespace PelneZa.Core.DataManager
                             var newStock = DbContext.St.DataManager.CreateStockItem(stock);
                             newStock.Qty = 0;
                             dtl.ToLotNo = newStock.LotNo;
+                            await DbContext.Pp.ProductRouteResultDetail.OnlyEntityUpdate(dtl);
                             await DbContext.St.DataManager.StockInOutUpdate(stock, "25", dtl.ToGoodQty,
                                 actCode: act_code, master: resMaster, detail: dtl
                                 , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
