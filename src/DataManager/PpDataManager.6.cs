@@ -376,8 +376,6 @@ namespace PelneZa.Core.DataManager
 
                             //차감할 재고 
                             decimal qty = newStockQty > dtl.StockItem.Qty ? dtl.StockItem.Qty : newStockQty;
-                            //차감 처리
-                            dtl.StockItem.Qty -= qty;
                             //임시 대체 재고 차감 (우리가 원하는 대체재고 수량에서 빠짐)
                             newStockQty -= qty;
 
@@ -413,7 +411,8 @@ namespace PelneZa.Core.DataManager
                                 toRouteDetailCode,
                                 newStock.LotNo
                                 );
-
+                            // Lowered after the movement (which reads the copy's quantity), so later boxes see what is left.
+                            dtl.StockItem.Qty -= qty;
 
                             //처리완료 
                             if (newStockQty==0)
@@ -483,9 +482,6 @@ namespace PelneZa.Core.DataManager
 
                                 //차감할 재고 
                                 decimal qty = newStockQty > dtl.StockItem.Qty ? dtl.StockItem.Qty : newStockQty;
-                                //차감 처리
-                                dtl.StockItem.Qty -= qty;
-
 
                                 // This loop has no early exit. Once the need reaches zero, qty
                                 // becomes 0 for the remaining lots, so rows with zero quantity are
