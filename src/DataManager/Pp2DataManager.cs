@@ -140,7 +140,7 @@ namespace PelneZa.Core.DataManager
                 foreach (var dtl in details)
                 {
                     dtl.IsRemove = true;
-                    dtl.IsUse = true;
+                    dtl.IsUse = false;
                     dtl.UpdateDate = DateTime.Now;
                     dtl.UpdateUser = user;
 
