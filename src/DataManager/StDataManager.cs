@@ -373,7 +373,7 @@ namespace PelneZa.Core.DataManager
                 {
                     item.FrDtID = d.SidID;
                     item.FrDtNo = d.SidNo;
-                    item.FrDtPg = "MM.ItemStockInMaster";
+                    item.FrDtPg = "MM.ItemStockInDetail";
                 }
             }
             else if (master != null && master.GetType() == typeof(ItemStockOutMaster))
@@ -384,13 +384,13 @@ namespace PelneZa.Core.DataManager
                 {
                     item.FrMsID = m.SotID;
                     item.FrMsNo = m.SotNo;
-                    item.FrMsPG = "MM.ItemStockInMaster";
+                    item.FrMsPG = "MM.ItemStockOutMaster";
                 }
                 if (d != null)
                 {
                     item.FrDtID = d.SodID;
                     item.FrDtNo = d.SodNo;
-                    item.FrDtPg = "MM.ItemStockInMaster";
+                    item.FrDtPg = "MM.ItemStockOutDetail";
                 }
             }
             else if (master != null && master.GetType() == typeof(Model.SD.ShipmentOrderResultMaster))
