@@ -442,8 +442,7 @@ namespace PelneZa.Core.V2
                 if (isBeginTrans == false) dac.BeginTran();
 
                 MesCoreDB.DB_ST_ItemStockMaster.Dac = dac;
-                // Draw-down rows written in this call share one ActCode. Whole lots use this
-                // value, while a partially drawn lot gets its own new ActCode.
+                // Draw-down rows written in this call share one ActCode.
                 var act_code = Guid.NewGuid().ToString().ToUpper();
 
                 ///품목 재고정보 검색
@@ -553,7 +552,7 @@ namespace PelneZa.Core.V2
 
                 // The query uses opts.ItemID, not the itemID parameter. Both receive the same
                 // value here.
-                cmd = string.Format(@"SELECT TOP {0} SMID, LOTNO, FifoIndex1, ITEMID, QTY, GOODQTY, BADQTY 
+                cmd = string.Format(@"SELECT TOP {0} SMID, LOTNO, FifoIndex1, ITEMID, QTY, GOODQTY, BADQTY, ITEMCODE, WHCODE, WHCODELOCATION, ATTR01, ATTR02, DEATTR01, DEATTR02, DEATTR03, COMCODE, DIVCODE, UPDATEDATE, UPDATEUSER 
                                 FROM [ST].[ItemStockMaster] 
                                 WHERE ITEMID = {1} 
                                 AND ISUSE = 1 
@@ -622,7 +621,7 @@ namespace PelneZa.Core.V2
                         var stockOpt = new CreateStockHistoryOptions
                         {
                             Stock = item,
-                            ActCode = Guid.NewGuid().ToString().ToUpper(),
+                            ActCode = act_code,
                             Qty = target_qty,
                             SbCode = opts.SbCode,
                             SbCodeType = opts.SbCodeType,
@@ -680,6 +679,7 @@ namespace PelneZa.Core.V2
                         ComCode = opts.ComCode,
                         DivCode = opts.DivCode,
                         ItemID = item.ItemID,
+                        TargetLotSmID = item.TargetLotSmID,
                         User = opts.User,
                         UpdateType = opts.UpdateType,
                         Qty = item.Qty,
@@ -716,9 +716,49 @@ namespace PelneZa.Core.V2
         }
 
 
+        /// <summary>
+        /// Reverses the stock movements posted under act_code: each history row is posted again on its
+        /// lot with the cancel code ("C" + SdCode) and its own quantity, under one new ActCode.
+        /// </summary>
         public async Task CancelStockItem(Wavegram.RxEntityFramework.DbDac.SqlDac dac = null, string act_code = null)
         {
-            await Task.Delay(0);
+            var isBeginTrans = dac.IsBeginTran();
+            try
+            {
+                if (isBeginTrans == false) dac.BeginTran();
+
+                MesCoreDB.DB_ST_ItemStockHistory.Dac = dac;
+                MesCoreDB.DB_ST_ItemStockMaster.Dac = dac;
+                var cancel_code = Guid.NewGuid().ToString().ToUpper();
+                var history_items = MesCoreDB.DB_ST_ItemStockHistory.SetFilter(x => x.ActCode, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, act_code).GetOnlyItems();
+                foreach (var history in history_items)
+                {
+                    var item = MesCoreDB.DB_ST_ItemStockMaster.SetFilter(x => x.SmID, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, history.SmID).GetOnlyItems().First();
+                    var stockOpt = new CreateStockHistoryOptions
+                    {
+                        Stock = item,
+                        ActCode = cancel_code,
+                        Qty = history.Qty,
+                        SbCode = "C" + history.SdCode,
+                        TargetLotSmID = item.SmID,
+                        RouteMasterCode = item.Attr01,
+                        RouteDetailCode = item.Attr02,
+                    };
+                    var history_result = await RxCoreService.StockService.CreateStockHistory(stockOpt, dac);
+
+                    item.Qty = history_result.HistoryItem.NewQty;
+                    item.GoodQty = item.IsGoodStock ? item.Qty : 0;
+                    item.BadQty = item.IsBadStock ? item.Qty : 0;
+                    await MesCoreDB.DB_ST_ItemStockMaster.OnlyEntityUpdate(item, dac);
+                }
+
+                if (isBeginTrans == false) dac.Commit();
+            }
+            catch (Exception)
+            {
+                if (isBeginTrans == false) dac.RollBack();
+                throw;
+            }
         }
     }
 }
