@@ -240,6 +240,7 @@ namespace PelneZa.Core.Tests
         public void CreateProductResult_Case2_BooksGoodAndBadBoxesAndConsumesPickedAndFlushedMaterials()
         {
             var c = new DbContext(db.ConnectionString);
+            TestData.Code(c, "IF001", "PP", set: x => x.CodeAttr02 = "PP.USP_IF_PRODUCTRESULT");
             var b = MakeBench(c, "C");
             var res = NewResult(c, b);
 
@@ -291,6 +292,7 @@ namespace PelneZa.Core.Tests
         public void CancelProductResult_ReversesTheLotAndTheMaterialsUnderTheRemoveActCode()
         {
             var c = new DbContext(db.ConnectionString);
+            TestData.Code(c, "IF001", "PP", set: x => x.CodeAttr02 = "PP.USP_IF_PRODUCTRESULT");
             var b = MakeBench(c, "X");
             var res = NewResult(c, b);
             var pm = c.Pp.DataManager.CreateProductResult_Case2(res, res.DetailItems, 3m, 0m, 0m, null, false, false, "worker").Result.Single();
