@@ -100,7 +100,14 @@ namespace PelneZa.Core.DataManager
         {
             string generatedCode = string.Empty;
 
-
+            // The plan number comes from the generator that CreateShipmentPlanSave draws it from.
+            var sdConfig = this.DbContext.Bs.V_CFG_SD_00.GetOnlyItems().FirstOrDefault();
+            if (sdConfig != null)
+            {
+                this.DbContext.Dac.CommandText = string.Format("EXEC {0}", sdConfig.GeneratorSdDocNo);
+                this.DbContext.Dac.Command.CommandType = CommandType.Text;
+                generatedCode = (string)this.DbContext.Dac.ExecuteScalar();
+            }
 
             return generatedCode;
         }
@@ -191,91 +198,100 @@ namespace PelneZa.Core.DataManager
         {
             // The transaction opens before numbering, so the document number procedure and every
             // save share it.
-            this.DbContext.Dac.BeginTran();
-
-            bool isNewMode = false;
-
-            var sdConfig = this.DbContext.Bs.V_CFG_SD_00.GetOnlyItems().FirstOrDefault();
-
-
-            if (master.__IsNew)
+            try
             {
-                isNewMode = true;
-                master.CreateUser = loginId;
-                master.CreateDate = DateTime.Now;
-                // A new plan starts at version 1, and every later save raises the version by one.
-                master.SmpVer = 1;
+                this.DbContext.Dac.BeginTran();
 
-                if (sdConfig != null)
+                bool isNewMode = false;
+
+                var sdConfig = this.DbContext.Bs.V_CFG_SD_00.GetOnlyItems().FirstOrDefault();
+
+
+                if (master.__IsNew)
                 {
-                    string proc = sdConfig.GeneratorSdDocNo;
-                    // The procedure name comes from configuration and runs as a text command. Its
-                    // scalar result becomes the plan number, and this happens only when a
-                    // configuration row exists.
-                    this.DbContext.Dac.CommandText = string.Format("EXEC {0}", proc);
-                    DbContext.Dac.Command.CommandType = CommandType.Text;
-                    master.SmpNo = (string)DbContext.Dac.ExecuteScalar();
-                }
-            }
-            else
-            {
-                master.SmpVer += 1;
-            }
+                    isNewMode = true;
+                    master.CreateUser = loginId;
+                    master.CreateDate = DateTime.Now;
+                    // A new plan starts at version 1, and every later save raises the version by one.
+                    master.SmpVer = 1;
 
-            // A plan in use is never flagged as removed.
-            if (master.IsUse == true)
-            {
-                master.IsRemove = false;
-            }
-
-
-            // The status is reset from configuration CodeAttr08 on every save, not only on
-            // creation.
-            master.SmpStatus = sdConfig.CodeAttr08;
-            master.UpdateUser = loginId;
-            master.UpdateDate = DateTime.Now;
-
-            var res = await this.DbContext.Sd.ShipmentPlanMaster.OnlyEntityInsertOrUpdate(master);
-
-            // LoginID에 맞게 각 아이템별 정보를 변경해준다
-            foreach (var dtlItem in itemsSource.ToList<ShipmentPlanDetail>())
-            {
-                // 신규 Master일 경우 Control에서 넘어온 정보는 공백
-                // 해당 내역을 Id정보가 잡힌 Master에 갱신해준다.
-                if (isNewMode)
-                {
-                    // A new master gets its ID only after it is inserted, so its ID, company,
-                    // division and customer are copied onto each detail here.
-                    dtlItem.SmpID = res.SmpID;
-                    dtlItem.CreateUser = master.CreateUser;
-                    dtlItem.CreateDate = master.CreateDate;
-                    dtlItem.ComCode = master.ComCode;
-                    dtlItem.DivCode = master.DivCode;
-                    dtlItem.CustCode = master.CustCode;
-                    dtlItem.SpdVer = 1;
+                    if (sdConfig != null)
+                    {
+                        string proc = sdConfig.GeneratorSdDocNo;
+                        // The procedure name comes from configuration and runs as a text command. Its
+                        // scalar result becomes the plan number, and this happens only when a
+                        // configuration row exists.
+                        this.DbContext.Dac.CommandText = string.Format("EXEC {0}", proc);
+                        DbContext.Dac.Command.CommandType = CommandType.Text;
+                        master.SmpNo = (string)DbContext.Dac.ExecuteScalar();
+                    }
                 }
                 else
                 {
-                    dtlItem.SpdVer += 1;
+                    master.SmpVer += 1;
                 }
 
-                dtlItem.ShipDate = master.ShipDate;
-                // The item key and code always come from the nested Item selected in the control.
-                dtlItem.ItemID = dtlItem.Item.ItemID;
-                dtlItem.ItemCode = dtlItem.Item.ItemCode;
-                dtlItem.UpdateUser = master.UpdateUser;
-                dtlItem.UpdateDate = master.UpdateDate;
+                // A plan in use is never flagged as removed.
+                if (master.IsUse == true)
+                {
+                    master.IsRemove = false;
+                }
 
-                var res2 = await this.DbContext.Sd.ShipmentPlanDetail.OnlyEntityInsertOrUpdate(dtlItem);
 
-                // The plan line's order totals are recalculated after each detail is saved.
-                this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
+                // The status is reset from configuration CodeAttr08 on every save, not only on
+                // creation.
+                master.SmpStatus = sdConfig.CodeAttr08;
+                master.UpdateUser = loginId;
+                master.UpdateDate = DateTime.Now;
+
+                var res = await this.DbContext.Sd.ShipmentPlanMaster.OnlyEntityInsertOrUpdate(master);
+
+                // LoginID에 맞게 각 아이템별 정보를 변경해준다
+                foreach (var dtlItem in itemsSource.ToList<ShipmentPlanDetail>())
+                {
+                    // 신규 Master일 경우 Control에서 넘어온 정보는 공백
+                    // 해당 내역을 Id정보가 잡힌 Master에 갱신해준다.
+                    if (isNewMode)
+                    {
+                        // A new master gets its ID only after it is inserted, so its ID, company,
+                        // division and customer are copied onto each detail here.
+                        dtlItem.SmpID = res.SmpID;
+                        dtlItem.CreateUser = master.CreateUser;
+                        dtlItem.CreateDate = master.CreateDate;
+                        dtlItem.ComCode = master.ComCode;
+                        dtlItem.DivCode = master.DivCode;
+                        dtlItem.CustCode = master.CustCode;
+                        dtlItem.SpdVer = 1;
+                    }
+                    else
+                    {
+                        dtlItem.SpdVer += 1;
+                    }
+
+                    dtlItem.ShipDate = master.ShipDate;
+                    // The item key and code always come from the nested Item selected in the control.
+                    dtlItem.ItemID = dtlItem.Item.ItemID;
+                    dtlItem.ItemCode = dtlItem.Item.ItemCode;
+                    dtlItem.UpdateUser = master.UpdateUser;
+                    dtlItem.UpdateDate = master.UpdateDate;
+
+                    var res2 = await this.DbContext.Sd.ShipmentPlanDetail.OnlyEntityInsertOrUpdate(dtlItem);
+
+                    // The plan line's order totals are recalculated after each detail is saved.
+                    this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
+                }
+
+                // With isTest set, the whole save is rolled back, so it can be run without any lasting
+                // effect.
+                if (isTest) this.DbContext.Dac.RollBack();
+                else this.DbContext.Dac.Commit();
             }
-
-            // With isTest set, the whole save is rolled back, so it can be run without any lasting
-            // effect.
-            if (isTest) this.DbContext.Dac.RollBack();
-            else this.DbContext.Dac.Commit();
+            catch (Exception)
+            {
+                // A failed save rolls back the header and lines written so far.
+                this.DbContext.Dac.RollBack();
+                throw;
+            }
         }
 
         public async Task CreateShipmentPlanSaveII(ShipmentPlanMaster masterItem, EntityRepository<ShipmentPlanDetail> itemsSource, string loginId, bool isTest = false)
@@ -414,6 +430,7 @@ namespace PelneZa.Core.DataManager
             }
             catch (Exception)
             {
+                this.DbContext.Dac.RollBack();
                 throw;
             }
         }
