@@ -718,7 +718,7 @@ namespace PelneZa.Core.DataManager
                         detail.SrdNo = resultMasterItem.SrmNo;
                         detail.SrmID = resultMasterItem.SrmID;
                         detail.SomID = somId;
-                        detail.SodID = sodId;
+                        detail.SodID = orderDetail.SodID;
                         detail.CreateUser = resultMasterItem.CreateUser;
                         detail.CreateDate = resultMasterItem.CreateDate;
                     }
