@@ -1,0 +1,16 @@
+-- Sales and shipping (SdDataManager): the interface procedure that group code IF003 names.
+
+-- Shipment result lines pushed to the outside system: AutoCreateShipmentOrderResult hands on each result
+-- line whose order line carries SodAttr01, and the outside system reads them from here.
+CREATE TABLE sd.shipmentresultinterface (
+    srdid bigint NOT NULL,
+    createdate timestamp NOT NULL DEFAULT localtimestamp
+);
+
+CREATE FUNCTION sd.usp_if_shipment_result(p1 bigint) RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    INSERT INTO sd.shipmentresultinterface (srdid) VALUES (p1);
+END $$;
+
+INSERT INTO bs.groupcodeitem (groupcode, codevalue, codename, codeattr01, comcode, divcode, isuse, isremove) VALUES
+    ('IF003', 'IF003', 'Shipment result interface', 'SD.USP_IF_SHIPMENT_RESULT', '1000', '10', 1, 0);
