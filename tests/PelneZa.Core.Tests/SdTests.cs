@@ -208,6 +208,77 @@ namespace PelneZa.Core.Tests
             Assert.Equal(5m, full.ResultDetails.Single().Qty);
         }
 
+        static EntityRepository<ShipmentOrderResultDetail> ResultLines(params (ItemStockMaster Lot, decimal Qty, long SodID)[] lines)
+        {
+            var source = new EntityRepository<ShipmentOrderResultDetail>();
+            foreach (var (lot, qty, sodId) in lines)
+            {
+                var line = source.NewItem();
+                line.StockItem = lot;
+                line.LotNo = lot.LotNo;
+                line.ItemID = lot.ItemID;
+                line.ItemCode = lot.ItemCode;
+                line.Qty = qty;
+                line.SodID = sodId;
+                source.Add(line);
+            }
+            return source;
+        }
+
+        static decimal LotQty(DbContext context, ItemStockMaster lot)
+        {
+            return context.St.ItemStockMaster.SetFilter(x => x.SmID, FilterTypes.Equle, lot.SmID).GetOnlyItems().Single().Qty;
+        }
+
+        [Fact]
+        public void AutoCreateShipmentOrderResult_ShipsTheLotsAgainstTheOrderAndRefusesToShipOverIt()
+        {
+            var context = Open();
+            var item = TestData.Item(context, Code());
+            var lots = new[] { 10m, 5m, 1m }.Select(q => TestData.Lot(context, item, "W01", q)).ToArray();
+            var order = NewOrder(context);
+            var result = context.Sd.ShipmentOrderResultMaster.NewItem();
+
+            context.Sd.DataManager.AutoCreateShipmentOrderResult(order, result, ResultLines((lots[0], 10, 0))).Wait();
+
+            Assert.StartsWith("SOM", order.SomNo);
+            Assert.StartsWith("SRM", result.SrmNo);
+            Assert.Equal(("30", "30", order.SomID), (order.SomStatus, result.SrmStatus, result.SomID));
+            var orderLine = context.Sd.ShipmentOrderDetail.SetFilter(x => x.SomID, FilterTypes.Equle, order.SomID).GetOnlyItems().Single();
+            Assert.Equal((10m, 10m, 0m), (orderLine.OrderQty, orderLine.OrderProcQty, orderLine.OrderProcWaitLeftQty));
+            var line = context.Sd.ShipmentOrderResultDetail.SetFilter(x => x.SrmID, FilterTypes.Equle, result.SrmID).GetOnlyItems().Single();
+            Assert.Equal((result.SrmNo, orderLine.SodID, 10m, true), (line.SrdNo, line.SodID, line.RlsQty, line.IsSalesCompleted));
+            Assert.Equal(0m, LotQty(context, lots[0]));
+
+            // The order is raised to 15 and marked for the interface; a second lot ships against the same line.
+            orderLine.OrderQty = 15;
+            orderLine.SodAttr01 = "Y";
+            context.Sd.ShipmentOrderDetail.OnlyEntityUpdate(orderLine).Wait();
+            var stored = context.Sd.ShipmentOrderMaster.SetFilter(x => x.SomID, FilterTypes.Equle, order.SomID).GetOnlyItems().Single();
+            context.Sd.DataManager.AutoCreateShipmentOrderResult(stored, null, ResultLines((lots[1], 5, orderLine.SodID))).Wait();
+
+            var lines = context.Sd.ShipmentOrderResultDetail.SetFilter(x => x.SrmID, FilterTypes.Equle, result.SrmID).GetOnlyItems().ToList();
+            Assert.Equal(new[] { orderLine.SodID, orderLine.SodID }, lines.Select(x => x.SodID));
+            Assert.Equal((15m, 0m), (context.Sd.ShipmentOrderDetail.SetFilter(x => x.SodID, FilterTypes.Equle, orderLine.SodID).GetOnlyItems().Single().OrderProcQty, LotQty(context, lots[1])));
+            context.Dac.CommandText = "SELECT count(*) FROM sd.shipmentresultinterface WHERE srdid = " + lines[1].SrdID;
+            Assert.Equal(1L, context.Dac.ExecuteScalar());
+
+            // One more piece would ship over the order: refused, and nothing of the call stays.
+            stored = context.Sd.ShipmentOrderMaster.SetFilter(x => x.SomID, FilterTypes.Equle, order.SomID).GetOnlyItems().Single();
+            var error = Assert.ThrowsAny<Exception>(() => context.Sd.DataManager.AutoCreateShipmentOrderResult(stored, null, ResultLines((lots[2], 1, orderLine.SodID))).Wait());
+            Assert.Contains("MM0030", error.InnerException.Message);
+            Assert.Equal((1m, 2), (LotQty(context, lots[2]), context.Sd.ShipmentOrderResultDetail.SetFilter(x => x.SrmID, FilterTypes.Equle, result.SrmID).GetOnlyItems().Count()));
+
+            // Removing a shipped line cancels its shipment (C100) and recounts the order line.
+            var shipped = lines[1];
+            shipped.__IsRemove = true;
+            stored = context.Sd.ShipmentOrderMaster.SetFilter(x => x.SomID, FilterTypes.Equle, order.SomID).GetOnlyItems().Single();
+            var removal = new EntityRepository<ShipmentOrderResultDetail> { shipped };
+            context.Sd.DataManager.AutoCreateShipmentOrderResult(stored, null, removal).Wait();
+            Assert.Equal((5m, 10m), (LotQty(context, lots[1]), context.Sd.ShipmentOrderDetail.SetFilter(x => x.SodID, FilterTypes.Equle, orderLine.SodID).GetOnlyItems().Single().OrderProcQty));
+            Assert.Single(context.Sd.ShipmentOrderResultDetail.SetFilter(x => x.SrmID, FilterTypes.Equle, result.SrmID).SetFilter(x => x.IsUse, FilterTypes.Equle, true).GetOnlyItems());
+        }
+
         [Fact]
         public void GeneratorShipmentNo_DrawsThePlanNumber()
         {
