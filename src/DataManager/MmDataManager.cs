@@ -172,7 +172,7 @@ namespace PelneZa.Core.DataManager
             {
                 item.DisplayLevel = level;
                 bomItems.Add(item);
-                GetItemMasterWithBomMaster(item.Item, level, bomItems);
+                GetItemMasterWithBomMasterReverse(item.ParentItem, level, bomItems);
             }
             return bomItems;
         }
@@ -236,14 +236,14 @@ namespace PelneZa.Core.DataManager
             foreach (var item in lv1List)
             {
                 bomItems.Add(item);
-                GetItemMasterWithBomMaster2(item.Item, level, bomItems);
+                GetItemMasterWithBomMasterReverse2(item.ParentItem, level, bomItems);
             }
             return bomItems;
         }
 
         public IEnumerable<SimulBomMaster> Get_Lv1_BomMaster2(ItemMaster parentItem)
         {
-            return DbContext.Mm.SimulBomMaster.SetFilter(x => x.IsUse, FilterTypes.Equle, true).SetFilter(x => x.IsRemove, FilterTypes.Equle, false).GetOnlyItems();
+            return DbContext.Mm.SimulBomMaster.SetFilter(x => x.ParentItemID, FilterTypes.Equle, parentItem.ItemID).SetFilter(x => x.IsUse, FilterTypes.Equle, true).SetFilter(x => x.IsRemove, FilterTypes.Equle, false).GetOnlyItems();
         }
 
         public IEnumerable<SimulBomMaster> Get_Lv1_BomMasterReverse2(ItemMaster childItem)
@@ -609,6 +609,7 @@ namespace PelneZa.Core.DataManager
                     new_stock_item.Attr01 = routeItem.CodeAttr01;
                     new_stock_item.Attr02 = routeItem.CodeValue;
                     item.LotNo = new_stock_item.LotNo;
+                    await DbContext.Mm.ItemStockInDetail.OnlyEntityUpdate(item);
                     //New그룹에 필요수량만큼 부족할때까지 Merge
                     foreach (var customers_stock in customers_stocks)
                     {
@@ -684,10 +685,6 @@ namespace PelneZa.Core.DataManager
                     // The merged lot is reversed first, under code C62, and only then are the
                     // source lots restored.
                     await DbContext.St.DataManager.StockInOutUpdate(remove_stock_item, "C62", item.Qty, act_code, master, item);
-                    if (item.Qty != remove_stock_item.Qty)
-                    {
-                        throw new Exception("취소 재고가 이미 사용되었거나 수량이 부족합니다. 작업이 취소되었습니다.");
-                    }
 
                     // These are the code 60 moves of the same action that fed this merged lot.
                     // Each is reversed with code C60 for the quantity it moved.
@@ -1508,13 +1505,12 @@ namespace PelneZa.Core.DataManager
                 // the same transaction, so a shortage rolls back the whole save.
                 await DbContext.Mm.DataManager.CreateItemStockMasterFromStockOut(res, itemsSource, loginId);
 
-                // On failure here the transaction is left open, because this catch does not roll
-                // back.
                 if (isTest) DbContext.Dac.RollBack();
                 else DbContext.Dac.Commit();
             }
             catch (Exception)
             {
+                DbContext.Dac.RollBack();
                 throw;
             }
         }

@@ -42,7 +42,6 @@ namespace PelneZa.Core.DataManager
                 var route_master_code = res_master.RouteOrderItem.RouteMasterCode;
                 foreach (var dtl in res_details)
                 {
-                    var frStock = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, dtl.FrLotNo).GetOnlyItems().FirstOrDefault();
                     var toStock = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, dtl.ToLotNo).GetOnlyItems().FirstOrDefault();
 
                     // Qty and weight are captured before any update so the source lot gets back
@@ -74,6 +73,8 @@ namespace PelneZa.Core.DataManager
                     }
 
                     await DbContext.St.DataManager.StockInOutUpdate(toStock, "C15", dtl.Qty, act_code, res_master, dtl);
+                    // Read after C15, so a line that moved its whole lot (FrLotNo == ToLotNo) sees what C15 left.
+                    var frStock = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, dtl.FrLotNo).GetOnlyItems().FirstOrDefault();
 
                     if(frStock != null)
                     {
@@ -352,9 +353,6 @@ namespace PelneZa.Core.DataManager
 
                 if(badItems is object && badItems.Count() > 0)
                 {
-                    // Defective lots restart numbering at 01 and so share PrdNo suffixes with good
-                    // boxes.
-                    dtlCount = 0;
                     foreach(var badItem in badItems)
                     {
                         var newStock = DbContext.St.DataManager.CreateStockItem(master);
@@ -408,13 +406,11 @@ namespace PelneZa.Core.DataManager
                     }
                 }
 
-                // Commit and rollback run even when the caller owns the transaction, unlike in the
-                // cancel.
-                DbContext.Dac.Commit();
+                if (!isBeginTrans) DbContext.Dac.Commit();
             }
             catch (Exception ex)
             {
-                DbContext.Dac.RollBack();
+                if (!isBeginTrans) DbContext.Dac.RollBack();
                 throw ex;
             }
 
