@@ -241,8 +241,35 @@ namespace Wavegram.RxEntityFramework
                     }
                 }
             }
+            foreach (var (property, attr) in meta.Joins)
+                if ((attr.Mode == EntityJoinMode.Auto || attr.IsAlwaysJoin) && attr.Mapping?.Length > 0 && property.PropertyType.IsGenericType)
+                    FillCollection(items, property, attr.Mapping.Select(m => m.Split('=').Select(x => x.Trim()).ToArray()).ToArray());
             OnDBQueryExceuted?.Invoke(this, new QueryExecutedEventArgs<T> { Items = items });
             return items;
+        }
+
+        /// <summary>A collection navigation (List/IEnumerable of an entity): each row gets the target rows whose columns equal its own.</summary>
+        void FillCollection(List<T> items, PropertyInfo property, string[][] mapping)
+        {
+            var element = property.PropertyType.GetGenericArguments()[0];
+            if (EntityMeta.Of(element).Table == null) return;
+            var repository = Activator.CreateInstance(typeof(EntityRepository<>).MakeGenericType(element));
+            var queryBy = repository.GetType().GetMethod(nameof(QueryBy), BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (var item in items)
+            {
+                var values = mapping.Select(m => Meta.Find(m[0]).GetValue(item)).ToArray();
+                var children = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element), queryBy.Invoke(repository, new object[] { Dac, mapping.Select(m => m[1]).ToArray(), values }));
+                EntityMeta.SetValue(item, property, children);
+            }
+        }
+
+        IEnumerable<T> QueryBy(SqlDac dac, string[] columns, object[] values)
+        {
+            Dac = dac;
+            var x = Expression.Parameter(typeof(T), "x");
+            for (int i = 0; i < columns.Length; i++)
+                filters.Add(new Filter { Member = Expression.Lambda(Expression.Property(x, Meta.Find(columns[i])), x), Type = FilterTypes.Equle, Value = values[i] });
+            return Query(null);
         }
 
         static void AddAutoJoins(EntityMeta meta, Join parent, List<Join> joins, ref int aliasCount, int depth)

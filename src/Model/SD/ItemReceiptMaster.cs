@@ -48,9 +48,9 @@ namespace PelneZa.Core.Model.SD
         public virtual ItemMaster Item { get; set; }
 
         /// <summary>
-        /// 입고상세 목록 (not read with the header; the caller fills it). Starts empty, never null.
+        /// 입고상세 목록, read with the header by IrmID. Starts empty, never null.
         /// </summary>
-        [EntityJoin(Mode = EntityJoinMode.Manual, Mapping = new string[] { "IrmID = IrmID" })]
+        [EntityJoin(Mode = EntityJoinMode.Auto, Mapping = new string[] { "IrmID = IrmID" })]
         public virtual List<ItemReceiptDetail> DetailItems { get; set; } = new List<ItemReceiptDetail>();
         #endregion
 
