@@ -56,6 +56,7 @@ namespace PelneZa.Core.DataManager {
                     .SetFilter(x => x.CodeAttr12, FilterTypes.Equle, "true")
                     .SetFilter(x => x.IsUse, FilterTypes.Equle, true)
                     .SetFilter(x => x.IsRemove, FilterTypes.Equle, false)
+                    .SetOrderby(x => x.CodeAttr02)
                     .GetDbSource();
 
                 // The first three active route steps (M0081 codes flagged CodeAttr12 = "true") for
@@ -469,6 +470,7 @@ namespace PelneZa.Core.DataManager {
                     .SetFilter(x => x.CodeAttr12, FilterTypes.Equle, "true")
                     .SetFilter(x => x.IsUse, FilterTypes.Equle, true)
                     .SetFilter(x => x.IsRemove, FilterTypes.Equle, false)
+                    .SetOrderby(x => x.CodeAttr02)
                     .GetDbSource();
 
                 var idx = 0;
