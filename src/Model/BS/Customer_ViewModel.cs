@@ -11,5 +11,9 @@ namespace PelneZa.Core.Model.BS
     /// </summary>
     public class Customer_ViewModel : BaseEntity
     {
+        [DisplayName("거래처")] public string CustCode { get; set; }
+        [DisplayName("거래처명")] public string CustCodeName { get; set; }
+        [DisplayName("품목코드")] public string ItemCode { get; set; }
+        [DisplayName("미판매손실단가")] public decimal? NonDepositPrice { get; set; }
     }
 }

@@ -10,5 +10,9 @@ namespace PelneZa.Core.Model.ST
     /// </summary>
     public class GoldStockViewModel : BaseEntity
     {
+        [DisplayName("품목아이디")] public long ItemID { get; set; }
+        [DisplayName("품목코드")] public string ItemCode { get; set; }
+        [DisplayName("품목명")] public string ItemName { get; set; }
+        [DisplayName("수량")] public decimal Qty { get; set; }
     }
 }
