@@ -36,7 +36,7 @@ namespace PelneZa.Core.Tests
                 Ctx = new DbContext(connectionString);
                 Item = TestData.Item(Ctx, Route, i => { i.ItemAttr02 = Route; i.ItemAttr03 = Route + "-10"; i.WhCode = "WH-IN"; });
                 foreach (var (no, name) in new[] { ("30", "Polish"), ("10", "Cast"), ("40", "Pack"), ("20", "Trim") })
-                    TestData.Code(Ctx, "M0081", Route + "-" + no, name, c => { c.CodeAttr01 = Route; c.CodeAttr02 = no; c.CodeAttr08 = Route + "-" + no; c.CodeAttr12 = "true"; });
+                    TestData.Code(Ctx, "M0081", Route + "-" + no, name, c => { c.CodeAttr01 = Route; c.CodeAttr02 = no; c.CodeAttr07 = "WH-IN"; c.CodeAttr08 = Route + "-" + no; c.CodeAttr12 = "true"; });
             }
 
             public GroupCodeItem Step(string no) => Ctx.Bs.GroupCodeItem.SetFilter(x => x.GroupCode, FilterTypes.Equle, "M0081").SetFilter(x => x.CodeValue, FilterTypes.Equle, Route + "-" + no).GetOnlyItems().Single();
@@ -178,6 +178,40 @@ namespace PelneZa.Core.Tests
             Assert.Equal(1m, lab.Receipt(two.IrmID).ReceiptQty);
             Assert.Equal((true, false), (lab.Details(two.IrmID)[1].IsRemove, lab.Details(two.IrmID)[1].IsUse));
             Assert.Equal((0m, 2m), (lab.Lot(line.LotNo).Qty, lab.Lot(lab.Details(two.IrmID)[0].LotNo).Qty));
+        }
+
+        [Fact]
+        public void CreateProductReceiptResult_PostsTheStepUsesTheCustomersGoldAndMovesTheReceiptOn()
+        {
+            var lab = NewLab();
+            var receipt = lab.Register(1, "11");
+            var detail = lab.Details(receipt.IrmID).Single();
+            var gold = TestData.Item(lab.Ctx, "AU" + lab.Route, i => { i.ItemType = "GOLD"; i.WhCode = "WH-GOLD"; });
+            var goldLot = TestData.Lot(lab.Ctx, gold, "WH-GOLD", 10);
+            goldLot.FrCustCode = "C001";
+            lab.Ctx.St.ItemStockMaster.OnlyEntityUpdate(goldLot).Wait();
+            var lot = lab.Lot(detail.LotNo);
+            lot.DeAttr04 = 1.5m; lot.GoldType = gold.ItemCode; lot.Qty_DeAttr02 = 0.3m;
+            var step = lab.Steps(receipt.PromID)[0];
+
+            Assert.True(lab.Ctx.Sd.BgDataManager.CreateProductReceiptResult(step, new List<ItemStockMaster> { lot }, true, "C001", receipt).Result);
+
+            var result = lab.Ctx.Pp.ProductRouteResultMaster.SetFilter(x => x.ProdID, FilterTypes.Equle, step.ProdID).GetOnlyItems().Single();
+            Assert.Equal((1m, 0m), (result.GoodQty, lab.Steps(receipt.PromID)[0].ProdOrderLeftQty));
+            Assert.Equal(8.5m, lab.Lot(goldLot.LotNo).Qty);
+            var tag = lab.Ctx.St.ItemStockMasterTags.SetFilter(x => x.SmID, FilterTypes.Equle, lot.SmID).SetFilter(x => x.Tag, FilterTypes.Equle, "GOLD").GetOnlyItems().Single();
+            Assert.Equal($"{lab.Route}-10;{gold.ItemCode};{step.UseGold};{step.ConsumeGold};0.3", tag.TagValue);
+            var stored = lab.Receipt(receipt.IrmID);
+            Assert.Equal(("Trim", "Polish", "Pack", 0m), (stored.IrmAttr02, stored.IrmAttr03, stored.IrmAttr04, stored.CompleteQty));
+
+            // A step with no lot at it posts nothing; the last step completes the receipt.
+            Assert.False(lab.Ctx.Sd.BgDataManager.CreateProductReceiptResult(lab.Steps(receipt.PromID)[3], new List<ItemStockMaster>(), false, "C001", stored).Result);
+            lot = lab.Lot(detail.LotNo);
+            lot.Attr02 = lab.Route + "-40";
+            lab.Ctx.St.ItemStockMaster.OnlyEntityUpdate(lot).Wait();
+            Assert.True(lab.Ctx.Sd.BgDataManager.CreateProductReceiptResult(lab.Steps(receipt.PromID)[3], new List<ItemStockMaster>(), false, "C001", stored).Result);
+            stored = lab.Receipt(receipt.IrmID);
+            Assert.Equal(("", "", "", 1m), (stored.IrmAttr02, stored.IrmAttr03, stored.IrmAttr04, stored.CompleteQty));
         }
 
         [Fact]
