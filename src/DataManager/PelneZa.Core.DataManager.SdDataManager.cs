@@ -770,6 +770,7 @@ namespace PelneZa.Core.DataManager
                                         detail.Qty = detail.StockItem.Qty;
                                         detail.RlsQty = detail.Qty;
                                         stock = await this.DbContext.St.DataManager.SplitStockItem(stock, detail.StockItem.Qty, "SYSTEM", null);
+                                        detail.LotNo = stock.LotNo;
                                         var resDetail = this.DbContext.Sd.ShipmentOrderResultDetail.OnlyEntityInsertOrUpdate(detail).Result;
                                         srdId = resDetail.SrdID;
                                         await this.DbContext.St.DataManager.StockInOutUpdate(stock, "100", detail.StockItem.Qty, actCode, resultMasterItem, resDetail);
