@@ -280,6 +280,33 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
+        public void AutoCreateShipmentOrderResult_InTrueSplitModeShipsTheLotSplitOffAndNamesIt()
+        {
+            var context = Open();
+            var config = context.Bs.GroupCodeItem.SetFilter(x => x.GroupCode, FilterTypes.Equle, "CFG-SD-00").GetOnlyItems().Single();
+            config.CodeAttr09 = "TRUE";
+            context.Bs.GroupCodeItem.OnlyEntityUpdate(config).Wait();
+            try
+            {
+                var item = TestData.Item(context, Code());
+                var lot = TestData.Lot(context, item, "W01", 4);
+                var result = context.Sd.ShipmentOrderResultMaster.NewItem();
+
+                context.Sd.DataManager.AutoCreateShipmentOrderResult(NewOrder(context), result, ResultLines((lot, 6, 0))).Wait();
+
+                var line = context.Sd.ShipmentOrderResultDetail.SetFilter(x => x.SrmID, FilterTypes.Equle, result.SrmID).GetOnlyItems().Single();
+                Assert.Equal(4m, line.Qty);
+                Assert.NotEqual(lot.LotNo, line.LotNo);
+                Assert.Equal((0m, 0m), (LotQty(context, lot), line.StockItem.Qty));
+            }
+            finally
+            {
+                config.CodeAttr09 = null;
+                context.Bs.GroupCodeItem.OnlyEntityUpdate(config).Wait();
+            }
+        }
+
+        [Fact]
         public void GeneratorShipmentNo_DrawsThePlanNumber()
         {
             var context = Open();
