@@ -1,4 +1,4 @@
--- Sales and shipping (SdDataManager): the interface procedure that group code IF003 names.
+-- Sales and shipping (SdDataManager): the interface procedure an installation's IF003 row can name.
 
 -- Shipment result lines pushed to the outside system: AutoCreateShipmentOrderResult hands on each result
 -- line whose order line carries SodAttr01, and the outside system reads them from here.
@@ -11,6 +11,3 @@ CREATE FUNCTION sd.usp_if_shipment_result(p1 bigint) RETURNS void LANGUAGE plpgs
 BEGIN
     INSERT INTO sd.shipmentresultinterface (srdid) VALUES (p1);
 END $$;
-
-INSERT INTO bs.groupcodeitem (groupcode, codevalue, codename, codeattr01, comcode, divcode, isuse, isremove) VALUES
-    ('IF003', 'IF003', 'Shipment result interface', 'SD.USP_IF_SHIPMENT_RESULT', '1000', '10', 1, 0);

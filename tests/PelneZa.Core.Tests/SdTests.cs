@@ -253,6 +253,7 @@ namespace PelneZa.Core.Tests
             // The order is raised to 15 and marked for the interface; a second lot ships against the same line.
             orderLine.OrderQty = 15;
             orderLine.SodAttr01 = "Y";
+            TestData.Code(context, "IF003", "IF003", set: x => x.CodeAttr01 = "SD.USP_IF_SHIPMENT_RESULT");
             context.Sd.ShipmentOrderDetail.OnlyEntityUpdate(orderLine).Wait();
             var stored = context.Sd.ShipmentOrderMaster.SetFilter(x => x.SomID, FilterTypes.Equle, order.SomID).GetOnlyItems().Single();
             context.Sd.DataManager.AutoCreateShipmentOrderResult(stored, null, ResultLines((lots[1], 5, orderLine.SodID))).Wait();
