@@ -1,5 +1,5 @@
--- Production (PP): the stored procedures the PP data manager calls, and the interface procedure that
--- group code IF001 names.
+-- Production (PP): the stored procedures the PP data manager calls, and a stand-in for the outside
+-- system's interface that an installation's IF001 row can name (it queues the results in a table).
 
 -- PP.USP_ORDER_DTL_UPDATE_I @p1 = PodID: the order line's remaining quantity is its ordered quantity less
 -- the quantities of its results that are not removed; the order master's likewise over all its results.

@@ -1,4 +1,5 @@
--- Sales and shipping (SdDataManager): the interface procedure an installation's IF003 row can name.
+-- Sales and shipping (SdDataManager): a stand-in for the outside system's interface that an installation's
+-- IF003 row can name (it queues the shipment results in a table).
 
 -- Shipment result lines pushed to the outside system: AutoCreateShipmentOrderResult hands on each result
 -- line whose order line carries SodAttr01, and the outside system reads them from here.
