@@ -16,7 +16,6 @@ namespace Wavegram.RxEntityFramework.DbDac
 {
     public class ExecuteDatasetEventArgs : EventArgs
     {
-        public DataSet DataSet { get; set; }
     }
 
     public class SqlDac
