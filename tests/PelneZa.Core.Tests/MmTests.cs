@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using PelneZa.Core.DB;
 using PelneZa.Core.Model.BS;
 using PelneZa.Core.Model.MM;
@@ -26,22 +25,9 @@ namespace PelneZa.Core.Tests
         DbContext Open() => new DbContext(db.ConnectionString);
 
         #region area helpers
-        /// <summary>Fills properties the models expose get-only (the UI fills them through the ORM).</summary>
-        static T Set<T>(T target, params (string Name, object Value)[] values)
-        {
-            foreach (var (name, value) in values)
-            {
-                var fields = target.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
-                var field = fields.FirstOrDefault(f => f.Name == $"<{name}>k__BackingField")
-                    ?? fields.First(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
-                field.SetValue(target, value);
-            }
-            return target;
-        }
-
         static BomMaster Bom(DbContext c, ItemMaster parent, ItemMaster child, decimal requirements, bool removed = false)
         {
-            var bom = Set(new BomMaster(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("ParentItemID", parent.ItemID),
+            var bom = TestData.Set(new BomMaster(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("ParentItemID", parent.ItemID),
                 ("ParentItemCode", parent.ItemCode), ("ItemID", child.ItemID), ("ItemCode", child.ItemCode),
                 ("Requirements", requirements), ("IsUse", (bool?)true), ("IsRemove", (bool?)removed));
             return c.Mm.BomMaster.OnlyEntityInsert(bom).Result;
@@ -99,14 +85,14 @@ namespace PelneZa.Core.Tests
 
         static ItemStockOutMaster OutMaster(DbContext c, string cust = "C1")
         {
-            var master = Set(c.Mm.ItemStockOutMaster.NewItem(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("CustCode", cust));
+            var master = TestData.Set(c.Mm.ItemStockOutMaster.NewItem(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("CustCode", cust));
             master.IsUse = true;
             return master;
         }
 
         static ItemStockOutDetail OutLine(ItemMaster item, ItemStockMaster lot, decimal qty)
         {
-            var line = Set(new EntityRepository<ItemStockOutDetail>().NewItem(), ("Item", item), ("StockItem", lot));
+            var line = TestData.Set(new EntityRepository<ItemStockOutDetail>().NewItem(), ("Item", item), ("StockItem", lot));
             line.LotNo = lot.LotNo;
             line.Qty = qty;
             return line;
@@ -252,7 +238,7 @@ namespace PelneZa.Core.Tests
 
         static SimulBomMaster SimulBom(DbContext c, ItemMaster parent, ItemMaster child)
         {
-            var bom = Set(new SimulBomMaster(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("ParentItemID", parent.ItemID),
+            var bom = TestData.Set(new SimulBomMaster(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("ParentItemID", parent.ItemID),
                 ("ItemID", child.ItemID), ("IsUse", (bool?)true), ("IsRemove", (bool?)false));
             return c.Mm.SimulBomMaster.OnlyEntityInsert(bom).Result;
         }
@@ -610,7 +596,7 @@ namespace PelneZa.Core.Tests
         {
             var c = Open();
             var item = TestData.Item(c, "PL-A", x => x.WhCode = "W1");
-            var pallet = Set(new PalletItemMaster(), ("ItemID", item.ItemID), ("Item", item), ("TotalQty", 3m), ("ComCode", TestData.Com), ("DivCode", TestData.Div));
+            var pallet = TestData.Set(new PalletItemMaster(), ("ItemID", item.ItemID), ("Item", item), ("TotalQty", 3m), ("ComCode", TestData.Com), ("DivCode", TestData.Div));
             pallet.IsUse = true;
 
             var created = c.Mm.DataManager.InsertPalletItemMasters(Rows(pallet), DateTime.Today, "PL-C", "U1").Result;
@@ -624,7 +610,7 @@ namespace PelneZa.Core.Tests
             Assert.Equal((1m, 2m), (pallet.LeftQty, pallet.CompQty));
 
             var stored = c.Mm.PalletItemDetail.SetFilter(x => x.PimID, FilterTypes.Equle, pallet.PimID).GetOnlyItems().ToList();
-            Set(stored[0], ("DetailQty", 1m));
+            TestData.Set(stored[0], ("DetailQty", 1m));
             stored[0].__UpdateFields.Add(nameof(PalletItemDetail.DetailQty));
             Assert.True(c.Mm.DataManager.InsertPalletItemDetails(pallet, stored, DateTime.Today.AddDays(30), "U1").Result);
             Assert.Equal(4m, Stock(c, lot.LotNo).Qty);
@@ -634,7 +620,7 @@ namespace PelneZa.Core.Tests
             Assert.True(c.Mm.PalletItemMaster.SetFilter(x => x.PimID, FilterTypes.Equle, pallet.PimID).GetOnlyItems().Single().IsRemove);
         }
 
-        static PalletItemDetail Row(decimal qty, decimal weight) => Set(new PalletItemDetail(), ("DetailQty", qty), ("DetailWeight", weight));
+        static PalletItemDetail Row(decimal qty, decimal weight) => TestData.Set(new PalletItemDetail(), ("DetailQty", qty), ("DetailWeight", weight));
         #endregion
     }
 }

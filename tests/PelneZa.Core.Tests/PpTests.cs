@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using PelneZa.Core.DB;
 using PelneZa.Core.Model.BS;
 using PelneZa.Core.Model.MM;
@@ -571,22 +570,6 @@ namespace PelneZa.Core.Tests
             foreach (var p in values.GetType().GetProperties())
                 Set(item, p.Name, p.GetValue(values));
             return repository.OnlyEntityInsert(item).Result;
-        }
-
-        static void Set(object item, string name, object value)
-        {
-            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            var property = item.GetType().GetProperty(name, all);
-            if (property == null) return;
-            var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
-            if (value != null && !type.IsInstanceOfType(value)) value = Convert.ChangeType(value, type);
-            var setter = property.DeclaringType.GetProperty(name, all | BindingFlags.DeclaredOnly).GetSetMethod(true);
-            if (setter != null) { setter.Invoke(item, new[] { value }); return; }
-            for (var t = property.DeclaringType; t != null; t = t.BaseType)
-            {
-                var field = t.GetField($"<{name}>k__BackingField", all) ?? t.GetFields(all).FirstOrDefault(f => string.Equals(f.Name.TrimStart('_'), name, StringComparison.OrdinalIgnoreCase));
-                if (field != null) { field.SetValue(item, value); return; }
-            }
         }
         #endregion
     }

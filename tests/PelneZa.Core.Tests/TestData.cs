@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using PelneZa.Core.DB;
 using PelneZa.Core.Model.BS;
 using PelneZa.Core.Model.MM;
@@ -40,6 +42,29 @@ namespace PelneZa.Core.Tests
             lot.UpdateUser = "TEST";
             lot.UpdateDate = DateTime.Now;
             return context.St.DataManager.StockInOutUpdate(lot, "110", qty, Guid.NewGuid().ToString()).Result;
+        }
+
+        /// <summary>Fills a model's properties, through their backing fields where they are get-only, as the ORM fills them from a row.</summary>
+        public static void Set(object item, string name, object value)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            var property = item.GetType().GetProperty(name, all);
+            if (property == null) return;
+            var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+            if (value != null && !type.IsInstanceOfType(value)) value = Convert.ChangeType(value, type);
+            var setter = property.DeclaringType.GetProperty(name, all | BindingFlags.DeclaredOnly).GetSetMethod(true);
+            if (setter != null) { setter.Invoke(item, new[] { value }); return; }
+            for (var t = property.DeclaringType; t != null; t = t.BaseType)
+            {
+                var field = t.GetField($"<{name}>k__BackingField", all) ?? t.GetFields(all).FirstOrDefault(f => string.Equals(f.Name.TrimStart('_'), name, StringComparison.OrdinalIgnoreCase));
+                if (field != null) { field.SetValue(item, value); return; }
+            }
+        }
+
+        public static T Set<T>(T target, params (string Name, object Value)[] values)
+        {
+            foreach (var (name, value) in values) Set(target, name, value);
+            return target;
         }
     }
 }
