@@ -55,7 +55,6 @@ namespace Wavegram.RxEntityFramework
             public string Alias;
             public string On;
             public string[] Columns;
-            public Join Parent;
             public List<Join> Children = new List<Join>();
             public int Hit;
             public List<(PropertyInfo Property, int Ordinal)> Read = new List<(PropertyInfo, int)>();
@@ -300,7 +299,7 @@ namespace Wavegram.RxEntityFramework
             }));
             if (!string.IsNullOrWhiteSpace(attr.TargetFilter))
                 on += " AND (" + attr.TargetFilter.Replace("[AUTO]", alias).Replace("[PARENT]", parentAlias) + ")";
-            return new Join { Property = property, Target = target, Alias = alias, On = on, Columns = attr.Columns, Parent = parent };
+            return new Join { Property = property, Target = target, Alias = alias, On = on, Columns = attr.Columns };
         }
 
         static IEnumerable<Join> Flatten(List<Join> joins)

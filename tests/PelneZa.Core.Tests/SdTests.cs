@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using PelneZa.Core.DB;
 using PelneZa.Core.Model.BS;
 using PelneZa.Core.Model.MM;
@@ -38,10 +37,7 @@ namespace PelneZa.Core.Tests
         /// <summary>The plan header fields a user fills in on the plan screen (read-only in the model).</summary>
         static ShipmentPlanMaster NewPlan(DbContext context)
         {
-            var master = context.Sd.ShipmentPlanMaster.NewItem();
-            foreach (var (name, value) in new (string, object)[] { ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("CustCode", "C001"), ("SmpType", "N"), ("ShipDate", new DateTime(2024, 5, 10)), ("IsUse", true) })
-                typeof(ShipmentPlanMaster).GetField($"<{name}>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(master, value);
-            return master;
+            return TestData.Set(context.Sd.ShipmentPlanMaster.NewItem(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("CustCode", "C001"), ("SmpType", "N"), ("ShipDate", new DateTime(2024, 5, 10)), ("IsUse", true));
         }
 
         static EntityRepository<ShipmentPlanDetail> PlanLines(params (ItemMaster Item, decimal Qty)[] lines)
