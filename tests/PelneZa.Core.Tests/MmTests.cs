@@ -85,14 +85,16 @@ namespace PelneZa.Core.Tests
 
         static ItemStockOutMaster OutMaster(DbContext c, string cust = "C1")
         {
-            var master = TestData.Set(c.Mm.ItemStockOutMaster.NewItem(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("CustCode", cust));
+            var master = c.Mm.ItemStockOutMaster.NewItem();
+            master.ComCode = TestData.Com; master.DivCode = TestData.Div; master.CustCode = cust;
             master.IsUse = true;
             return master;
         }
 
         static ItemStockOutDetail OutLine(ItemMaster item, ItemStockMaster lot, decimal qty)
         {
-            var line = TestData.Set(new EntityRepository<ItemStockOutDetail>().NewItem(), ("Item", item), ("StockItem", lot));
+            var line = new EntityRepository<ItemStockOutDetail>().NewItem();
+            line.Item = item; line.StockItem = lot;
             line.LotNo = lot.LotNo;
             line.Qty = qty;
             return line;
@@ -596,7 +598,7 @@ namespace PelneZa.Core.Tests
         {
             var c = Open();
             var item = TestData.Item(c, "PL-A", x => x.WhCode = "W1");
-            var pallet = TestData.Set(new PalletItemMaster(), ("ItemID", item.ItemID), ("Item", item), ("TotalQty", 3m), ("ComCode", TestData.Com), ("DivCode", TestData.Div));
+            var pallet = new PalletItemMaster { ItemID = item.ItemID, Item = item, TotalQty = 3m, ComCode = TestData.Com, DivCode = TestData.Div };
             pallet.IsUse = true;
 
             var created = c.Mm.DataManager.InsertPalletItemMasters(Rows(pallet), DateTime.Today, "PL-C", "U1").Result;
@@ -610,7 +612,7 @@ namespace PelneZa.Core.Tests
             Assert.Equal((1m, 2m), (pallet.LeftQty, pallet.CompQty));
 
             var stored = c.Mm.PalletItemDetail.SetFilter(x => x.PimID, FilterTypes.Equle, pallet.PimID).GetOnlyItems().ToList();
-            TestData.Set(stored[0], ("DetailQty", 1m));
+            stored[0].DetailQty = 1m;
             stored[0].__UpdateFields.Add(nameof(PalletItemDetail.DetailQty));
             Assert.True(c.Mm.DataManager.InsertPalletItemDetails(pallet, stored, DateTime.Today.AddDays(30), "U1").Result);
             Assert.Equal(4m, Stock(c, lot.LotNo).Qty);
@@ -620,7 +622,7 @@ namespace PelneZa.Core.Tests
             Assert.True(c.Mm.PalletItemMaster.SetFilter(x => x.PimID, FilterTypes.Equle, pallet.PimID).GetOnlyItems().Single().IsRemove);
         }
 
-        static PalletItemDetail Row(decimal qty, decimal weight) => TestData.Set(new PalletItemDetail(), ("DetailQty", qty), ("DetailWeight", weight));
+        static PalletItemDetail Row(decimal qty, decimal weight) => new PalletItemDetail { DetailQty = qty, DetailWeight = weight };
         #endregion
     }
 }

@@ -71,18 +71,8 @@ namespace PelneZa.Core.Tests
                 return d;
             }
 
-            /// <summary>A bad quantity of one bad type, as the result screen keeps it (the model has no setters).</summary>
-            public ProductRouteResultDetailBadLot Bad(string badType, decimal qty)
-            {
-                Ctx.Dac.ClearParameter();
-                Ctx.Dac.CommandText = "INSERT INTO pp.productrouteresultdetailbadlot (badtypecode, badqty) VALUES (@t, @q)";
-                Ctx.Dac.Command.CommandType = System.Data.CommandType.Text;
-                Ctx.Dac.AddParameter("@t", badType);
-                Ctx.Dac.AddParameter("@q", qty);
-                Ctx.Dac.ExecuteNonQuery();
-                Ctx.Dac.ClearParameter();
-                return Ctx.Pp.ProductRouteResultDetailBadLot.SetOrderByDescending(x => x.PrdbID).FirstOrDefaultAsync().Result;
-            }
+            /// <summary>A bad quantity of one bad type, as the result screen keeps it.</summary>
+            public ProductRouteResultDetailBadLot Bad(string badType, decimal qty) => new ProductRouteResultDetailBadLot { BadTypeCode = badType, BadQty = qty };
 
             public List<ProductRouteResultDetail> Details(ProductRouteResultMaster m) =>
                 Ctx.Pp.ProductRouteResultDetail.SetFilter(x => x.PrmID, FilterTypes.Equle, m.PrmID).GetOnlyItems().ToList();
@@ -181,6 +171,24 @@ namespace PelneZa.Core.Tests
             Assert.Equal((a.LotNo, 20m, 60m), (detail.FrLotNo, detail.Qty, detail.LotQty));
             AssertLot(r.Lot(detail.ToLotNo), 20, "WH-GOOD");
             AssertLot(r.Lot(a.LotNo), 40, "WH-IN");
+        }
+
+        [Fact]
+        public async Task CreateProductRouteResult_JGT_MixMakesItsLotsFromTheMastersLotTemplate()
+        {
+            var r = new Route(db.ConnectionString);
+            var a = r.NewLot(60);
+            var master = r.Master(40, 5);
+            master.StockItem = r.NewLot(1, "WH-TPL");
+            master.StockItem.FrCustCode = "TPL";
+
+            var res = await r.Ctx.Pp.DataManager.CreateProductRouteResult_JGT(master, new[] { r.Input(a, 0) }, true, r.Order.RouteMasterCode, r.Step.CodeValue, 40, new[] { r.Bad("B1", 5) });
+
+            var lots = r.Details(res).Select(d => r.Lot(d.ToLotNo)).ToList();
+            Assert.Equal(new decimal[] { 40, 5 }, lots.Select(x => x.Qty));
+            Assert.All(lots, x => Assert.Equal("TPL", x.FrCustCode));
+            Assert.Equal(new[] { false, true }, lots.Select(x => x.IsBadStock));
+            Assert.Equal(15, r.Lot(a.LotNo).Qty);
         }
 
         [Fact]

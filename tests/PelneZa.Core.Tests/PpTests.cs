@@ -70,12 +70,12 @@ namespace PelneZa.Core.Tests
             Insert(c.Pp.ProductPlanDetailRelItems, new { plan.PpmID, item.ItemID, DisplayLevel = 0, PlanItemID = planLine.PpdID });
             Insert(c.Pp.ProductPlanDetailRelItems, new { plan.PpmID, item.ItemID, DisplayLevel = 1, IsRemove = true });
 
-            var order = Insert(c.Pp.ProductOrderMaster, new { PomNo = "POM-F", item.ItemID, OrderQty = 10m });
-            var line = Insert(c.Pp.ProductOrderDetail, new { order.PomID, PodNo = "POM-F", item.ItemID, OrderQty = 10m });
-            Insert(c.Pp.ProductOrderDetail, new { order.PomID, PodNo = "POM-F-X", IsRemove = true });
-            Insert(c.Pp.ProductOrderDetailRelItems, new { order.PomID, item.ItemID, DisplayLevel = 0, OrderItemID = line.PodID });
-            Insert(c.Pp.ProductOrderDetailRelItems, new { order.PomID, item.ItemID, DisplayLevel = 1 });
-            Insert(c.Pp.ProductOrderDetailRelItems, new { order.PomID, item.ItemID, DisplayLevel = 1, IsRemove = true });
+            var order = c.Pp.ProductOrderMaster.OnlyEntityInsert(new ProductOrderMaster { ComCode = Com, DivCode = Div, PomNo = "POM-F", ItemID = item.ItemID, OrderQty = 10m }).Result;
+            var line = c.Pp.ProductOrderDetail.OnlyEntityInsert(new ProductOrderDetail { ComCode = Com, DivCode = Div, PomID = order.PomID, PodNo = "POM-F", ItemID = item.ItemID, OrderQty = 10m }).Result;
+            c.Pp.ProductOrderDetail.OnlyEntityInsert(new ProductOrderDetail { ComCode = Com, DivCode = Div, PomID = order.PomID, PodNo = "POM-F-X", IsRemove = true }).Wait();
+            c.Pp.ProductOrderDetailRelItems.OnlyEntityInsert(new ProductOrderDetailRelItems { PomID = order.PomID, ItemID = item.ItemID, DisplayLevel = 0, OrderItemID = line.PodID }).Wait();
+            c.Pp.ProductOrderDetailRelItems.OnlyEntityInsert(new ProductOrderDetailRelItems { PomID = order.PomID, ItemID = item.ItemID, DisplayLevel = 1 }).Wait();
+            c.Pp.ProductOrderDetailRelItems.OnlyEntityInsert(new ProductOrderDetailRelItems { PomID = order.PomID, ItemID = item.ItemID, DisplayLevel = 1, IsRemove = true }).Wait();
 
             var planInfo = c.Pp.DataManager.GetProductPlanMasterFullInfo(plan.PpmID);
             Assert.Equal("PPM-F-01", planInfo.PlanItems.Single().PpdNo);
@@ -219,8 +219,8 @@ namespace PelneZa.Core.Tests
             Assert.Equal(b.PickedLots[1].SmID, pp.FindItemStockMaster(b.PickedLots[1].LotNo, res).SmID);
             Assert.Null(pp.FindItemStockMaster(stray.LotNo, res));
 
-            Insert(c.Pp.OrderTuipItems, new { OrderType = "BOM", OrderID = b.Order.PodID, Seq = 1, stray.SmID, SmLotNo = stray.LotNo, IsUse = true });
-            Insert(c.Pp.OrderTuipItems, new { OrderType = "BOM", OrderID = b.Order.PodID, Seq = 2, b.PickedLots[0].SmID, SmLotNo = b.PickedLots[0].LotNo, IsUse = true });
+            c.Pp.OrderTuipItems.OnlyEntityInsert(new OrderTuipItems { ComCode = Com, DivCode = Div, OrderType = "BOM", OrderID = b.Order.PodID, Seq = 1, SmID = stray.SmID, SmLotNo = stray.LotNo, IsUse = true }).Wait();
+            c.Pp.OrderTuipItems.OnlyEntityInsert(new OrderTuipItems { ComCode = Com, DivCode = Div, OrderType = "BOM", OrderID = b.Order.PodID, Seq = 2, SmID = b.PickedLots[0].SmID, SmLotNo = b.PickedLots[0].LotNo, IsUse = true }).Wait();
             pp.GetBomOrderTuipItems(b.Order, res).Wait();
             Assert.Equal(new[] { (b.PickedLots[0].LotNo, 1) }, res.TuipItems.Select(x => (x.LotNo, x.TuipSeq)));
             Assert.Equal(new[] { (b.PickedLots[0].LotNo, 1) }, StoredTuips(c, b.Order));
@@ -335,9 +335,9 @@ namespace PelneZa.Core.Tests
         {
             var c = new DbContext(db.ConnectionString);
             var b = MakeBench(c, "H");
-            Insert(c.Pp.ProductResultMaster, new { b.Order.PomID, b.Order.PodID, Qty = 30m });
-            Insert(c.Pp.ProductResultMaster, new { b.Order.PomID, b.Order.PodID, Qty = 25m });
-            Insert(c.Pp.ProductResultMaster, new { b.Order.PomID, b.Order.PodID, Qty = 40m, IsRemove = true });
+            c.Pp.ProductResultMaster.OnlyEntityInsert(new ProductResultMaster { ComCode = Com, DivCode = Div, PomID = b.Order.PomID, PodID = b.Order.PodID, Qty = 30m }).Wait();
+            c.Pp.ProductResultMaster.OnlyEntityInsert(new ProductResultMaster { ComCode = Com, DivCode = Div, PomID = b.Order.PomID, PodID = b.Order.PodID, Qty = 25m }).Wait();
+            c.Pp.ProductResultMaster.OnlyEntityInsert(new ProductResultMaster { ComCode = Com, DivCode = Div, PomID = b.Order.PomID, PodID = b.Order.PodID, Qty = 40m, IsRemove = true }).Wait();
 
             c.Pp.DataManager.UpdateOrderDtlQty(b.Order.PodID);
             Assert.Equal(45m, Reload(c, b.Order).OrderLeftQty);
@@ -425,8 +425,8 @@ namespace PelneZa.Core.Tests
         public void FindWorkOrderWithOrderType_ResolvesABomOrRouteRow()
         {
             var c = new DbContext(db.ConnectionString);
-            var bom = Insert(c.Pp.ProductOrderDetail, new { PodNo = "W-POD" });
-            var route = Insert(c.Pp.ProductRouteOrderDetail, new { ProdNo = "W-PROD" });
+            var bom = c.Pp.ProductOrderDetail.OnlyEntityInsert(new ProductOrderDetail { ComCode = Com, DivCode = Div, PodNo = "W-POD" }).Result;
+            var route = c.Pp.ProductRouteOrderDetail.OnlyEntityInsert(new ProductRouteOrderDetail { ComCode = Com, DivCode = Div, ProdNo = "W-PROD" }).Result;
             c.Dac.CommandText = $"SELECT 'BOM' AS ordertype, {bom.PodID} AS detailid UNION ALL SELECT 'ROUTE', {route.ProdID} UNION ALL SELECT 'OTHER', {bom.PodID}";
             var rows = c.Dac.ExecuteModels<ProductOrderBOMWithRoute>().Result;
 
@@ -484,8 +484,8 @@ namespace PelneZa.Core.Tests
             b.OlderLot = Lot(c, b.Flushed, "A-" + tag, 5m);
             c.St.ItemStockMaster.OnlyEntityUpdate(Change(b.OlderLot, x => x.FifoIndex1 = 20200101)).Wait();
             b.OutsideLot = Lot(c, b.Flushed, "X-" + tag, 100m);
-            var order = Insert(c.Pp.ProductOrderMaster, new { PomNo = "PO-" + tag, b.Product.ItemID, OrderQty = 100m, OrderLeftQty = 100m, WcCode = "WC-" + tag, WhCode = "P-" + tag });
-            var line = Insert(c.Pp.ProductOrderDetail, new { order.PomID, PodNo = "PO-" + tag, b.Product.ItemID, OrderQty = 100m, OrderLeftQty = 100m, WcCode = "WC-" + tag });
+            var order = c.Pp.ProductOrderMaster.OnlyEntityInsert(new ProductOrderMaster { ComCode = Com, DivCode = Div, PomNo = "PO-" + tag, ItemID = b.Product.ItemID, OrderQty = 100m, OrderLeftQty = 100m, WcCode = "WC-" + tag, WhCode = "P-" + tag }).Result;
+            var line = c.Pp.ProductOrderDetail.OnlyEntityInsert(new ProductOrderDetail { ComCode = Com, DivCode = Div, PomID = order.PomID, PodNo = "PO-" + tag, ItemID = b.Product.ItemID, OrderQty = 100m, OrderLeftQty = 100m, WcCode = "WC-" + tag }).Result;
             b.Order = Reload(c, line);
             return b;
         }

@@ -34,10 +34,12 @@ namespace PelneZa.Core.Tests
 
         static string Code() => Guid.NewGuid().ToString("N").Substring(0, 8);
 
-        /// <summary>The plan header fields a user fills in on the plan screen (read-only in the model).</summary>
+        /// <summary>The plan header fields a user fills in on the plan screen.</summary>
         static ShipmentPlanMaster NewPlan(DbContext context)
         {
-            return TestData.Set(context.Sd.ShipmentPlanMaster.NewItem(), ("ComCode", TestData.Com), ("DivCode", TestData.Div), ("CustCode", "C001"), ("SmpType", "N"), ("ShipDate", new DateTime(2024, 5, 10)), ("IsUse", true));
+            var plan = context.Sd.ShipmentPlanMaster.NewItem();
+            plan.ComCode = TestData.Com; plan.DivCode = TestData.Div; plan.CustCode = "C001"; plan.SmpType = "N"; plan.ShipDate = new DateTime(2024, 5, 10); plan.IsUse = true;
+            return plan;
         }
 
         static EntityRepository<ShipmentPlanDetail> PlanLines(params (ItemMaster Item, decimal Qty)[] lines)

@@ -367,14 +367,14 @@ namespace PelneZa.Core.Model.MM
         /// ItemID drives the join.
         /// </summary>
         [EntityJoin(Mode = EntityJoinMode.Auto, Mapping = new[] { "ItemID = ItemID" })]
-        public virtual ItemMaster Item { get; }
+        public virtual ItemMaster Item { get; set; }
 
         /// <summary>
         /// The stock record is joined by LotNo alone, with no item or warehouse condition, so a lot
         /// number shared by more than one stock row can match more than one record.
         /// </summary>
         [EntityJoin(Mode = EntityJoinMode.Auto, Mapping = new[] { "LotNo = LotNo" })]
-        public virtual ST.ItemStockMaster StockItem { get; }
+        public virtual ST.ItemStockMaster StockItem { get; set; }
 
         /// <summary>
         /// IsAlwaysJoin keeps the parent stock-out header joined on SotID on every query, which is

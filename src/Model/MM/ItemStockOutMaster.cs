@@ -25,9 +25,9 @@ namespace PelneZa.Core.Model.MM
         [DisplayName("출고문서번호")]
         public string SotNo { get; set; }
         [DisplayName("거래처")]
-        public string CustCode { get; }
+        public string CustCode { get; set; }
         [DisplayName("출고일")]
-        public DateTime? StockDate { get; }
+        public DateTime? StockDate { get; set; }
         [DisplayName("매출적용일")]
         public DateTime? StDate { get; }
         /// <summary>
@@ -79,9 +79,9 @@ namespace PelneZa.Core.Model.MM
         public string ItemAttr04 { get; }
  
         [DisplayName("회사")]
-        public string ComCode { get; }
+        public string ComCode { get; set; }
         [DisplayName("사업부")]
-        public string DivCode { get; }
+        public string DivCode { get; set; }
         /// <summary>
         /// On a new row, a null Remark is stored as an empty string.
         /// </summary>

@@ -51,12 +51,12 @@ namespace PelneZa.Core.Model.MM
         /// <summary>
         /// 상세수량
         /// </summary>
-        public decimal DetailQty { get; }
+        public decimal DetailQty { get; set; }
 
         /// <summary>
         /// 상세무게
         /// </summary>
-        public decimal DetailWeight { get; }
+        public decimal DetailWeight { get; set; }
 
         /// <summary>
         /// 속성1

@@ -50,7 +50,7 @@ namespace PelneZa.Core.Model.MM
         /// This is the key that the Item join below matches on.
         /// </summary>
         public long ItemID {
-            get { return itemID; }
+            get { return itemID; } set { itemID = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private decimal totalQty;
@@ -60,7 +60,7 @@ namespace PelneZa.Core.Model.MM
         /// total, has to be maintained where the rows are written.
         /// </summary>
         public decimal TotalQty {
-            get { return totalQty; }
+            get { return totalQty; } set { totalQty = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private decimal leftQty;
@@ -129,12 +129,12 @@ namespace PelneZa.Core.Model.MM
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string comCode;
         public string ComCode {
-            get { return comCode; }
+            get { return comCode; } set { comCode = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string divCode;
         public string DivCode {
-            get { return divCode; }
+            get { return divCode; } set { divCode = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool isUse;
@@ -179,7 +179,7 @@ namespace PelneZa.Core.Model.MM
         [EntityJoin(Mode = EntityJoinMode.Manual, Mapping = new[] { "ItemID = ItemID" }, IsAlwaysJoin = false)] 
         public virtual ItemMaster Item 
         {
-            get { return item; }
+            get { return item; } set { item = value; }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private PelneZa.Core.Model.BS.Customer customerItem;

@@ -62,12 +62,12 @@ namespace PelneZa.Core.Model.PP
         /// <summary>
         /// 원부자재 소비량
         /// </summary>
-        public decimal ItemQty { get; }
+        public decimal ItemQty { get; set; }
 
         /// <summary>
         /// 원자재 양품
         /// </summary>
-        public decimal ItemGoodQty { get; }
+        public decimal ItemGoodQty { get; set; }
 
         /// <summary>
         /// 원자재 불량
@@ -83,7 +83,7 @@ namespace PelneZa.Core.Model.PP
         /// 창고
         /// </summary>
         [DisplayName("창고")]
-        public string WhCode { get; }
+        public string WhCode { get; set; }
 
         /// <summary>
         /// 실적 속성1
@@ -137,7 +137,7 @@ namespace PelneZa.Core.Model.PP
         [EntityJoin(
             Mapping = new[] { nameof(ItemID) + " = " + nameof(ItemID) },
             Mode = EntityJoinMode.Auto)]
-        public virtual ItemMaster Item { get; }
+        public virtual ItemMaster Item { get; set; }
 
         [EntityJoin(Mapping = new[] { nameof(PrmmID) + " = " + nameof(PrmmID) })]
         public virtual ProductRawMaterialMaster MasterItem { get; set; }

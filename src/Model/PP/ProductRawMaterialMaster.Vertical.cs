@@ -32,7 +32,7 @@ public class ProductRawMaterialMaster : BaseEntity
     /// 생산기준일
     /// </summary>
     [DisplayName("생산기준일")]
-    public DateTime? ResultDate { get; }
+    public DateTime? ResultDate { get; set; }
 
     /// <summary>
     /// Key of the raw material item. The Item join matches it against ItemMaster.ItemID.
@@ -49,7 +49,7 @@ public class ProductRawMaterialMaster : BaseEntity
     /// 수량
     /// </summary>
     [DisplayName("수량")]
-    public decimal RawMaterialItemQty { get; }
+    public decimal RawMaterialItemQty { get; set; }
 
     /// <summary>
     /// 중량
@@ -150,19 +150,19 @@ public class ProductRawMaterialMaster : BaseEntity
     /// Auto join mode, so Item is brought in from RawMaterialItemID without being requested.
     /// </summary>
     [EntityJoin(Mapping = [nameof(RawMaterialItemID) + " = " + nameof(ItemMaster.ItemID)], Mode = EntityJoinMode.Auto)]
-    public virtual ItemMaster Item {get;}
+    public virtual ItemMaster Item { get; set; }
 
     /// <summary>
     /// 회사
     /// </summary>
     [DisplayName("회사")]
-    public string ComCode { get; }
+    public string ComCode { get; set; }
 
     /// <summary>
     /// 사업부
     /// </summary>
     [DisplayName("사업부")]
-    public string DivCode { get; }
+    public string DivCode { get; set; }
 
     /// <summary>
     /// 사용

@@ -36,7 +36,7 @@ namespace PelneZa.Core.Model.PP
         public string ShiftCode { get; }
 
         [DisplayName("불량코드")]
-        public string BadTypeCode { get; }
+        public string BadTypeCode { get; set; }
 
         [DisplayName("이동창고")]
         public string ToWhCode { get; }
@@ -48,7 +48,7 @@ namespace PelneZa.Core.Model.PP
         public string ToLotNo { get; }
 
         [DisplayName("수량")]
-        public decimal BadQty { get; }
+        public decimal BadQty { get; set; }
 
         [DisplayName("품번")]
         public long ItemID { get; }

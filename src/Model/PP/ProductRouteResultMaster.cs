@@ -313,7 +313,7 @@ namespace PelneZa.Core.Model.PP
 
         /// <summary>품목재고마스터</summary>
         [NotMapped]
-        public virtual PelneZa.Core.Model.ST.ItemStockMaster StockItem { get { return this.stockItem; } }
+        public virtual PelneZa.Core.Model.ST.ItemStockMaster StockItem { get { return this.stockItem; } set { this.stockItem = value; } }
 
         /// <summary>
         /// Unlike the other joins, the item join is not marked IsAlwaysJoin. Code reading Item must

@@ -28,19 +28,19 @@ namespace PelneZa.Core.Model.SD
         /// 회사
         /// </summary>
         [DisplayName("회사")]
-        public string ComCode { get; }
+        public string ComCode { get; set; }
 
         /// <summary>
         /// 사업부
         /// </summary>
         [DisplayName("사업부")]
-        public string DivCode { get; }
+        public string DivCode { get; set; }
 
         /// <summary>
         /// 거래처
         /// </summary>
         [DisplayName("거래처")]
-        public string CustCode { get; }
+        public string CustCode { get; set; }
 
         /// <summary>
         /// 거래처 아이디
@@ -63,7 +63,7 @@ namespace PelneZa.Core.Model.SD
         /// 납품구분
         /// </summary>
         [DisplayName("납품구분")]
-        public string SmpType { get; }
+        public string SmpType { get; set; }
 
         /// <summary>
         /// 납품구분 명칭
@@ -89,13 +89,13 @@ namespace PelneZa.Core.Model.SD
         /// 출하 예정일
         /// </summary>
         [DisplayName("출하예정일")]
-        public DateTime? ShipDate { get; }
+        public DateTime? ShipDate { get; set; }
 
         /// <summary>
         /// 납기일
         /// </summary>
         [DisplayName("납기일")]
-        public DateTime? DueDate { get; }
+        public DateTime? DueDate { get; set; }
 
         /// <summary>
         /// 부가세 유형
@@ -218,7 +218,7 @@ namespace PelneZa.Core.Model.SD
         /// </summary>
         [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 1)]
         [DisplayName("사용")]
-        public bool? IsUse { get; }
+        public bool? IsUse { get; set; }
 
         /// <summary>
         /// 삭제 여부
