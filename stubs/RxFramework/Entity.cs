@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -13,9 +14,21 @@ namespace Wavegram.RxControls.Data.Entity
     public class BaseEntity : INotifyPropertyChanged
     {
         public bool __IsNew { get; set; }
-        public bool __IsUpdate { get; set; }
+        /// <summary>What the code set last; while nothing has set it, an armed entity reports whether a column differs from what was read.</summary>
+        public bool __IsUpdate
+        {
+            get => __IsUpdateSet ?? Changed().Any();
+            set => __IsUpdateSet = value;
+        }
+        internal bool? __IsUpdateSet;
         public bool __IsRemove { get; set; }
-        public HashSet<string> __UpdateFields { get; set; } = new HashSet<string>();
+        /// <summary>Fields to force into an UPDATE; an armed entity adds the columns that differ from what was read.</summary>
+        public HashSet<string> __UpdateFields
+        {
+            get { updateFields.UnionWith(Changed()); return updateFields; }
+            set => updateFields = value;
+        }
+        HashSet<string> updateFields = new HashSet<string>();
         public List<string> __EntityStates { get; set; } = new List<string>();
 
         /// <summary>Column values as last read from or written to the database; null for an object the caller built.</summary>
@@ -24,11 +37,15 @@ namespace Wavegram.RxControls.Data.Entity
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        /// <summary>Arms change notification: later changes are recorded in __UpdateFields and set __IsUpdate.</summary>
+        /// <summary>Arms change tracking: later changes set __IsUpdate and are recorded in __UpdateFields.</summary>
         public void ModelRaiseEvent()
         {
             __Tracking = true;
         }
+
+        IEnumerable<string> Changed() => __Tracking && __Loaded != null
+            ? Wavegram.RxEntityFramework.EntityMeta.Of(GetType()).Columns.Where(c => __Loaded.TryGetValue(c.Name, out var old) && !Equals(old, c.GetValue(this))).Select(c => c.Name)
+            : Enumerable.Empty<string>();
 
         /// <summary>Called by setters that notify.</summary>
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null)

@@ -454,7 +454,7 @@ namespace Wavegram.RxEntityFramework
             if (item is BaseEntity entity)
             {
                 entity.__IsNew = false;
-                entity.__IsUpdate = false;
+                entity.__IsUpdateSet = null;
                 entity.__Loaded = new Dictionary<string, object>(((BaseEntity)(object)stored).__Loaded);
             }
             return Task.FromResult(stored);

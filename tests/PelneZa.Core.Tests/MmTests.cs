@@ -364,8 +364,8 @@ namespace PelneZa.Core.Tests
             var master = InMaster(c);
             var first = c.Mm.DataManager.CreateStockInSave(master, Rows(InLine(item, 10m), InLine(item, 5m)), "U1").Result;
             var rows = c.Mm.ItemStockInDetail.SetFilter(x => x.SinID, FilterTypes.Equle, master.SinID).GetDbSource().Result;
-            rows[0].Qty = 6m;
-            rows[0].__IsUpdate = true;
+            rows[0].ModelRaiseEvent();
+            rows[0].Qty = 8m;
             rows[1].__IsRemove = true;
 
             c.Mm.DataManager.CreateStockInSave(master, rows, "U1").Wait();
@@ -373,7 +373,8 @@ namespace PelneZa.Core.Tests
             Assert.Equal(new[] { 0m, 0m }, first.Select(x => Stock(c, x.LotNo).Qty));
             Assert.Equal(new[] { "110", "C110" }, History(c, first[1].LotNo).Select(x => x.SdCode));
             var lines = c.Mm.ItemStockInDetail.SetFilter(x => x.SinID, FilterTypes.Equle, master.SinID).GetOnlyItems().ToList();
-            Assert.Equal(6m, Stock(c, lines[0].LotNo).Qty);
+            Assert.Equal((8m, 8m), (lines[0].Qty, Stock(c, lines[0].LotNo).Qty));
+            Assert.Equal(new[] { "110", "C110" }, History(c, first[0].LotNo).Select(x => x.SdCode));
             Assert.Equal(new bool?[] { false, true }, lines.Select(x => x.IsRemove));
         }
 
@@ -612,8 +613,8 @@ namespace PelneZa.Core.Tests
             Assert.Equal((1m, 2m), (pallet.LeftQty, pallet.CompQty));
 
             var stored = c.Mm.PalletItemDetail.SetFilter(x => x.PimID, FilterTypes.Equle, pallet.PimID).GetOnlyItems().ToList();
+            stored[0].ModelRaiseEvent();
             stored[0].DetailQty = 1m;
-            stored[0].__UpdateFields.Add(nameof(PalletItemDetail.DetailQty));
             Assert.True(c.Mm.DataManager.InsertPalletItemDetails(pallet, stored, DateTime.Today.AddDays(30), "U1").Result);
             Assert.Equal(4m, Stock(c, lot.LotNo).Qty);
             Assert.Equal(new[] { "110", "8200" }, History(c, lot.LotNo).Select(x => x.SdCode));
