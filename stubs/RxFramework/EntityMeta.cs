@@ -22,6 +22,8 @@ namespace Wavegram.RxEntityFramework
         public List<PropertyInfo> Columns = new List<PropertyInfo>();
         public List<PropertyInfo> Keys = new List<PropertyInfo>();
         public List<(PropertyInfo Property, EntityJoinAttribute Join)> Joins = new List<(PropertyInfo, EntityJoinAttribute)>();
+        /// <summary>Properties that are neither a column nor a join ([NotMapped] or not a scalar).</summary>
+        public List<PropertyInfo> Unmapped = new List<PropertyInfo>();
 
         public static EntityMeta Of(Type type)
         {
@@ -50,7 +52,10 @@ namespace Wavegram.RxEntityFramework
                     continue;
                 }
                 if (p.GetCustomAttribute<NotMappedAttribute>(true) != null || !IsScalar(p.PropertyType))
+                {
+                    Unmapped.Add(p);
                     continue;
+                }
                 Columns.Add(p);
                 if (p.GetCustomAttribute<KeyAttribute>(true) != null) Keys.Add(p);
             }

@@ -424,7 +424,7 @@ namespace Wavegram.RxEntityFramework
             return item;
         }
 
-        /// <summary>INSERT of this entity alone; returns the stored row and writes its identity and defaults into item.</summary>
+        /// <summary>INSERT of this entity alone; returns the stored row, carrying item's unmapped values, and writes its identity and defaults into item.</summary>
         public Task<T> OnlyEntityInsert(T item, SqlDac dac = null)
         {
             var meta = Meta;
@@ -451,6 +451,12 @@ namespace Wavegram.RxEntityFramework
             var stored = ReadOne(dac ?? Dac, sql, parameters);
             foreach (var c in meta.Columns.Where(c => meta.IsIdentity(c)).Concat(defaulted))
                 EntityMeta.SetValue(item, c, c.GetValue(stored));
+            foreach (var p in meta.Unmapped)
+            {
+                object value;
+                try { value = p.GetValue(item); } catch (TargetInvocationException) { continue; }
+                EntityMeta.SetValue(stored, p, value);
+            }
             if (item is BaseEntity entity)
             {
                 entity.__IsNew = false;

@@ -266,6 +266,19 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
+        public void CreateProductResult_Case2_WithTuipSeqDrawsThePickedLotsInTheirSequence()
+        {
+            var c = new DbContext(db.ConnectionString);
+            var b = MakeBench(c, "Q");
+            var res = NewResult(c, b, b.PickedLots[1], b.PickedLots[0]);
+            res.IsUseTuipSeq = true;
+
+            c.Pp.DataManager.CreateProductResult_Case2(res, res.DetailItems, 3m, 0m, 0m, null, false, false, "worker").Wait();
+
+            Assert.Equal(new[] { 10m, 4m }, b.PickedLots.Select(x => LotOf(c, x.LotNo).Qty));
+        }
+
+        [Fact]
         public void CreateProductResult_RefusesShortStockAndAnOutOfOrderPick_AndWritesNothing()
         {
             var c = new DbContext(db.ConnectionString);
@@ -490,11 +503,12 @@ namespace PelneZa.Core.Tests
             return b;
         }
 
-        /// <summary>A result entry for the bench's order with both picked lots chosen as input.</summary>
-        static ProductResultMaster NewResult(DbContext c, Bench b)
+        /// <summary>A result entry for the bench's order with the picked lots chosen as input, both in lot order unless given.</summary>
+        static ProductResultMaster NewResult(DbContext c, Bench b, params ItemStockMaster[] picked)
         {
             var res = c.Pp.DataManager.CreateNewProductResultItem(Reload(c, b.Product), b.Order);
-            foreach (var lot in c.Pp.DataManager.GetTuipItemSource(b.PickedLots.Select(x => x.LotNo).ToList()).Result)
+            foreach (var lotNo in (picked.Length > 0 ? picked : b.PickedLots).Select(x => x.LotNo))
+            foreach (var lot in c.Pp.DataManager.GetTuipItemSource(new List<string> { lotNo }).Result)
                 c.Pp.DataManager.InsertBomOrderTuipItems(b.Order, res, lot, "worker").Wait();
             return res;
         }
