@@ -48,7 +48,7 @@ namespace PelneZa.Core.V2
         /// </summary>
         public async Task<ItemMasterResult> AddItemMaster(ItemMasterOpts opts, SqlDac dac = null)
         {
-            ItemMasterResult result = new ItemMasterResult();
+            ItemMasterResult result = new ItemMasterResult() { IsSuccess = true };
             var stopWatch = new Stopwatch();
             stopWatch.Start();
 
@@ -134,7 +134,7 @@ namespace PelneZa.Core.V2
         /// </summary>
         public async Task<ItemMasterResult> SetItemMaster(ItemMasterOpts opts, SqlDac dac = null)
         {
-            ItemMasterResult result = new ItemMasterResult();
+            ItemMasterResult result = new ItemMasterResult() { IsSuccess = true };
             var stopWatch = new Stopwatch();
             stopWatch.Start();
 

@@ -52,7 +52,7 @@ namespace PelneZa.Core.Tests
             var context = Context();
             var result = await mm.AddItemMaster(NewItem("V2-ADD", 5, new ItemMasterTags { Tag = "Color", TagValue = "Red" }), context.Dac);
 
-            Assert.Null(result.ErrorMessage);
+            Assert.Equal((true, null), (result.IsSuccess, result.ErrorMessage));
             var item = context.Mm.ItemMaster.SetFilter(x => x.ItemCode, FilterTypes.Equle, "V2-ADD").GetOnlyItems().Single();
             Assert.Equal(result.Item.ItemID, item.ItemID);
             Assert.Equal(("1000", "10", "TEST"), (item.ComCode, item.DivCode, item.CreateUser));
@@ -78,7 +78,7 @@ namespace PelneZa.Core.Tests
                 Tags = { new ItemMasterTags { TagID = tag.TagID, Tag = "Ignored", TagValue = "Blue" }, new ItemMasterTags { Tag = "Size", TagValue = "L" } },
             }, context.Dac);
 
-            Assert.Null(result.ErrorMessage);
+            Assert.Equal((true, null), (result.IsSuccess, result.ErrorMessage));
             Assert.Equal(2, result.Tags.Count);
             var stored = context.Mm.ItemMaster.SetFilter(x => x.ItemID, FilterTypes.Equle, saved.ItemID).GetOnlyItems().Single();
             Assert.Equal(("Renamed", "V2-SET", "EA"), (stored.ItemName, stored.ItemCode, stored.ItemUnit));
@@ -116,6 +116,7 @@ namespace PelneZa.Core.Tests
             var context = Context();
             var result = await mm.AddItemMaster(NewItem("V2-FAIL", 5, (ItemMasterTags)null), context.Dac);
 
+            Assert.False(result.IsSuccess);
             Assert.NotNull(result.ErrorMessage);
             Assert.False(context.Dac.IsBeginTran());
             Assert.Empty(context.Mm.ItemMaster.SetFilter(x => x.ItemCode, FilterTypes.Equle, "V2-FAIL").GetOnlyItems());
