@@ -123,7 +123,7 @@ namespace PelneZa.Core.DataManager
                 master.UpdateUser = userName;
                 master.UpdateDate = DateTime.Now;
                 // The master must be written first because the details need the generated PomID.
-                ProductOrderMaster res = await DbContext.Pp.ProductOrderMaster.OnlyEntityInsert(master);
+                ProductOrderMaster res = await DbContext.Pp.ProductOrderMaster.OnlyEntityInsertOrUpdate(master);
 
                 long PomID = res.PomID;
                 int cnt = 1;
@@ -167,8 +167,8 @@ namespace PelneZa.Core.DataManager
 
         /// <summary>
         /// Same flow as ProductOrderInsertOrUpdate, but works on the caller's detail list instead
-        /// of the context set and inserts or updates the master rather than always inserting. For a
-        /// plain new order one detail is appended to the list, which is not cleared first.
+        /// of the context set. For a plain new order one detail is appended to the list, which is
+        /// not cleared first.
         /// </summary>
         public async Task<bool> ProductOrderInsertOrUpdateII(ProductOrderMaster master, List<ProductOrderDetail> details, string userName)
         {

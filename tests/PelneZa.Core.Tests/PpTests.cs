@@ -122,7 +122,7 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
-        public void ProductOrderInsertOrUpdate_NumbersAPlainOrderAndItsOneLine()
+        public void ProductOrderInsertOrUpdate_NumbersAPlainOrderAndItsOneLineAndUpdatesItOnResave()
         {
             var c = new DbContext(db.ConnectionString);
             var item = Item(c, "O-P");
@@ -137,6 +137,12 @@ namespace PelneZa.Core.Tests
             var line = c.Pp.ProductOrderDetail.SetFilter(x => x.PomID, FilterTypes.Equle, stored.PomID).GetOnlyItems().Single();
             Assert.Equal(stored.PomNo, line.PodNo);
             Assert.Equal(new object[] { 100m, 100m, "WC-O", 0L, "planner" }, new object[] { line.OrderQty, line.OrderLeftQty, line.WcCode, line.EquipID, line.CreateUser });
+
+            master.OrderQty = 70m;
+            Assert.True(c.Pp.DataManager.ProductOrderInsertOrUpdate(master, "planner").Result);
+            stored = c.Pp.ProductOrderMaster.SetFilter(x => x.PomNo, FilterTypes.Equle, master.PomNo).GetOnlyItems().Single();
+            Assert.Equal((70m, 2), (stored.OrderQty, stored.Version));
+            Assert.Equal(70m, c.Pp.ProductOrderDetail.SetFilter(x => x.PomID, FilterTypes.Equle, stored.PomID).GetOnlyItems().Single().OrderQty);
         }
 
         [Fact]
