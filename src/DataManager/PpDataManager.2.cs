@@ -660,11 +660,12 @@ namespace PelneZa.Core.DataManager
 
         public IEnumerable<ItemStockMaster> GetBFStockItems(ItemMaster item, decimal reqQty, string frWhCodes)
         {
-            // Only stock that is not marked bad is used, in FifoIndex1 order and then by SmID, so
-            // the oldest lots are taken first.
+            // Only stock in the given warehouses that is not marked bad is used, in FifoIndex1
+            // order and then by SmID, so the oldest lots are taken first.
             IEnumerable<ItemStockMaster> bfStockMateriaList = DbContext.St.ItemStockMaster
                 .SetFilter(x => x.ItemID, FilterTypes.Equle, item.ItemID)
                 .SetFilter(x => x.IsBadStock, FilterTypes.Equle, false)
+                .SetFilter(x => x.WhCode, FilterTypes.In, frWhCodes.Split(',').ToList())
                 .SetOrderby(x => x.FifoIndex1)
                 .SetOrderby(x => x.SmID)
                 .GetOnlyItems();

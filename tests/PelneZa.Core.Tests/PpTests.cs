@@ -192,7 +192,7 @@ namespace PelneZa.Core.Tests
 
             Assert.Equal(14m, pp.ExpressionDecimalValue("2 * (3 + 4)"));
             Assert.Equal(0m, pp.ExpressionDecimalValue("2 * ("));
-            var bf = pp.GetBFStockItems(b.Flushed, 6m, null).ToList();
+            var bf = pp.GetBFStockItems(b.Flushed, 30m, "A-N,B-N").ToList();
             Assert.Equal(new[] { b.OlderLot.LotNo, b.NewerLot.LotNo }, bf.Select(x => x.LotNo));
             Assert.Equal(new[] { 999, 1000 }, bf.Select(x => x.DisplayIndex));
             Assert.All(bf, x => Assert.Equal("BF", x.DisplayGroup));
