@@ -40,6 +40,7 @@ namespace PelneZa.Core.DataManager
 
                 var act_code = res_master.AddActCode;
                 var route_master_code = res_master.RouteOrderItem.RouteMasterCode;
+                bool isInputReturned = false;
                 foreach (var dtl in res_details)
                 {
                     var toStock = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, dtl.ToLotNo).GetOnlyItems().FirstOrDefault();
@@ -106,13 +107,14 @@ namespace PelneZa.Core.DataManager
                             dtl.Qty, act_code, res_master, dtl,
                             dtl.FrWhCode, route_master_code, dtl.FrRouteDetailCode);
                     }
-                    else
+                    else if (!isInputReturned)
                     {
                         // With no source lot, the input consumption is reversed from the stock
-                        // history rows written under the master's action code with SdCode "25",
-                        // one C25 movement per row.
+                        // history rows written under the result's action code with SdCode "25",
+                        // one C25 movement per row, once for the whole result.
+                        isInputReturned = true;
                         var stockHistoryItems = DbContext.St.ItemStockHistory
-                            .SetFilter(x => x.ActCode, FilterTypes.Equle, master.AddActCode)
+                            .SetFilter(x => x.ActCode, FilterTypes.Equle, res_master.AddActCode)
                             .SetFilter(x => x.SdCode, FilterTypes.Equle, "25")
                             .GetOnlyItems();
                         

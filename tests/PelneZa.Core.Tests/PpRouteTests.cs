@@ -351,19 +351,20 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
-        public async Task CancelProductRouteResult_OfALotMadeFromTheBomReturnsTheComponents()
+        public async Task CancelProductRouteResult_OfBoxesMadeFromTheBomReturnsTheComponentsOnce()
         {
             var r = new Route(db.ConnectionString);
             var component = r.Component();
-            var m1 = r.NewLot(50, "WH-MAT", component);
-            var res = await r.Ctx.Pp.DataManager.CreateProductRouteResult2(r.Master(20), null, r.Bom(component, 2), "WH-MAT", r.Order.RouteMasterCode, r.Step.CodeValue);
-            var lot = r.Details(res).Single().ToLotNo;
+            var m1 = r.NewLot(30, "WH-MAT", component);
+            var m2 = r.NewLot(20, "WH-MAT", component);
+            var res = await r.Ctx.Pp.DataManager.CreateProductRouteResult2(r.Master(20), null, r.Bom(component, 2), "WH-MAT", r.Order.RouteMasterCode, r.Step.CodeValue, 10);
+            var lots = r.Details(res).Select(d => d.ToLotNo).ToList();
             r.Company();
 
             await r.Ctx.Pp.DataManager.CancelProductRouteResult(res, "TEST");
 
-            Assert.Equal(50, r.Lot(m1.LotNo).Qty);
-            Assert.Equal(0, r.Lot(lot).Qty);
+            Assert.Equal(new decimal[] { 30, 20 }, new[] { m1, m2 }.Select(x => r.Lot(x.LotNo).Qty));
+            Assert.Equal(new decimal[] { 0, 0 }, lots.Select(x => r.Lot(x).Qty));
         }
 
         [Fact]
