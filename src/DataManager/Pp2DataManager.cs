@@ -73,7 +73,7 @@ namespace PelneZa.Core.DataManager
                 if (isOutTran == false)
                     this.DbContext.Dac.BeginTran();
 
-                String act_code = Guid.NewGuid().ToString().ToUpper();
+                String act_code = actCode;
 
                 foreach (var dtl_stock in detailStocks)
                 {

@@ -410,7 +410,9 @@ namespace PelneZa.Core.Tests
             Assert.Equal(30, ctx.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, compLot.LotNo).GetOnlyItems().Single().Qty);
             Assert.All(ctx.Pp2.ProductResultDetail2Stock.SetFilter(x => x.PmID, FilterTypes.Equle, master.PmID).GetOnlyItems(), s => Assert.Equal((true, false), (s.IsRemove, s.IsUse)));
             Assert.Equal((true, false), ctx.Pp2.ProductResultDetail2.SetFilter(x => x.PmID, FilterTypes.Equle, master.PmID).GetOnlyItems().Select(d => (d.IsRemove, d.IsUse)).Single());
-            Assert.Equal((true, false), ctx.Pp2.ProductResultMaster2.SetFilter(x => x.PmID, FilterTypes.Equle, master.PmID).GetOnlyItems().Select(m => (m.IsRemove, m.IsUse)).Single());
+            var stored = ctx.Pp2.ProductResultMaster2.SetFilter(x => x.PmID, FilterTypes.Equle, master.PmID).GetOnlyItems().Single();
+            Assert.Equal((true, false), (stored.IsRemove, stored.IsUse));
+            Assert.Equal(new[] { "C16", "C26" }, ctx.St.ItemStockHistory.SetFilter(x => x.ActCode, FilterTypes.Equle, stored.RemoveActCode).GetOnlyItems().Select(h => h.SdCode).OrderBy(x => x));
             await Assert.ThrowsAsync<Exception>(() => ctx.Pp2.DataManager.CancelProductResult(master.PmID, "TEST"));
         }
     }
