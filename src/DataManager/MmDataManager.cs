@@ -2033,6 +2033,7 @@ namespace PelneZa.Core.DataManager
                     }
 
                     await DbContext.Mm.ItemStockInDetail.OnlyEntityInsertOrUpdate(detail);
+                    row_cnt++;
                 }
 
                 var toWhCode = routeItem.CodeAttr02;

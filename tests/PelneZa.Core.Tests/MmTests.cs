@@ -551,8 +551,13 @@ namespace PelneZa.Core.Tests
             line.StockItem = chosen;
             var master = InMaster(c, "RM-SUB");
             var route = new GroupCodeItem { CodeValue = "RM-OUT", CodeAttr02 = "W2" };
+            Step(c, "RN", "RN-10", "1");
+            Step(c, "RN", "RN-20", "2", x => { x.CodeAttr08 = "RN-10"; x.CodeAttr10 = "true"; x.CodeAttr11 = "RM-OUT"; });
+            var other = TestData.Item(c, "RN-A", x => x.ItemAttr02 = "RN");
+            var line2 = InLine(other, 0m);
+            line2.StockItem = Lot(c, other, "W-SUB", 4m, "RN", "RN-10", "RM-SUB", 20240101);
 
-            c.Mm.DataManager.InsertOrUpdateItemStockIn(master, new List<ItemStockInDetail> { line }, route, "U1").Wait();
+            c.Mm.DataManager.InsertOrUpdateItemStockIn(master, new List<ItemStockInDetail> { line, line2 }, route, "U1").Wait();
 
             Assert.StartsWith("SIN", master.SinNo);
             var merged = Stock(c, line.LotNo);
@@ -560,11 +565,14 @@ namespace PelneZa.Core.Tests
             Assert.Equal(new[] { 0m, 5m, 30m }, new[] { older, newer, chosen }.Select(x => Stock(c, x.LotNo).Qty));
             Assert.Equal(new[] { "110", "60" }, History(c, newer.LotNo).Select(x => x.SdCode));
 
-            var saved = c.Mm.ItemStockInDetail.SetFilter(x => x.SinID, FilterTypes.Equle, master.SinID).GetOnlyItems().Single();
-            c.Mm.DataManager.DeleteItemStockIn(saved, "RM-OUT", "U1").Wait();
+            var saved = c.Mm.ItemStockInDetail.SetFilter(x => x.SinID, FilterTypes.Equle, master.SinID).SetOrderby(x => x.SidID).GetOnlyItems().ToList();
+            Assert.Equal(new[] { master.SinNo + "-01", master.SinNo + "-02" }, saved.Select(x => x.SidNo));
+            c.Mm.DataManager.DeleteItemStockIn(saved[0], "RM-OUT", "U1").Wait();
 
             Assert.Equal(new[] { 20m, 15m, 0m }, new[] { older, newer, merged }.Select(x => Stock(c, x.LotNo).Qty));
             Assert.Equal(new[] { "62", "C62" }, History(c, merged.LotNo).Select(x => x.SdCode));
+            Assert.False(c.Mm.ItemStockInMaster.SetFilter(x => x.SinID, FilterTypes.Equle, master.SinID).GetOnlyItems().Single().IsRemove);
+            c.Mm.DataManager.DeleteItemStockIn(saved[1], "RM-OUT", "U1").Wait();
             Assert.True(c.Mm.ItemStockInMaster.SetFilter(x => x.SinID, FilterTypes.Equle, master.SinID).GetOnlyItems().Single().IsRemove);
         }
 
