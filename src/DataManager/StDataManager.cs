@@ -526,7 +526,7 @@ namespace PelneZa.Core.DataManager
                 // fails the check below with SH100, so a lot never goes negative through an
                 // outgoing movement.
                 item.NewQty = item.OldQty - qty;
-                item.NewDeAttr03 = qty_deAttr03 - item.OldDeAttr03;
+                item.NewDeAttr03 = item.OldDeAttr03 - qty_deAttr03;
                 if (item.NewQty < 0M)
                 {
                     throw new Exception("[SH100] 출고할 수량이 부족합니다.");

@@ -296,7 +296,8 @@ namespace PelneZa.Core.Tests
             var lot = TestData.Lot(context, Item(context, "ST-DIR"), "1000", 10);
 
             await st.StockInOutUpdate(lot, "8100", 5, "A1");
-            await st.StockInOutUpdate(lot, "8200", 3, "A2");
+            lot.DeAttr03 = 100;
+            await st.StockInOutUpdate(lot, "8200", 3, "A2", qty_deAttr03: 30);
             await st.StockInOutUpdate(lot, "61", 0, "A3", toWhCode: "3000", toRouteMasterCode: "R2", toRouteDetailCode: "S5");
             await st.StockInOutUpdate(lot, "8000", 4, "A4");
 
@@ -304,6 +305,7 @@ namespace PelneZa.Core.Tests
             Assert.Equal((4m, "3000", "R2", "S5"), (stored.Qty, stored.WhCode, stored.Attr01, stored.Attr02));
             var rows = History(context, lot.SmID).Skip(1).Select(h => (h.InOutType, h.OldQty, h.NewQty, h.FrWhCode, h.ToWhCode));
             Assert.Equal(new[] { ("+", 10m, 15m, (string)null, (string)null), ("-", 15m, 12m, null, null), (">>", 12m, 12m, "1000", "3000"), ("=", 12m, 4m, null, null) }, rows);
+            Assert.Equal((100m, 70m), History(context, lot.SmID).Where(h => h.SdCode == "8200").Select(h => (h.OldDeAttr03, h.NewDeAttr03)).Single());
         }
 
         [Fact]
