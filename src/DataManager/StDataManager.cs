@@ -1233,8 +1233,7 @@ namespace PelneZa.Core.DataManager
 
                 if (!isBeginTrans) DbContext.Dac.Commit();
 
-                // The lot that was loaded here is returned, not the result of the booking.
-                return source_item;
+                return newStock;
             }
             catch (Exception)
             {
@@ -1271,11 +1270,11 @@ namespace PelneZa.Core.DataManager
                 // the whole counted quantity as bad.
                 source_item.BadTypeCode = isGoodQty ? "" : badTypeCode;
 
-                await this.StockInOutUpdate(source_item, "8000", qty, actCode);
+                var newStock = await this.StockInOutUpdate(source_item, "8000", qty, actCode);
 
                 if (!isBeginTrans) DbContext.Dac.Commit();
 
-                return source_item;
+                return newStock;
             }
             catch (Exception)
             {

@@ -166,13 +166,16 @@ namespace PelneZa.Core.Tests
             var returned = await st.ReturnStockItemAsync(lot, 3, false, "U1");
             Assert.Equal((11m, true, 11m), (returned.Qty, Reload(context, lot.SmID).IsGoodStock, Reload(context, lot.SmID).GoodQty));
             Assert.Equal(("R100", "+", 8m, 11m), LastMove(context, lot.SmID));
-            await st.ReturnStockItemAsync(lot, 1, true, "U1");
+            returned = await st.ReturnStockItemAsync(lot, 1, true, "U1");
+            Assert.Equal((12m, "90"), (returned.Qty, returned.LotStatus));
             Assert.Equal((12m, "9000", true), (Reload(context, lot.SmID).Qty, Reload(context, lot.SmID).BadTypeCode, Reload(context, lot.SmID).IsBadStock));
 
             var counted = await st.ActualStockItemAsync(lot, 7, true, "U1");
             var count = Reload(context, lot.SmID);
             Assert.Equal((7m, 7m, true, 0m), (counted.Qty, count.Qty, count.IsGoodStock, count.TrueQty));
             Assert.Equal(("8000", "=", 12m, 7m), LastMove(context, lot.SmID));
+            counted = await st.ActualStockItemAsync(lot, 5, false, "U1");
+            Assert.Equal((5m, "90"), (counted.Qty, counted.LotStatus));
         }
 
         [Fact]
