@@ -229,13 +229,19 @@ namespace PelneZa.Core.DataManager {
                 // rows as removed, with IsRemove true and IsUse false, and never delete them,
                 // except for the tag.
                 await DbContext.Mm.DataManager.RemoveItemStockMasterFromStockItemReceipt(master, master.DetailItems, userName);
-                var detailItem = DbContext.Sd.ItemReceiptDetail.SetFilter(x => x.IrmID, FilterTypes.Equle, master.IrmID).GetOnlyItems().FirstOrDefault();
-                // This throws when the receipt has no detail row, because detailItem would be
-                // null.
-                var tagItem = DbContext.St.ItemStockMasterTags.SetFilter(x => x.TagID, FilterTypes.Equle, detailItem.TagID).GetOnlyItems().FirstOrDefault();
+                // Every line of the receipt loses its tag and is flagged removed.
+                foreach(var detailItem in DbContext.Sd.ItemReceiptDetail.SetFilter(x => x.IrmID, FilterTypes.Equle, master.IrmID).GetOnlyItems().ToList()) {
+                    var tagItem = DbContext.St.ItemStockMasterTags.SetFilter(x => x.TagID, FilterTypes.Equle, detailItem.TagID).GetOnlyItems().FirstOrDefault();
 
-                if(tagItem != null) {
-                    DbContext.St.ItemStockMasterTags.OnlyEntityDelete(tagItem);
+                    if(tagItem != null) {
+                        DbContext.St.ItemStockMasterTags.OnlyEntityDelete(tagItem);
+                    }
+
+                    detailItem.IsRemove = true;
+                    detailItem.IsUse = false;
+                    detailItem.UpdateDate = DateTime.Now;
+                    detailItem.UpdateUser = userName;
+                    await DbContext.Sd.ItemReceiptDetail.OnlyEntityUpdate(detailItem);
                 }
 
                 var ppMasterItem = await DbContext.Pp.ProductRouteOrderMaster.SetFilter(x => x.ComCode, FilterTypes.Equle, master.ComCode)
@@ -264,12 +270,6 @@ namespace PelneZa.Core.DataManager {
                     await DbContext.Pp.ProductRouteOrderMaster.OnlyEntityUpdate(ppMasterItem);
 
                 }
-
-                detailItem.IsRemove = true;
-                detailItem.IsUse = false;
-                detailItem.UpdateDate = DateTime.Now;
-                detailItem.UpdateUser = userName;
-                await DbContext.Sd.ItemReceiptDetail.OnlyEntityUpdate(detailItem);
 
                 masterItem.IsRemove = true;
                 masterItem.IsUse = false;

@@ -159,16 +159,16 @@ namespace PelneZa.Core.Tests
         public void RemoveAndDeleteItemReceipt_CancelTheStockAndFlagTheRows()
         {
             var lab = NewLab();
-            var master = lab.Register(1, "11");
-            var detail = lab.Details(master.IrmID).Single();
+            var master = lab.Register(2, "11", "12");
+            var details = lab.Details(master.IrmID);
 
             Assert.True(lab.Ctx.Sd.BgDataManager.RemoveItemReceipt(master, "clerk").Result);
 
-            Assert.Equal(0m, lab.Lot(detail.LotNo).Qty);
-            Assert.Null(lab.Tag(detail.TagID));
+            Assert.All(details, d => Assert.Equal(0m, lab.Lot(d.LotNo).Qty));
+            Assert.All(details, d => Assert.Null(lab.Tag(d.TagID)));
             Assert.Equal((true, false), (lab.Order(master.PromID).IsRemove, lab.Order(master.PromID).IsUse));
             Assert.All(lab.Steps(master.PromID), s => Assert.Equal((true, false), (s.IsRemove, s.IsUse)));
-            Assert.Equal((true, false, "clerk"), (lab.Details(master.IrmID).Single().IsRemove, lab.Details(master.IrmID).Single().IsUse, lab.Details(master.IrmID).Single().UpdateUser));
+            Assert.All(lab.Details(master.IrmID), d => Assert.Equal((true, false, "clerk"), (d.IsRemove, d.IsUse, d.UpdateUser)));
             Assert.Equal((true, false), (lab.Receipt(master.IrmID).IsRemove, lab.Receipt(master.IrmID).IsUse));
 
             // One line of a receipt of two pieces.
