@@ -43,9 +43,11 @@ namespace Wavegram.RxControls.Data.Entity
             __Tracking = true;
         }
 
-        IEnumerable<string> Changed() => __Tracking && __Loaded != null
-            ? Wavegram.RxEntityFramework.EntityMeta.Of(GetType()).Columns.Where(c => __Loaded.TryGetValue(c.Name, out var old) && !Equals(old, c.GetValue(this))).Select(c => c.Name)
-            : Enumerable.Empty<string>();
+        /// <summary>The loaded columns whose value differs from what was read.</summary>
+        internal IEnumerable<string> Differing() => __Loaded == null ? Enumerable.Empty<string>()
+            : Wavegram.RxEntityFramework.EntityMeta.Of(GetType()).Columns.Where(c => __Loaded.TryGetValue(c.Name, out var old) && !Equals(old, c.GetValue(this))).Select(c => c.Name);
+
+        IEnumerable<string> Changed() => __Tracking ? Differing() : Enumerable.Empty<string>();
 
         /// <summary>Called by setters that notify.</summary>
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null)

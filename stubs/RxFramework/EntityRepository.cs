@@ -452,11 +452,7 @@ namespace Wavegram.RxEntityFramework
             foreach (var c in meta.Columns.Where(c => meta.IsIdentity(c)).Concat(defaulted))
                 EntityMeta.SetValue(item, c, c.GetValue(stored));
             foreach (var p in meta.Unmapped)
-            {
-                object value;
-                try { value = p.GetValue(item); } catch (TargetInvocationException) { continue; }
-                EntityMeta.SetValue(stored, p, value);
-            }
+                EntityMeta.SetValue(stored, p, p.GetValue(item));
             if (item is BaseEntity entity)
             {
                 entity.__IsNew = false;
@@ -569,8 +565,7 @@ namespace Wavegram.RxEntityFramework
                     Remove(item, null);
                     results.Add(new SaveResult<T> { SaveType = RxEntityChangeType.Delete, Item = item });
                 }
-                else if (entity.__IsUpdate || entity.__UpdateFields.Count > 0
-                    || (entity.__Loaded != null && Meta.Columns.Any(c => entity.__Loaded.TryGetValue(c.Name, out var old) && !Equals(old, c.GetValue(item)))))
+                else if (entity.__IsUpdate || entity.__UpdateFields.Count > 0 || entity.Differing().Any())
                 {
                     results.Add(new SaveResult<T> { SaveType = RxEntityChangeType.Update, Item = OnlyEntityUpdate(item).Result });
                 }
