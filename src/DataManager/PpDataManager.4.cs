@@ -355,8 +355,8 @@ namespace PelneZa.Core.DataManager
                             
                             ProductRouteResultDetail firstDtl = null; // 입고에 등록될 디테일아이디
 
-                            // This loop does not decrement StockItem.Qty and does not stop when
-                            // newStockQty reaches 0. Later copies may be written with qty 0.
+                            // This loop does not decrement StockItem.Qty; it stops when newStockQty
+                            // reaches 0, as the good-box loop does.
                             foreach (var dtl in details.Where(x => x.ItemID != 0 && x.StockItem.Qty > 0).ToList())
                             {
                                 if (dtl.StockItem.Qty == 0) continue;
@@ -385,6 +385,8 @@ namespace PelneZa.Core.DataManager
                                 // 피킹 출고
                                 await DbContext.St.DataManager.StockInOutUpdate(
                                     dtl.StockItem, "25", qty, act_code, resMaster, dtl, null, toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
+
+                                if (newStockQty == 0) break;
                             }
 
                             // 입고(신규)

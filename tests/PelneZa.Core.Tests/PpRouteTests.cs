@@ -128,13 +128,15 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
-        public async Task CreateProductRouteResult_MixRepacksTheGoodQuantityIntoBoxesDrawnFromTheInputsInOrder()
+        public async Task CreateProductRouteResult_MixRepacksTheGoodQuantityIntoBoxesDrawnFromTheInputsInOrderAndItsCancelPutsThemBack()
         {
             var r = new Route(db.ConnectionString);
             var a = r.NewLot(60);
             var b = r.NewLot(80);
+            var c = r.NewLot(30);
+            r.Company();
 
-            var res = await r.Ctx.Pp.DataManager.CreateProductRouteResult(r.Master(120, 10), new[] { r.Input(a, 0), r.Input(b, 0) }, true, r.Order.RouteMasterCode, r.Step.CodeValue, 50, new[] { r.Bad("B1", 10) });
+            var res = await r.Ctx.Pp.DataManager.CreateProductRouteResult(r.Master(120, 10), new[] { r.Input(a, 0), r.Input(b, 0), r.Input(c, 0) }, true, r.Order.RouteMasterCode, r.Step.CodeValue, 50, new[] { r.Bad("B1", 10) });
 
             var details = r.Details(res);
             Assert.Equal(5, details.Select(d => d.PrdNo).Distinct().Count());
@@ -142,8 +144,11 @@ namespace PelneZa.Core.Tests
             Assert.Equal(new decimal[] { 50, 50, 20 }, boxes.Select(x => x.Qty));
             Assert.All(boxes, x => Assert.Equal("WH-GOOD", x.WhCode));
             AssertLot(r.Lot(details.Single(d => d.IsBadLot).ToLotNo), 10, "WH-BAD");
-            Assert.Equal(0, r.Lot(a.LotNo).Qty);
-            Assert.Equal(10, r.Lot(b.LotNo).Qty);
+            Assert.Equal(new decimal[] { 0, 10, 30 }, new[] { a, b, c }.Select(x => r.Lot(x.LotNo).Qty));
+
+            await r.Ctx.Pp.DataManager.CancelProductRouteResult(res, "TEST");
+
+            Assert.Equal(new decimal[] { 60, 80, 30 }, new[] { a, b, c }.Select(x => r.Lot(x.LotNo).Qty));
         }
 
         [Fact]
