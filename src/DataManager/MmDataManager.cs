@@ -859,6 +859,7 @@ namespace PelneZa.Core.DataManager
                             newItem.ItemCode = item.ItemCode;
                             newItem.ItemID = item.ItemID;
                             newItem.OrderItem = item.OrderItem;
+                            newItem.IodID = item.IodID;
                             newItem.ComCode = item.ComCode;
                             newItem.DivCode = item.DivCode;
                             newItem.WhCode = item.WhCode;
@@ -1084,6 +1085,7 @@ namespace PelneZa.Core.DataManager
                             newItem.ItemCode = item.ItemCode;
                             newItem.ItemID = item.ItemID;
                             newItem.OrderItem = item.OrderItem;
+                            newItem.IodID = item.IodID;
                             newItem.ComCode = item.ComCode;
                             newItem.DivCode = item.DivCode;
                             newItem.WhCode = item.WhCode;

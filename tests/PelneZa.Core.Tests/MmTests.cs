@@ -323,6 +323,7 @@ namespace PelneZa.Core.Tests
             var boxed = InLine(item, 25m);
             boxed.ItemLotQty = 10m;
             boxed.ItemBoxQty = 3;
+            boxed.IodID = order.IodID;
             var ordered = InLine(item, 7m);
             ordered.IodID = order.IodID;
             var master = InMaster(c);
@@ -335,7 +336,7 @@ namespace PelneZa.Core.Tests
             Assert.Equal(Enumerable.Range(1, 4).Select(n => $"{master.SinNo}-0{n}"), lines.Select(x => x.SidNo));
             Assert.Equal(lines.Select(x => (x.LotNo, x.Qty)).OrderBy(x => x.LotNo), lots.Select(x => (x.LotNo, x.Qty)).OrderBy(x => x.LotNo));
             Assert.All(lots, lot => Assert.Equal(("W1", "110"), (lot.WhCode, History(c, lot.LotNo).Single().SdCode)));
-            Assert.Equal(7m, c.Mm.ItemOrderDetail.SetFilter(x => x.IodID, FilterTypes.Equle, order.IodID).GetOnlyItems().Single().StockInQty);
+            Assert.Equal(32m, c.Mm.ItemOrderDetail.SetFilter(x => x.IodID, FilterTypes.Equle, order.IodID).GetOnlyItems().Single().StockInQty);
         }
 
         [Fact]
@@ -403,11 +404,15 @@ namespace PelneZa.Core.Tests
         {
             var c = Open();
             var item = TestData.Item(c, "SX-A");
+            var boxed = InLine(item, 4m);
+            boxed.ItemLotQty = 2m;
+            boxed.ItemBoxQty = 2;
+            boxed.IodID = 5;
 
-            var saved = c.Mm.DataManager.Simple_CreateStockInXSave(InMaster(c), Rows(InLine(item, 4m)), "U1").Result;
+            var saved = c.Mm.DataManager.Simple_CreateStockInXSave(InMaster(c), Rows(boxed), "U1").Result;
 
-            var line = c.Mm.ItemStockInDetail.SetFilter(x => x.SinID, FilterTypes.Equle, saved.SinID).GetOnlyItems().Single();
-            Assert.Equal((saved.SinNo + "-01", 4m, null), (line.SidNo, line.Qty, line.LotNo));
+            var lines = c.Mm.ItemStockInDetail.SetFilter(x => x.SinID, FilterTypes.Equle, saved.SinID).GetOnlyItems().ToList();
+            Assert.Equal(new[] { (saved.SinNo + "-01", 2m, 5L, (string)null), (saved.SinNo + "-02", 2m, 5L, null) }, lines.Select(x => (x.SidNo, x.Qty, x.IodID, x.LotNo)));
             Assert.Empty(c.St.ItemStockMaster.SetFilter(x => x.ItemID, FilterTypes.Equle, item.ItemID).GetOnlyItems());
         }
 
