@@ -386,6 +386,8 @@ namespace PelneZa.Core.V2
                 new_item.FifoIndex1 = System.Convert.ToInt32(new_item.BsDate.Value.ToString("yyyyMMdd"));
                 new_item.FsDate = DateTime.Now;
                 new_item.FrCustCode = opts.FrCustCode;
+                new_item.WhCode = opts.WhCode;
+                new_item.BadTypeCode = opts.BadTypeCode;
                 new_item.ComCode = opts.ComCode;
                 new_item.DivCode = opts.DivCode;
                 new_item.CreateDate = DateTime.Now;

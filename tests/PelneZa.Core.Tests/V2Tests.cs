@@ -184,25 +184,30 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
-        public async Task CreateStockItem_SingleMakesALotAndMergeAddsToIt()
+        public async Task CreateStockItem_SingleMakesALotInItsWarehouseMergeAddsToItAndABadLotKeepsItsCode()
         {
             var context = Context();
             var item = TestData.Item(context, "V2-CREATE");
             CreateStockItemOptions Opts(CreateLotTypes type, decimal qty) =>
-                new CreateStockItemOptions { ItemID = item.ItemID, CreateType = type, Qty = qty, SbCode = "110", User = "TEST" };
+                new CreateStockItemOptions { ItemID = item.ItemID, CreateType = type, Qty = qty, SbCode = "110", User = "TEST", WhCode = "W6" };
 
             var single = await stock.CreateStockItem(Opts(CreateLotTypes.Single, 5), context.Dac);
             var merged = await stock.CreateStockItem(Opts(CreateLotTypes.Merge, 3), context.Dac);
+            await stock.UpdateStockItem(new UpdateStockItemOptions { ItemID = item.ItemID, UpdateType = UpdateLotTypes.Auto, Qty = 2, SbCode = "120", WhCode = "W6" }, context.Dac);
             var bad = Opts(CreateLotTypes.Single, 1);
             bad.Status = LotState.Bad;
             await Assert.ThrowsAnyAsync<Exception>(() => stock.CreateStockItem(bad, context.Dac));
+            bad.BadTypeCode = "B02";
+            await stock.CreateStockItem(bad, context.Dac);
 
-            var lot = Lots(context, item.ItemID).Single();
+            var lots = Lots(context, item.ItemID);
+            var lot = lots[0];
             Assert.Equal(lot.SmID, single.CreatedItems.Single().SmID);
             Assert.Equal(lot.SmID, merged.CreatedItems.Single().SmID);
             Assert.Matches("^L[0-9]+$", lot.LotNo);
-            Assert.Equal((8m, 8m, 0m, "10", true), (lot.Qty, lot.GoodQty, lot.BadQty, lot.LotStatus, lot.IsGoodStock));
-            Assert.Equal(new[] { (0m, 5m), (5m, 8m) }, History(context, item.ItemID, "110").Select(h => (h.OldQty, h.NewQty)));
+            Assert.Equal((6m, 6m, 0m, "10", true, "W6"), (lot.Qty, lot.GoodQty, lot.BadQty, lot.LotStatus, lot.IsGoodStock, lot.WhCode));
+            Assert.Equal(new[] { (0m, 5m), (5m, 8m), (0m, 1m) }, History(context, item.ItemID, "110").Select(h => (h.OldQty, h.NewQty)));
+            Assert.Equal((1m, "90", "B02", "W6"), (lots[1].BadQty, lots[1].LotStatus, lots[1].BadTypeCode, lots[1].WhCode));
         }
 
         /// <summary>An item with two lots of 10 and 8, in that order.</summary>
