@@ -1786,7 +1786,7 @@ namespace PelneZa.Core.DataManager
                         // When CodeAttr09 is configured and the line quantity differs from the
                         // lot, the lot is split before shipping. A line quantity below the lot
                         // quantity throws.
-                        if (sdConfig.CodeAttr09 != null && detail.Qty != detail.StockItem.Qty)
+                        if (sdConfig != null && sdConfig.CodeAttr09 != null && detail.Qty != detail.StockItem.Qty)
                         {
                             if (detail.Qty < detail.StockItem.Qty)
                             {

@@ -287,6 +287,23 @@ namespace PelneZa.Core.Tests
             Assert.Equal(("C100", "+", 6m, 10m), LastMove(context, lot.SmID));
             Assert.Equal((2, false), (order.Version, context.Sd.ShipmentOrderResultDetail.SetFilter(x => x.SrdID, FilterTypes.Equle, shipped.SrdID).GetOnlyItems().Single().IsUse.Value));
             Assert.Equal(0m, context.Sd.ShipmentOrderDetail.SetFilter(x => x.SodID, FilterTypes.Equle, shipped.SodID).GetOnlyItems().Single().OrderProcQty.Value);
+
+            // Without a CFG-SD-00 row the order and result go unnumbered, and the line still ships.
+            context.Dac.BeginTran();
+            context.Dac.CommandText = "DELETE FROM bs.groupcodeitem WHERE groupcode = 'CFG-SD-00'";
+            context.Dac.ExecuteNonQuery();
+            var bare = context.Sd.ShipmentOrderMaster.NewItem();
+            bare.ComCode = Com;
+            bare.DivCode = Div;
+            bare.IsUse = true;
+            var bareLines = new EntityRepository<ShipmentOrderResultDetail> { Dac = context.Dac };
+            var bareLine = bareLines.NewItem();
+            (bareLine.ItemID, bareLine.ItemCode, bareLine.LotNo, bareLine.Qty, bareLine.Item) = (item.ItemID, item.ItemCode, lot.LotNo, 4, item);
+            bareLine.StockItem = Reload(context, lot.SmID);
+            bareLines.Add(bareLine);
+            Assert.True(await st.CreateShimentResultWithOrder(bare, null, bareLines, "C01", "2024-05-03", "2024-05-03", "U1"));
+            Assert.Equal((null, 6m), (bare.SomNo, Reload(context, lot.SmID).Qty));
+            context.Dac.RollBack();
         }
         #endregion
 
