@@ -57,6 +57,23 @@ namespace PelneZa.Core.Tests
             Assert.Equal("Division", read.DivCodeItem.CodeName);
         }
 
+        [Fact]
+        public void BaseRepositoriesReadWeatherApartFromMenusAndRolesWithTheirUserNames()
+        {
+            var context = new DbContext(db.ConnectionString);
+            context.Dac.CommandText = @"INSERT INTO base.programmenu (menucode, menuname) VALUES ('M01', 'Stock');
+                INSERT INTO base.openweatherapp (cityname, maintemp, mainhumidity) VALUES ('Busan', 21.5, 60);
+                INSERT INTO base.roleuser (roleid, userid, createuser, updateuser) VALUES (1, 7, 'admin', 'clerk');
+                INSERT INTO base.roledetail (roleid, menuid, createuser, updateuser) VALUES (1, 3, 'admin', 'clerk')";
+            context.Dac.ExecuteNonQuery();
+
+            var weather = context.Base.OpenWeatherApp.GetOnlyItems().Single();
+            Assert.Equal(("Busan", 21.5m, 60), (weather.CityName, weather.MainTemp, weather.MainHumidity));
+            Assert.Equal("M01", context.Base.ProgramMenu.GetOnlyItems().Single().MenuCode);
+            Assert.Equal(("admin", "clerk"), (context.Base.RoleUser.GetOnlyItems().Single().CreateUser, context.Base.RoleUser.GetOnlyItems().Single().UpdateUser));
+            Assert.Equal(("admin", "clerk"), (context.Base.RoleDetail.GetOnlyItems().Single().CreateUser, context.Base.RoleDetail.GetOnlyItems().Single().UpdateUser));
+        }
+
         static bool IsRepository(System.Type type)
         {
             for (var t = type; t != null; t = t.BaseType)

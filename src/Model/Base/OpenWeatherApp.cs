@@ -8,10 +8,9 @@ using Wavegram.RxControls.Data.Entity;
 namespace PelneZa.Core.Model.Base
 {
     /// <summary>
-    /// The table attribute names Base.ProgramMenu, so this weather type reads whatever columns that
-    /// table holds.
+    /// Weather readings, one row per city and time, in Base.OpenWeatherApp.
     /// </summary>
-    [System.ComponentModel.DataAnnotations.Schema.Table("ProgramMenu", Schema = "Base")]
+    [System.ComponentModel.DataAnnotations.Schema.Table("OpenWeatherApp", Schema = "Base")]
     public class OpenWeatherApp : BaseEntity
     {
         /// <summary>
@@ -20,32 +19,32 @@ namespace PelneZa.Core.Model.Base
         [Key]
         [DatabaseGenerated(DatabaseGeneratedOption.Identity)]
         [DisplayName("Index")]
-        public long Idx { get; }
+        public long Idx { get; private set; }
 
         [DisplayName("일자")]
-        public DateTime AppDate { get; }
+        public DateTime AppDate { get; private set; }
         [DisplayName("지역명")]
-        public string CityName { get; }
+        public string CityName { get; private set; }
         /// <summary>
         /// Temperature is decimal while WindSpeed and CloudsStatus are strings, so only temperature
         /// and humidity carry numeric types.
         /// </summary>
         [DisplayName("온도")]
-        public decimal MainTemp { get; }
+        public decimal MainTemp { get; private set; }
         [DisplayName("습도")]
-        public int MainHumidity { get; }
+        public int MainHumidity { get; private set; }
         [DisplayName("날씨상태")]
-        public string WeatherStatus { get; }
+        public string WeatherStatus { get; private set; }
         [DisplayName("날씨상세")]
-        public string WeatherDesc { get; }
+        public string WeatherDesc { get; private set; }
         [DisplayName("이미지ID")]
-        public string WeatherImg { get; }
+        public string WeatherImg { get; private set; }
         [DisplayName("풍속")]
-        public string WindSpeed { get; }
+        public string WindSpeed { get; private set; }
         [DisplayName("구름양")]
-        public string CloudsStatus { get; }
+        public string CloudsStatus { get; private set; }
         [DisplayName("CreateDate")]
-        public DateTime CreateDate { get; }
+        public DateTime CreateDate { get; private set; }
         /// <summary>
         /// The Str properties are NotMapped display text with no column behind them; being
         /// get-only, nothing shown assigns them.

@@ -67,7 +67,7 @@ namespace PelneZa.Core.Model.Base
         ///생성자
         /// </summary>
         [DisplayName("생성자")]
-        public DateTime CreateUser { get; private set; }
+        public string CreateUser { get; private set; }
 
         /// <summary>
         ///수정일
@@ -79,6 +79,6 @@ namespace PelneZa.Core.Model.Base
         ///수정자
         /// </summary>
         [DisplayName("수정자")]
-        public DateTime UpdateUser { get; private set; }
+        public string UpdateUser { get; private set; }
     }
 }

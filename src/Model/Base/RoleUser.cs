@@ -27,10 +27,10 @@ namespace PelneZa.Core.Model.Base
         [DisplayName("생성일")]        
         public DateTime CreateDate { get; private set; }
         [DisplayName("생성자")]        
-        public DateTime CreateUser { get; private set; }
+        public string CreateUser { get; private set; }
         [DisplayName("수정일")]        
         public DateTime UpdateDate { get; private set; }
         [DisplayName("수정자")]        
-        public DateTime UpdateUser { get; private set; }
+        public string UpdateUser { get; private set; }
     }
 }
