@@ -272,16 +272,21 @@ namespace PelneZa.Core.V2
                 else if (opts.CreateType == CreateLotTypes.Merge)
                 {
                     MesCoreDB.DB_ST_ItemStockMaster.Dac = dac;
-                    // Merge adds to the first active good lot of the item that has positive
-                    // quantity. If no such lot exists, it creates a new lot as in Single.
+                    // Merge adds to the first active lot of the item that has positive quantity
+                    // and is good, or bad when BadTypeCode is set, as in Single. If no such lot
+                    // exists, it creates a new lot as in Single.
                     var target_item = await MesCoreDB.DB_ST_ItemStockMaster.SetFilter(x => x.ItemID, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, opts.ItemID)
-                                                                            .SetFilter(x => x.IsGoodStock, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, true)
+                                                                            .SetFilter(x => x.IsGoodStock, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, string.IsNullOrEmpty(opts.BadTypeCode))
                                                                             .SetFilter(x => x.Qty, Wavegram.RxControls.Data.Entity.FilterTypes.Over, 0)
                                                                             .SetFilter(x => x.IsUse, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, true)
                                                                             .SetFilter(x => x.IsRemove, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, false)
                                                                             .FirstOrDefaultAsync();
                     if (target_item != null)
                     {
+                        // A merged lot is stamped with the current time and user before its
+                        // history row is written, which takes them from the lot.
+                        target_item.UpdateDate = DateTime.Now;
+                        target_item.UpdateUser = opts.User;
                         var stockOpt = new CreateStockHistoryOptions
                         {
                             Stock = target_item,
@@ -298,10 +303,6 @@ namespace PelneZa.Core.V2
                         target_item.Qty = history_result.HistoryItem.NewQty;
                         target_item.GoodQty = target_item.IsGoodStock ? target_item.Qty : 0;
                         target_item.BadQty = target_item.IsBadStock ? target_item.Qty : 0;
-                        // A merged lot is stamped with the current time and user. The history row
-                        // took the dates from the lot before this stamp.
-                        target_item.UpdateDate = DateTime.Now;
-                        target_item.UpdateUser = opts.User;
 
                         var res = await MesCoreDB.DB_ST_ItemStockMaster.OnlyEntityUpdate(target_item, dac);
                         res_val.CreatedItems.Add(res);
@@ -452,16 +453,15 @@ namespace PelneZa.Core.V2
                 {
                     var target_items = new List<ItemStockMasterV2>();
                     decimal target_qty = 0;
-                    long target_last_smid = 0;
-                    // Fetches one lot per query and continues after the last SmID seen, until the
-                    // lots found cover opts.Qty. Example: Qty 15 with lots of 10 and 8 stops after
+                    // Fetches one lot per query and continues with the lots not yet taken, until
+                    // the lots found cover opts.Qty. Example: Qty 15 with lots of 10 and 8 stops after
                     // the second lot, because 18 covers 15.
                     while (opts.Qty > target_qty)
                     {
 
-                        // The cursor is SmID, but the rows are ordered by FifoIndex1 first. A lot
-                        // with an older date and a smaller SmID than one already taken is skipped.
-                        var items = await GetOnlyStockMaster(opts.ItemID, 1, opts.State, opts.WhCode, target_last_smid);
+                        // Each query leaves out the lots already taken, so the next lot in
+                        // FifoIndex1 order comes whatever its SmID.
+                        var items = await GetOnlyStockMaster(opts.ItemID, 1, opts.State, opts.WhCode, target_items.Select(x => x.SmID));
                         if (items.Count == 0)
                         {
                             ///재고가 없으면 무시
@@ -472,7 +472,6 @@ namespace PelneZa.Core.V2
                             foreach (var item in items)
                             {
                                 target_items.Add(item);
-                                target_last_smid = item.SmID;
                             }
 
                             target_qty = target_items.Sum(x => x.Qty);
@@ -543,7 +542,7 @@ namespace PelneZa.Core.V2
 
             return res_val;
 
-            async Task<List<ItemStockMasterV2>> GetOnlyStockMaster(long itemID, int top, LotState state, string whcode = "", long smid = 0)
+            async Task<List<ItemStockMasterV2>> GetOnlyStockMaster(long itemID, int top, LotState state, string whcode = "", IEnumerable<long> smids = null)
             {
                 var cmd = "";
                 // Quotes are doubled so that the warehouse code stays a single SQL literal.
@@ -560,10 +559,10 @@ namespace PelneZa.Core.V2
                                 AND ISUSE = 1 
                                 AND ISREMOVE = 0 
                                 AND QTY > 0.0 
-                                AND SMID > {2}
+                                AND SMID NOT IN ({2})
                                 {3}                                
                                 {4}
-                                ORDER BY FifoIndex1 ASC, SMID", top, opts.ItemID, smid, where_whcode, where_lotstate);
+                                ORDER BY FifoIndex1 ASC, SMID", top, opts.ItemID, string.Join(",", (smids ?? new long[0]).DefaultIfEmpty(0)), where_whcode, where_lotstate);
                 dac.CommandText = cmd;
                 var target_items = await dac.ExecuteModels<ItemStockMasterV2>();
                 foreach (var item in target_items) item.ModelRaiseEvent();

@@ -192,12 +192,16 @@ namespace PelneZa.Core.Tests
                 new CreateStockItemOptions { ItemID = item.ItemID, CreateType = type, Qty = qty, SbCode = "110", User = "TEST", WhCode = "W6" };
 
             var single = await stock.CreateStockItem(Opts(CreateLotTypes.Single, 5), context.Dac);
-            var merged = await stock.CreateStockItem(Opts(CreateLotTypes.Merge, 3), context.Dac);
+            var merge = Opts(CreateLotTypes.Merge, 3);
+            merge.User = "MERGER";
+            var merged = await stock.CreateStockItem(merge, context.Dac);
             await stock.UpdateStockItem(new UpdateStockItemOptions { ItemID = item.ItemID, UpdateType = UpdateLotTypes.Auto, Qty = 2, SbCode = "120", WhCode = "W6" }, context.Dac);
             var bad = Opts(CreateLotTypes.Single, 1);
             bad.Status = LotState.Bad;
             await Assert.ThrowsAnyAsync<Exception>(() => stock.CreateStockItem(bad, context.Dac));
             bad.BadTypeCode = "B02";
+            await stock.CreateStockItem(bad, context.Dac);
+            bad.CreateType = CreateLotTypes.Merge;
             await stock.CreateStockItem(bad, context.Dac);
 
             var lots = Lots(context, item.ItemID);
@@ -206,8 +210,9 @@ namespace PelneZa.Core.Tests
             Assert.Equal(lot.SmID, merged.CreatedItems.Single().SmID);
             Assert.Matches("^L[0-9]+$", lot.LotNo);
             Assert.Equal((6m, 6m, 0m, "10", true, "W6"), (lot.Qty, lot.GoodQty, lot.BadQty, lot.LotStatus, lot.IsGoodStock, lot.WhCode));
-            Assert.Equal(new[] { (0m, 5m), (5m, 8m), (0m, 1m) }, History(context, item.ItemID, "110").Select(h => (h.OldQty, h.NewQty)));
-            Assert.Equal((1m, "90", "B02", "W6"), (lots[1].BadQty, lots[1].LotStatus, lots[1].BadTypeCode, lots[1].WhCode));
+            Assert.Equal(new[] { (0m, 5m), (5m, 8m), (0m, 1m), (1m, 2m) }, History(context, item.ItemID, "110").Select(h => (h.OldQty, h.NewQty)));
+            Assert.Equal("MERGER", History(context, item.ItemID, "110")[1].CreateUser);
+            Assert.Equal((2, 2m, "90", "B02", "W6"), (lots.Count, lots[1].BadQty, lots[1].LotStatus, lots[1].BadTypeCode, lots[1].WhCode));
         }
 
         /// <summary>An item with two lots of 10 and 8, in that order.</summary>
@@ -233,6 +238,15 @@ namespace PelneZa.Core.Tests
             Assert.Equal(new[] { (first.SmID, 10m, 0m), (second.SmID, 5m, 3m) }, rows.Select(h => (h.SmID, h.Qty, h.NewQty)));
             Assert.Single(rows.Select(h => h.ActCode).Distinct());
             Assert.All(rows, h => Assert.Equal(("1000", "V2-AUTO", "TEST"), (h.ComCode, h.ItemCode, h.CreateUser)));
+
+            // The older lot comes first also when it was made later.
+            var (late, newer, older) = TwoLots(context, "V2-FIFO");
+            newer.FifoIndex1 = 20240102;
+            older.FifoIndex1 = 20240101;
+            await context.St.ItemStockMaster.OnlyEntityUpdate(newer);
+            await context.St.ItemStockMaster.OnlyEntityUpdate(older);
+            await stock.UpdateStockItem(new UpdateStockItemOptions { ItemID = late.ItemID, UpdateType = UpdateLotTypes.Auto, Qty = 12, SbCode = "120", User = "TEST" }, context.Dac);
+            Assert.Equal(new[] { 6m, 0m }, Lots(context, late.ItemID).Select(x => x.Qty));
         }
 
         [Fact]
