@@ -82,10 +82,11 @@ namespace PelneZa.Core.DataManager
                         .SetFilter(x => x.Qty, FilterTypes.Over, 0);
 
                 // Item types 10, 20 and 40 draw only from the item's own warehouse; all other
-                // types are narrowed by the last route step and by the given warehouse list.
-                if(itemInfo.ItemType != "10" && itemInfo.ItemType != "20" && itemInfo.ItemType != "40")
+                // types, and a line whose item is not in the item master, are narrowed by the last
+                // route step (when there is one) and by the given warehouse list.
+                if(itemInfo?.ItemType != "10" && itemInfo?.ItemType != "20" && itemInfo?.ItemType != "40")
                 {
-                    if(!string.IsNullOrEmpty(lastRouteInfo.CodeAttr01))
+                    if(!string.IsNullOrEmpty(lastRouteInfo?.CodeAttr01))
                     {
                         DbContext.St.ItemStockMaster.SetFilter(x => x.Attr01, FilterTypes.Equle, lastRouteInfo.CodeAttr01);
                     }
@@ -101,7 +102,7 @@ namespace PelneZa.Core.DataManager
                     }
                     else
                     {
-                        if (!string.IsNullOrEmpty(lastRouteInfo.CodeValue))
+                        if (!string.IsNullOrEmpty(lastRouteInfo?.CodeValue))
                         {
                             DbContext.St.ItemStockMaster.SetFilter(x => x.Attr02, FilterTypes.Equle,
                                 lastRouteInfo.CodeValue);

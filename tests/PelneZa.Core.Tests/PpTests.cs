@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using PelneZa.Core.DB;
 using PelneZa.Core.Model.BS;
 using PelneZa.Core.Model.MM;
@@ -408,6 +409,38 @@ namespace PelneZa.Core.Tests
             Assert.All(history, x => Assert.Equal("20", x.SdCode));
             var error = Assert.ThrowsAny<Exception>(() => c.Pp.DataManager.BFStockOutUpdateWithItemCode(gold, "B-W1,B-W2", 9m, act, product, false, "LAB").Wait());
             Assert.Contains("[PP0071-01]", error.InnerException.Message);
+        }
+
+        [Fact]
+        public void CreateProductRouteResult2_FlushesAComponentWithoutARouteStepFromTheGivenWarehousesAndOneMissingFromTheItemMasterIsShort()
+        {
+            var c = new DbContext(db.ConnectionString);
+            var step = Code(c, "M0081", "RB-10", set: x => { x.CodeAttr01 = "RB"; x.CodeAttr07 = "RB-G"; });
+            var product = Item(c, "RB-P", x => { x.ItemAttr02 = "RB"; x.ItemAttr03 = step.CodeValue; });
+            var noStep = Item(c, "RB-S", x => { x.ItemType = "30"; x.ItemAttr02 = "RB"; });
+            var gone = Item(c, "RB-X");
+            c.Mm.ItemMaster.OnlyEntityDelete(gone).Wait();
+            var lots = new[] { Lot(c, noStep, "RB-M", 50m), Lot(c, noStep, "RB-O", 50m) };
+            var order = c.Pp.ProductRouteOrderDetail.NewItem();
+            order.ComCode = Com; order.DivCode = Div; order.ItemID = product.ItemID; order.RouteMasterCode = "RB"; order.RouteDetailCode = step.CodeValue;
+            var prodId = c.Pp.ProductRouteOrderDetail.OnlyEntityInsert(order).Result.ProdID;
+            Func<Task> result = () =>
+            {
+                var m = c.Pp.ProductRouteResultMaster.NewItem();
+                m.ComCode = Com; m.DivCode = Div; m.ItemID = product.ItemID; m.ItemCode = product.ItemCode; m.Item = product; m.GoodQty = m.Qty = 10m;
+                m.RouteOrderItem = c.Pp.ProductRouteOrderDetail.SetFilter(x => x.ProdID, FilterTypes.Equle, prodId).GetOnlyItems().Single();
+                return c.Pp.DataManager.CreateProductRouteResult2(m, null, c.Mm.BomRouteMaster.SetFilter(x => x.ParentItemID, FilterTypes.Equle, product.ItemID).GetDbSource().Result, "RB-M", "RB", step.CodeValue);
+            };
+            Action<ItemMaster> bom = x => c.Mm.BomRouteMaster.OnlyEntityInsert(new BomRouteMaster { ComCode = Com, DivCode = Div, ParentItemID = product.ItemID, ItemID = x.ItemID, ItemCode = x.ItemCode, Requirements = 1m }).Wait();
+
+            bom(noStep);
+            result().Wait();
+            Assert.Equal(new[] { 40m, 50m }, lots.Select(x => LotOf(c, x.LotNo).Qty));
+
+            bom(gone);
+            var error = Assert.ThrowsAny<Exception>(() => result().Wait());
+            Assert.Contains("[PP0071-01]", error.InnerException.Message);
+            Assert.Equal(new[] { 40m, 50m }, lots.Select(x => LotOf(c, x.LotNo).Qty));
         }
 
         [Fact]
