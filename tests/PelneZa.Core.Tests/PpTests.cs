@@ -170,6 +170,16 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
+        public void ProductOrderScheduleOrder_ARowWithNoItemOrderOrDateYetKeepsThemEmpty()
+        {
+            var c = new DbContext(db.ConnectionString);
+            var row = Insert(c.Pp.ProductOrderScheduleOrder, new { PosmID = 1L, DayNo = 1, ItemCode = "SC-1" });
+
+            var stored = c.Pp.ProductOrderScheduleOrder.SetFilter(x => x.PosoID, FilterTypes.Equle, row.PosoID).GetOnlyItems().Single();
+            Assert.Equal(new object[] { "SC-1", null, null, null }, new object[] { stored.ItemCode, stored.ItemID, stored.PomID, stored.OrderDate });
+        }
+
+        [Fact]
         public void CreateNewProductResultItem_PreparesTheMaterialLinesAndRecomputesThemWhenQtyChanges()
         {
             var c = new DbContext(db.ConnectionString);

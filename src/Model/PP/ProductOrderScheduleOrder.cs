@@ -37,7 +37,7 @@ namespace PelneZa.Core.Model.PP
         /// 자동생성 : 생성안함
         /// 널허용 : 예
         /// </remarks>
-        public Int64 ItemID { get; }
+        public Int64? ItemID { get; }
 
         /// <summary>품목코드</summary>
         /// <remarks>
@@ -54,7 +54,7 @@ namespace PelneZa.Core.Model.PP
         /// 자동생성 : 생성안함
         /// 널허용 : 예
         /// </remarks>
-        public Int64 PomID { get; }
+        public Int64? PomID { get; }
 
         /// <summary>작업지시번호</summary>
         /// <remarks>
@@ -100,7 +100,7 @@ namespace PelneZa.Core.Model.PP
         /// 널허용 : 예
         /// </remarks>
         [System.ComponentModel.DisplayName("작업지시일")]
-        public DateTime OrderDate { get; }
+        public DateTime? OrderDate { get; }
 
         /// <summary>비고</summary>
         /// <remarks>
