@@ -42,7 +42,7 @@ namespace PelneZa.Core.Model.PP
         /// <summary>
         /// 원부자재 무게 단위
         /// </summary>
-        public decimal RawMaterialWeightUnit { get; }
+        public string RawMaterialWeightUnit { get; }
 
         /// <summary>
         /// 로스량
