@@ -1464,6 +1464,7 @@ namespace PelneZa.Core.DataManager
                 }
 
                 int row_cnt = 1;
+                var newItems = new List<ItemStockOutDetail>();
 
                 // 디테일 정보 세이브
                 foreach (var item in itemsSource.ToList())
@@ -1479,6 +1480,7 @@ namespace PelneZa.Core.DataManager
                             item.CreateUser = loginId;
                             item.CreateDate = DateTime.Now;
                             item.SodNo = saveMaster.SotNo + "-" + row_cnt.ToString("00");
+                            newItems.Add(item);
                         }
 
                         item.ComCode = masterItem.ComCode;
@@ -1503,9 +1505,10 @@ namespace PelneZa.Core.DataManager
 
                 }
                 
-                // Stock is issued for all remaining rows, removed ones included. This runs inside
-                // the same transaction, so a shortage rolls back the whole save.
-                await DbContext.Mm.DataManager.CreateItemStockMasterFromStockOut(res, itemsSource, loginId);
+                // Stock is issued for the rows new in this save only; rows issued by an earlier save
+                // are not issued again. This runs inside the same transaction, so a shortage rolls
+                // back the whole save.
+                await DbContext.Mm.DataManager.CreateItemStockMasterFromStockOut(res, newItems, loginId);
 
                 if (isTest) DbContext.Dac.RollBack();
                 else DbContext.Dac.Commit();

@@ -441,7 +441,7 @@ namespace PelneZa.Core.Tests
 
         #region stock-out documents
         [Fact]
-        public void CreateStockOutSave_NumbersTheDocumentAndIssuesItsLots()
+        public void CreateStockOutSave_NumbersTheDocumentAndIssuesItsLotsOnce()
         {
             var c = Open();
             var item = TestData.Item(c, "SO-A");
@@ -455,9 +455,11 @@ namespace PelneZa.Core.Tests
             var stored = c.Mm.ItemStockOutDetail.SetFilter(x => x.SotID, FilterTypes.Equle, master.SotID).GetOnlyItems().Single();
             Assert.Equal((master.SotNo + "-01", 4m), (stored.SodNo, stored.Qty));
             Assert.Equal(6m, Stock(c, lot.LotNo).Qty);
+            c.Mm.DataManager.CreateStockOutSave(master, Rows(line, OutLine(item, lot, 1m)), "U1").Wait();
+            Assert.Equal(5m, Stock(c, lot.LotNo).Qty);
             c.Mm.DataManager.RemoveItemStockMasterFromStockOut(master, new[] { stored }, "U1").Wait();
-            Assert.Equal(10m, Stock(c, lot.LotNo).Qty);
-            Assert.Equal(new[] { "110", "120", "C120" }, History(c, lot.LotNo).Select(x => x.SdCode));
+            Assert.Equal(9m, Stock(c, lot.LotNo).Qty);
+            Assert.Equal(new[] { "110", "120", "120", "C120" }, History(c, lot.LotNo).Select(x => x.SdCode));
         }
 
         [Fact]
