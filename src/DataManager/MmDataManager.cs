@@ -1878,6 +1878,7 @@ namespace PelneZa.Core.DataManager
 
                 var masterItem = await DbContext.Mm.ItemStockOutMaster.OnlyEntityInsertOrUpdate(master);
                 var detailItems = details.Where(x => x.Item.ItemID > 0).ToList();
+                var newDetailItems = detailItems.Where(x => x.__IsNew).ToList();
 
                 int cnt = 1;
                 foreach (var detail in detailItems)
@@ -1954,12 +1955,13 @@ namespace PelneZa.Core.DataManager
 
 
                 // Only the older mode posts the issues here, in one batch after all the details
-                // are saved. Either way the whole routine runs inside the transaction begun above,
-                // so a failed posting rolls back the detail rows too.
+                // are saved, and only for the details new in this save. Either way the whole
+                // routine runs inside the transaction begun above, so a failed posting rolls back
+                // the detail rows too.
                 if (!isNewStockOut)
                 {
                     var toWhCode = routeItem.CodeAttr06;
-                    await DbContext.Mm.DataManager.CreateItemStockMasterFromStockOut_for_PP(masterItem, detailItems, toWhCode, user);
+                    await DbContext.Mm.DataManager.CreateItemStockMasterFromStockOut_for_PP(masterItem, newDetailItems, toWhCode, user);
                     DbContext.Mm.ItemStockInDetail.Save();
                 }
                 DbContext.Dac.Commit();

@@ -501,7 +501,9 @@ namespace PelneZa.Core.Tests
             var master = OutMaster(c, "PO-SUB");
             var route = new GroupCodeItem { CodeValue = "PO-OUT", CodeAttr06 = "W-SUB" };
 
-            var split = c.Mm.DataManager.InsertOrUpdateItemStockOut(master, new List<ItemStockOutDetail> { OutLine(item, lot, 10m) }, route, "U1").Result;
+            var first = OutLine(item, lot, 10m);
+            var split = c.Mm.DataManager.InsertOrUpdateItemStockOut(master, new List<ItemStockOutDetail> { first }, route, "U1").Result;
+            c.Mm.DataManager.InsertOrUpdateItemStockOut(master, new List<ItemStockOutDetail> { first }, route, "U1").Wait();
 
             Assert.Empty(split);
             Assert.StartsWith("SOT", master.SotNo);
