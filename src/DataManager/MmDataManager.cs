@@ -2003,6 +2003,7 @@ namespace PelneZa.Core.DataManager
 
                 var masterItem = await DbContext.Mm.ItemStockInMaster.OnlyEntityInsertOrUpdate(master);
                 var detailItems = details.Where(x => x.Item.ItemID > 0).ToList();
+                var newDetailItems = detailItems.Where(x => x.__IsNew).ToList();
 
                 int row_cnt = 1;
                 foreach (var detail in detailItems)
@@ -2045,8 +2046,9 @@ namespace PelneZa.Core.DataManager
 
                 var toWhCode = routeItem.CodeAttr02;
                 // The merge runs after every detail is saved, because it reads SidAttr02 to find
-                // each detail's route and writes the new LotNo back onto the detail.
-                await DbContext.Mm.DataManager.CreateItemStockMasterFromStockIn_for_PP_MergeLot(masterItem, detailItems, routeItem.CodeValue, toWhCode, user);
+                // each detail's route and writes the new LotNo back onto the detail. Only the
+                // details new in this save are merged; those merged by an earlier save keep their lot.
+                await DbContext.Mm.DataManager.CreateItemStockMasterFromStockIn_for_PP_MergeLot(masterItem, newDetailItems, routeItem.CodeValue, toWhCode, user);
                 DbContext.Dac.Commit();
             }
             catch (Exception ex)

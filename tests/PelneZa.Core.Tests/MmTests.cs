@@ -567,6 +567,7 @@ namespace PelneZa.Core.Tests
             line2.StockItem = Lot(c, other, "W-SUB", 4m, "RN", "RN-10", "RM-SUB", 20240101);
 
             c.Mm.DataManager.InsertOrUpdateItemStockIn(master, new List<ItemStockInDetail> { line, line2 }, route, "U1").Wait();
+            c.Mm.DataManager.InsertOrUpdateItemStockIn(master, new List<ItemStockInDetail> { line, line2 }, route, "U1").Wait();
 
             Assert.StartsWith("SIN", master.SinNo);
             var merged = Stock(c, line.LotNo);
