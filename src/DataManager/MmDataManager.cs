@@ -973,7 +973,7 @@ namespace PelneZa.Core.DataManager
                     // case has its work order created by CreateRouteWorkorderWithReceiptItem.
                     if (isUseRouteOrder && !isUseReceipt)
                     {
-                        CreateRouteWorkorder(savedList, masterItem, loginId);
+                        await CreateRouteWorkorder(savedList, masterItem, loginId);
                     }
                     else if(isUseRouteOrder && isUseReceipt)
                     {
@@ -1176,7 +1176,7 @@ namespace PelneZa.Core.DataManager
             }
         }
 
-        async private void CreateRouteWorkorder(List<ItemStockInDetail> itemStockInDetails, ItemStockInMaster masterItem, string loginId)
+        async private Task CreateRouteWorkorder(List<ItemStockInDetail> itemStockInDetails, ItemStockInMaster masterItem, string loginId)
         {
             try
             {
