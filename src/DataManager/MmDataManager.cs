@@ -1607,6 +1607,7 @@ namespace PelneZa.Core.DataManager
             }
             catch (Exception)
             {
+                DbContext.Dac.RollBack();
                 throw;
             }
         }
