@@ -24,7 +24,7 @@ namespace PelneZa.Core.Model.MM
         [Key]
         [DatabaseGenerated(DatabaseGeneratedOption.Identity)]
         [DisplayName("출고디테일아이디")]
-        public long SodID { get; }
+        public long SodID { get; set; }
 
         /// <summary>
         /// 출고 부모테이블의 일련번호입니다.
@@ -70,13 +70,13 @@ namespace PelneZa.Core.Model.MM
         /// 자재의 판매단가입니다.
         /// </summary>
         [DisplayName("판매단가")]
-        public decimal UnitPrice { get; }
+        public decimal UnitPrice { get; set; }
 
         /// <summary>
         /// 자재의 공급가액입니다.
         /// </summary>
         [DisplayName("공급가액")]
-        public decimal QtyPrice { get; }
+        public decimal QtyPrice { get; set; }
 
         /// <summary>
         /// 자재의 공급가액을 계산합니다.
@@ -88,7 +88,7 @@ namespace PelneZa.Core.Model.MM
         /// 자재의 부가세입니다.
         /// </summary>
         [DisplayName("부가세")]
-        public decimal Vat { get; }
+        public decimal Vat { get; set; }
         /// <summary>
         /// Computed 10% VAT on the computed supply value, not on the stored Vat column, so it can
         /// differ from Vat. Example: UnitPrice 1,500 and Qty 3 give Calc_QtyPrice 4,500 and
@@ -103,7 +103,7 @@ namespace PelneZa.Core.Model.MM
         /// 자재의 금액입니다.
         /// </summary>
         [DisplayName("금액")]
-        public decimal TotalPrice { get; }
+        public decimal TotalPrice { get; set; }
 
         /// <summary>
         /// 자재의 금액을 계산합니다.
@@ -121,7 +121,7 @@ namespace PelneZa.Core.Model.MM
         /// 수입검사 여부를 표시합니다.
         /// </summary>
         [DisplayName("수입검사여부")]
-        public bool IsQcCheck { get; }
+        public bool IsQcCheck { get; set; }
 
         /// <summary>
         /// 테이블 스키마에 지정된 공통속성 1번 컬럼입니다.
@@ -190,7 +190,7 @@ namespace PelneZa.Core.Model.MM
         /// 테이블 스키마에 지정된 공통속성 10번 컬럼입니다.
         /// </summary>
         [DisplayName("속성10")]
-        public decimal SodAttr10 { get; }
+        public decimal SodAttr10 { get; set; }
 
         /// <summary>
         /// 테이블 스키마에 지정된 공통속성 11번 컬럼입니다.
@@ -290,19 +290,19 @@ namespace PelneZa.Core.Model.MM
         /// 자재의 유효기간입니다.
         /// </summary>
         [DisplayName("유호기간")]
-        public DateTime? ExpiryDate { get; }
+        public DateTime? ExpiryDate { get; set; }
 
         /// <summary>
         /// 중량
         /// </summary>
         [DisplayName("중량")]
-        public decimal? Weight { get; }
+        public decimal? Weight { get; set; }
 
         /// <summary>
         /// 개별중량
         /// </summary>
         [DisplayName("개별중량")]
-        public decimal? UnitWeight { get; }
+        public decimal? UnitWeight { get; set; }
 
         /// <summary>
         /// 테이블 스키마에 지정된 회사  컬럼입니다.
@@ -321,7 +321,7 @@ namespace PelneZa.Core.Model.MM
         /// </summary>
         [DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = "")]
         [DisplayName("비고")]
-        public string Remark { get; }
+        public string Remark { get; set; }
 
         /// <summary>
         /// 테이블 스키마에 지정된 사용여부 컬럼입니다.
