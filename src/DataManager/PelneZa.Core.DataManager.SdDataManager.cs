@@ -115,7 +115,7 @@ namespace PelneZa.Core.DataManager
         /// <summary>
         /// 출하지시의 주문수량 및 잔량 정보를 업데이트한다
         /// </summary>
-        public async void UpdateShipmentDetailOrderQtyInfo(long spdID)
+        public async Task UpdateShipmentDetailOrderQtyInfo(long spdID)
         {
             // 해당 품목 출하지시 수량 계산
             var orderItems = this.DbContext.Sd.ShipmentOrderDetail
@@ -137,7 +137,9 @@ namespace PelneZa.Core.DataManager
             var planItem = this.DbContext.Sd.ShipmentPlanDetail
                                             .SetFilter(x => x.SpdID, FilterTypes.Equle, spdID)
                                             .SetFilter(x => x.IsUse, FilterTypes.Equle, true)
-                                            .GetOnlyItems().First();
+                                            .GetOnlyItems().FirstOrDefault();
+            // A plan line just removed is no longer in use and has no totals to update.
+            if (planItem == null) return;
             planItem.ModelRaiseEvent();
 
             planItem.OrderQty = orderQty;
@@ -278,7 +280,7 @@ namespace PelneZa.Core.DataManager
                     var res2 = await this.DbContext.Sd.ShipmentPlanDetail.OnlyEntityInsertOrUpdate(dtlItem);
 
                     // The plan line's order totals are recalculated after each detail is saved.
-                    this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
+                    await this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
                 }
 
                 // With isTest set, the whole save is rolled back, so it can be run without any lasting
@@ -411,11 +413,11 @@ namespace PelneZa.Core.DataManager
                     // Both new and existing details refresh the plan line totals in the same way.
                     if (isNewDetail)
                     {
-                        this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
+                        await this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
                     }
                     else
                     {
-                        this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
+                        await this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
                     }
                 }
 
@@ -539,7 +541,7 @@ namespace PelneZa.Core.DataManager
                     // Only order lines linked to a plan line (SpdID > 0) update that plan's
                     // totals.
                     if (res2.SpdID > 0)
-                        this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
+                        await this.DbContext.Sd.DataManager.UpdateShipmentDetailOrderQtyInfo(res2.SpdID);
                 }
 
                 if (isTest)

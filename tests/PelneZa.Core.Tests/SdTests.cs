@@ -145,6 +145,11 @@ namespace PelneZa.Core.Tests
             storedLine = PlanLine(context, line.SpdID);
             Assert.Equal((65m, 30m, 70m), (storedLine.OrderQty, storedLine.OrderCompletedQty, storedLine.OrderLeftQty));
             Assert.Single(context.Sd.ShipmentPlanDetail.SetFilter(x => x.SmpID, FilterTypes.Equle, master.SmpID).GetOnlyItems());
+
+            // Removing the line saves the plan without it.
+            line.__IsRemove = true;
+            context.Sd.DataManager.CreateShipmentPlanSaveII(master, lines, "editor").Wait();
+            Assert.Equal((false, 3), (PlanLine(context, line.SpdID).IsUse, context.Sd.ShipmentPlanMaster.SetFilter(x => x.SmpID, FilterTypes.Equle, master.SmpID).GetOnlyItems().Single().SmpVer));
         }
 
         [Fact]
