@@ -705,7 +705,7 @@ namespace PelneZa.Core.DataManager
                             orderDetail.ItemID = detail.ItemID;
                             orderDetail.OrderQty = detail.Qty;
                             orderDetail.OrderProcQty = detail.Qty;
-                            orderDetail.UpdateUser = "detail";
+                            orderDetail.UpdateUser = "SYSTEM";
                             orderDetail.UpdateDate = DateTime.Now;
 
                             var res2 = await this.DbContext.Sd.ShipmentOrderDetail.OnlyEntityInsert(orderDetail);
