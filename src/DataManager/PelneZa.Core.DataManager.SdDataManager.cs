@@ -631,7 +631,7 @@ namespace PelneZa.Core.DataManager
                 orderMasterItem.UpdateUser = "SYSTEM";
                 orderMasterItem.UpdateDate = DateTime.Now;
 
-                resultMasterItem.SrmDate = DateTime.Now;
+                resultMasterItem.SrmDate = orderMasterItem.SomDate ?? DateTime.Now;
                 resultMasterItem.SrmStatus = "30";
                 resultMasterItem.UpdateUser = "SYSTEM";
                 resultMasterItem.UpdateDate = DateTime.Now;

@@ -249,6 +249,7 @@ namespace PelneZa.Core.Tests
             Assert.Equal(("30", "30", order.SomID), (order.SomStatus, result.SrmStatus, result.SomID));
             var orderLine = context.Sd.ShipmentOrderDetail.SetFilter(x => x.SomID, FilterTypes.Equle, order.SomID).GetOnlyItems().Single();
             Assert.Equal((10m, 10m, 0m, "SYSTEM"), (orderLine.OrderQty, orderLine.OrderProcQty, orderLine.OrderProcWaitLeftQty, orderLine.UpdateUser));
+            Assert.Equal(order.SomDate, context.Sd.ShipmentOrderResultMaster.SetFilter(x => x.SrmID, FilterTypes.Equle, result.SrmID).GetOnlyItems().Single().SrmDate);
             var line = context.Sd.ShipmentOrderResultDetail.SetFilter(x => x.SrmID, FilterTypes.Equle, result.SrmID).GetOnlyItems().Single();
             Assert.Equal((result.SrmNo, orderLine.SodID, 10m, true), (line.SrdNo, line.SodID, line.RlsQty, line.IsSalesCompleted));
             Assert.Equal(0m, LotQty(context, lots[0]));
