@@ -661,7 +661,7 @@ namespace PelneZa.Core.DataManager
                 // One action code is shared by every stock movement in this call, so they can be
                 // traced together.
                 string actCode = Guid.NewGuid().ToString().ToUpper();
-                foreach (var detail in resultDetails)
+                foreach (var detail in resultDetails ?? new EntityRepository<ShipmentOrderResultDetail>())
                 {
                     if (detail.__IsNew && detail.StockItem == null)  // 신규등록인데 재고가 없는 경우는 제외
                     {

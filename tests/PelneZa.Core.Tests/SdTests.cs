@@ -282,6 +282,11 @@ namespace PelneZa.Core.Tests
             context.Sd.DataManager.AutoCreateShipmentOrderResult(stored, null, removal).Wait();
             Assert.Equal((5m, 10m), (LotQty(context, lots[1]), context.Sd.ShipmentOrderDetail.SetFilter(x => x.SodID, FilterTypes.Equle, orderLine.SodID).GetOnlyItems().Single().OrderProcQty));
             Assert.Single(context.Sd.ShipmentOrderResultDetail.SetFilter(x => x.SrmID, FilterTypes.Equle, result.SrmID).SetFilter(x => x.IsUse, FilterTypes.Equle, true).GetOnlyItems());
+
+            // Without result lines the order and its result document are still made.
+            var bare = context.Sd.ShipmentOrderResultMaster.NewItem();
+            context.Sd.DataManager.AutoCreateShipmentOrderResult(NewOrder(context), bare).Wait();
+            Assert.StartsWith("SRM", context.Sd.ShipmentOrderResultMaster.SetFilter(x => x.SrmID, FilterTypes.Equle, bare.SrmID).GetOnlyItems().Single().SrmNo);
         }
 
         [Fact]
