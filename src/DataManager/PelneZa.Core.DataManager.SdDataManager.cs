@@ -598,9 +598,10 @@ namespace PelneZa.Core.DataManager
                 else
                 {
                     orderMasterItem.Version += 1;
-                    // An existing order reuses the result master already attached to its SomID.
+                    // An existing order reuses the result master already attached to its SomID, or
+                    // takes the one given when it has none yet.
                     resultMasterItem = this.DbContext.Sd.ShipmentOrderResultMaster
-                                                    .SetFilter(x => x.SomID, FilterTypes.Equle, orderMasterItem.SomID).GetOnlyItems().FirstOrDefault();
+                                                    .SetFilter(x => x.SomID, FilterTypes.Equle, orderMasterItem.SomID).GetOnlyItems().FirstOrDefault() ?? resultMasterItem;
 
                 }
 

@@ -190,6 +190,13 @@ namespace PelneZa.Core.Tests
             // A second save raises the versions.
             var again = context.Sd.DataManager.CreateShipmentOrderSave(order, lines, "clerk").Result;
             Assert.Equal((2, 2), (again.Version, context.Sd.ShipmentOrderDetail.SetFilter(x => x.SomID, FilterTypes.Equle, order.SomID).GetOnlyItems().Single().Version));
+
+            // The first shipment against the saved order makes its result document.
+            var lot = TestData.Lot(context, item, "W01", 40);
+            var result = context.Sd.ShipmentOrderResultMaster.NewItem();
+            var saved = context.Sd.ShipmentOrderMaster.SetFilter(x => x.SomID, FilterTypes.Equle, order.SomID).GetOnlyItems().Single();
+            context.Sd.DataManager.AutoCreateShipmentOrderResult(saved, result, ResultLines((lot, 40, stored.SodID))).Wait();
+            Assert.Equal((order.SomID, 0m), (result.SomID, LotQty(context, lot)));
         }
 
         [Fact]
