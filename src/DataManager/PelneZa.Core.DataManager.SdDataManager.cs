@@ -242,7 +242,7 @@ namespace PelneZa.Core.DataManager
 
                 // The status is reset from configuration CodeAttr08 on every save, not only on
                 // creation.
-                master.SmpStatus = sdConfig.CodeAttr08;
+                master.SmpStatus = sdConfig?.CodeAttr08;
                 master.UpdateUser = loginId;
                 master.UpdateDate = DateTime.Now;
 
@@ -322,7 +322,7 @@ namespace PelneZa.Core.DataManager
                         masterItem.SmpNo = (string)DbContext.Dac.ExecuteScalar();
                     }
 
-                    masterItem.SmpStatus = sdConfig.CodeAttr08;
+                    masterItem.SmpStatus = sdConfig?.CodeAttr08;
                 }
                 else
                 {
@@ -334,7 +334,7 @@ namespace PelneZa.Core.DataManager
                     masterItem.IsRemove = false;
                 }
 
-                masterItem.SmpStatus = sdConfig.CodeAttr08;
+                masterItem.SmpStatus = sdConfig?.CodeAttr08;
                 masterItem.UpdateUser = loginId;
                 masterItem.UpdateDate = DateTime.Now;
 
@@ -751,7 +751,7 @@ namespace PelneZa.Core.DataManager
                                                .GetOnlyItems().First();
                         // When CodeAttr09 is null, the line ships its quantity as entered and no
                         // lot split is considered.
-                        if (sdConfig.CodeAttr09 != null)
+                        if (sdConfig?.CodeAttr09 != null)
                         {
                             if (detail.Qty != detail.StockItem.Qty)
                             {
