@@ -39,7 +39,7 @@ namespace PelneZa.Core.DataManager
 .GetOnlyItems();
 
                 var act_code = res_master.AddActCode;
-                var route_master_code = res_master.RouteOrderItem.RouteMasterCode;
+                var route_master_code = res_master.RouteOrderItem?.RouteMasterCode;
                 bool isInputReturned = false;
                 foreach (var dtl in res_details)
                 {

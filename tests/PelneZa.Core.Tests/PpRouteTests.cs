@@ -219,7 +219,7 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
-        public async Task CreateProductRouteResultNonWorkOrder_MixTakesEachInputOnceAndUsesTheRouteItemsWarehouses()
+        public async Task CreateProductRouteResultNonWorkOrder_MixTakesEachInputOnceAndUsesTheRouteItemsWarehousesAndItsCancelPutsThemBack()
         {
             var r = new Route(db.ConnectionString);
             var a = r.NewLot(60);
@@ -233,6 +233,10 @@ namespace PelneZa.Core.Tests
             AssertLot(r.Lot(details.First(d => d.IsBadLot).ToLotNo), 10, "WH-BAD");
             Assert.Equal(0, r.Lot(a.LotNo).Qty);
             Assert.Equal(30, r.Lot(b.LotNo).Qty);
+
+            r.Company();
+            await r.Ctx.Pp.DataManager.CancelProductRouteResult(res, "TEST");
+            Assert.Equal(new decimal[] { 60, 80 }, new[] { a, b }.Select(x => r.Lot(x.LotNo).Qty));
         }
 
         [Fact]
