@@ -355,8 +355,8 @@ namespace PelneZa.Core.DataManager
                             
                             ProductRouteResultDetail firstDtl = null; // 입고에 등록될 디테일아이디
 
-                            // This loop does not decrement StockItem.Qty; it stops when newStockQty
-                            // reaches 0, as the good-box loop does.
+                            // Like the good-box loop, this lowers the in-memory StockItem.Qty after
+                            // each movement and stops when newStockQty reaches 0.
                             foreach (var dtl in details.Where(x => x.ItemID != 0 && x.StockItem.Qty > 0).ToList())
                             {
                                 if (dtl.StockItem.Qty == 0) continue;
@@ -384,7 +384,8 @@ namespace PelneZa.Core.DataManager
 
                                 // 피킹 출고
                                 await DbContext.St.DataManager.StockInOutUpdate(
-                                    dtl.StockItem, "25", qty, act_code, resMaster, dtl, null, toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
+                                    targetDtl.StockItem, "25", qty, act_code, resMaster, dtl, null, toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
+                                dtl.StockItem.Qty -= qty;
 
                                 if (newStockQty == 0) break;
                             }

@@ -357,9 +357,12 @@ namespace PelneZa.Core.DataManager
                                 targetDtl.BadTypeCode = newStock.BadTypeCode;
                                 var resDtl = await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(targetDtl);
                                 // 투입
-                                await DbContext.St.DataManager.StockInOutUpdate(dtl.StockItem, "25", qty, act_code, resMaster, dtl, 
+                                await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25", qty, act_code, resMaster, dtl, 
                                     null,
                                     toRouteMasterCode, toRouteDetailCode,newStock.LotNo);
+                                // As for the good boxes, later defect types draw only what is left.
+                                dtl.StockItem.Qty -= qty;
+                                if (newStockQty == 0) break;
                             }
                             // 잔량이 발생 할 경우 처리
                             if (newStockQty > 0) throw new Exception("[PPx1000]재고가 부족하여 양품로트를 생성하지 못하였습니다. 작업이 취소되었습니다");

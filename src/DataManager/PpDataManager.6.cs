@@ -483,9 +483,6 @@ namespace PelneZa.Core.DataManager
                                 //차감할 재고 
                                 decimal qty = newStockQty > dtl.StockItem.Qty ? dtl.StockItem.Qty : newStockQty;
 
-                                // This loop has no early exit. Once the need reaches zero, qty
-                                // becomes 0 for the remaining lots, so rows with zero quantity are
-                                // still inserted and posted.
                                 targetDtl.ToLotNo = newStock.LotNo;
                                 ////임시 대체 재고 차감 
                                 newStockQty -= qty;
@@ -505,7 +502,7 @@ namespace PelneZa.Core.DataManager
 
                                 //기간 재고를 감소시킨다. 
                                 await DbContext.St.DataManager.StockInOutUpdate(
-                                    dtl.StockItem,
+                                    targetDtl.StockItem,
                                     "25",
                                     qty,
                                     act_code,
@@ -516,6 +513,9 @@ namespace PelneZa.Core.DataManager
                                     toRouteDetailCode,
                                     newStock.LotNo
                                     );
+                                // Lowered after the movement, as for the good boxes; the loop ends once the bad quantity is drawn.
+                                dtl.StockItem.Qty -= qty;
+                                if (newStockQty == 0) break;
                             }
 
                             ////차감된 재고가 모자른경우 오류 

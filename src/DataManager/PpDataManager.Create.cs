@@ -475,10 +475,14 @@ namespace PelneZa.Core.DataManager
                                 targetDtl.BadTypeCode = newStock.BadTypeCode;
                                 await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(targetDtl);
 
-                                await DbContext.St.DataManager.StockInOutUpdate(dtl.StockItem, "25",
+                                await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25",
                                     qty, actCode: act_code, master: resMaster, detail: dtl
                                     , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
                                     , toLotNo: newStock.LotNo);
+                                // As for the good boxes, later defect types draw only what is left.
+                                dtl.StockItem.Qty -= qty;
+                                if (newStockQty == 0)
+                                    break;
                             }
 
                             if (newStockQty > 0)

@@ -239,6 +239,44 @@ namespace PelneZa.Core.Tests
             Assert.Equal(new decimal[] { 60, 80 }, new[] { a, b }.Select(x => r.Lot(x.LotNo).Qty));
         }
 
+        [Theory]
+        [InlineData("CreateProductRouteResult")]
+        [InlineData("CreateProductRouteResult_JGT")]
+        [InlineData("CreateProductRouteResultNonWorkOrder")]
+        [InlineData("CreateProductRouteResult_JGT2")]
+        public async Task MixResults_DrawEachDefectTypeFromWhatTheBoxesAndEarlierTypesLeftAndCancel(string job)
+        {
+            var r = new Route(db.ConnectionString);
+            var a = r.NewLot(40);
+            var b = r.NewLot(40);
+            var c = r.NewLot(30);
+            b.BadTypeCode = "B0"; // a lot with a defect code is read afresh by each movement
+            await r.Ctx.St.ItemStockMaster.OnlyEntityUpdate(b);
+            r.Company();
+            var component = r.Component();
+            r.NewLot(500, "WH-MAT", component);
+            var inputs = new[] { r.Input(a, 0), r.Input(b, 0), r.Input(c, 0) };
+            var bad = new[] { r.Bad("B1", 20), r.Bad("B2", 20) };
+            var dm = r.Ctx.Pp.DataManager;
+
+            var res = job switch
+            {
+                "CreateProductRouteResult" => await dm.CreateProductRouteResult(r.Master(50, 40), inputs, true, r.Order.RouteMasterCode, r.Step.CodeValue, 50, bad),
+                "CreateProductRouteResult_JGT" => await dm.CreateProductRouteResult_JGT(r.Master(50, 40), inputs, true, r.Order.RouteMasterCode, r.Step.CodeValue, 50, bad),
+                "CreateProductRouteResultNonWorkOrder" => await dm.CreateProductRouteResultNonWorkOrder(r.Master(50, 40), inputs, true, r.Order.RouteMasterCode, r.Step.CodeValue, 50, bad, r.Step),
+                _ => await dm.CreateProductRouteResult_JGT2(r.Master(50, 40), inputs, true, r.Order.RouteMasterCode, r.Step.CodeValue, r.Bom(component, 1), "WH-MAT", 50, bad),
+            };
+
+            var details = r.Details(res);
+            Assert.DoesNotContain(details, d => d.Qty == 0);
+            Assert.Equal(new decimal[] { 50, 20, 20 }, details.GroupBy(d => d.ToLotNo).Select(g => r.Lot(g.Key).Qty));
+            Assert.Equal(new decimal[] { 0, 0, 20 }, new[] { a, b, c }.Select(x => r.Lot(x.LotNo).Qty));
+
+            await dm.CancelProductRouteResult(res, "TEST");
+
+            Assert.Equal(new decimal[] { 40, 40, 30 }, new[] { a, b, c }.Select(x => r.Lot(x.LotNo).Qty));
+        }
+
         [Fact]
         public async Task CreateProductRouteSimpleResult_NumbersAndStoresTheMasterOnly()
         {
