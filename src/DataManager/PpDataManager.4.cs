@@ -314,7 +314,7 @@ namespace PelneZa.Core.DataManager
 
                             // 이력 생성
                             await DbContext.St.DataManager.StockInOutUpdate(
-                                targetDtl.StockItem, "25", qty, act_code, resMaster, dtl, null, toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
+                                targetDtl.StockItem, "25", qty, act_code, resMaster, targetDtl, null, toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
 
                             // Updated after the movement, so the next box sees the reduced
                             // remainder.
@@ -378,13 +378,14 @@ namespace PelneZa.Core.DataManager
                                 targetDtl.IsBadLot = true;
                                 targetDtl.BadTypeCode = newStock.BadTypeCode;
 
-                                // The returned PrdID is not kept here. firstDtl is never assigned
-                                // in this loop, so the receipt below passes null as its detail.
+                                // The insert gives targetDtl its PrdID; the first line inserted
+                                // carries the receipt below.
                                 await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(targetDtl);
+                                if (firstDtl == null) firstDtl = targetDtl;
 
                                 // 피킹 출고
                                 await DbContext.St.DataManager.StockInOutUpdate(
-                                    targetDtl.StockItem, "25", qty, act_code, resMaster, dtl, null, toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
+                                    targetDtl.StockItem, "25", qty, act_code, resMaster, targetDtl, null, toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
                                 dtl.StockItem.Qty -= qty;
 
                                 if (newStockQty == 0) break;

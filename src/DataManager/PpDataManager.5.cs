@@ -299,7 +299,7 @@ namespace PelneZa.Core.DataManager
                                 firstDtl.PrdID = resDtl.PrdID;
                             }
                             // 투입
-                            await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25", qty, act_code, resMaster, dtl, 
+                            await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25", qty, act_code, resMaster, targetDtl, 
                                 null,
                                 toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
                             // The in-memory lot quantity is reduced so later boxes draw only what
@@ -356,8 +356,10 @@ namespace PelneZa.Core.DataManager
                                 targetDtl.IsBadLot = true;
                                 targetDtl.BadTypeCode = newStock.BadTypeCode;
                                 var resDtl = await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(targetDtl);
+                                // The first line inserted carries the defective lot's "15" movement.
+                                if (firstDtl == null) firstDtl = targetDtl;
                                 // 투입
-                                await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25", qty, act_code, resMaster, dtl, 
+                                await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25", qty, act_code, resMaster, targetDtl, 
                                     null,
                                     toRouteMasterCode, toRouteDetailCode,newStock.LotNo);
                                 // As for the good boxes, later defect types draw only what is left.

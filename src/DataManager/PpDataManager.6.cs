@@ -370,10 +370,6 @@ namespace PelneZa.Core.DataManager
                             System.Diagnostics.Debug.WriteLine("PpDataMgr 혼합생산 로그 ***********************");
                             System.Diagnostics.Debug.WriteLine(string.Format("전 LotNo :{0}, LotQty : {1}",dtl.StockItem.LotNo , dtl.StockItem.Qty));
 
-                            // firstDtl is the first input that contributes to this box. Its detail
-                            // is passed with the box's "15" movement.
-                            if (firstDtl==null) firstDtl = dtl;
-
                             //차감할 재고 
                             decimal qty = newStockQty > dtl.StockItem.Qty ? dtl.StockItem.Qty : newStockQty;
                             //임시 대체 재고 차감 (우리가 원하는 대체재고 수량에서 빠짐)
@@ -398,6 +394,10 @@ namespace PelneZa.Core.DataManager
                             await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(
                                 targetDtl);
 
+                            // firstDtl is the first line inserted for this box (the insert gives
+                            // it its PrdID). It is passed with the box's "15" movement.
+                            if (firstDtl==null) firstDtl = targetDtl;
+
                             //기간 재고를 감소시킨다. 
                             await DbContext.St.DataManager.StockInOutUpdate(
                                 targetDtl.StockItem,
@@ -405,7 +405,7 @@ namespace PelneZa.Core.DataManager
                                 qty,
                                 act_code,
                                 resMaster,
-                                dtl,
+                                targetDtl,
                                 null,
                                 toRouteMasterCode,
                                 toRouteDetailCode,
@@ -499,6 +499,7 @@ namespace PelneZa.Core.DataManager
 
                                 await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(
                                     targetDtl);
+                                if (firstDtl == null) firstDtl = targetDtl;
 
                                 //기간 재고를 감소시킨다. 
                                 await DbContext.St.DataManager.StockInOutUpdate(
@@ -507,7 +508,7 @@ namespace PelneZa.Core.DataManager
                                     qty,
                                     act_code,
                                     resMaster,
-                                    dtl,
+                                    targetDtl,
                                     null,
                                     toRouteMasterCode,
                                     toRouteDetailCode,

@@ -412,7 +412,7 @@ namespace PelneZa.Core.DataManager
                             }
 
                             await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25", qty,
-                                actCode: act_code, master: resMaster, detail: dtl
+                                actCode: act_code, master: resMaster, detail: targetDtl
                                 , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
                                 , toLotNo: newStock.LotNo);
 
@@ -474,9 +474,12 @@ namespace PelneZa.Core.DataManager
                                 targetDtl.IsBadLot = true;
                                 targetDtl.BadTypeCode = newStock.BadTypeCode;
                                 await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(targetDtl);
+                                // The first line inserted carries the bad lot's stock-in below.
+                                if (firstDtl is null)
+                                    firstDtl = targetDtl;
 
                                 await DbContext.St.DataManager.StockInOutUpdate(targetDtl.StockItem, "25",
-                                    qty, actCode: act_code, master: resMaster, detail: dtl
+                                    qty, actCode: act_code, master: resMaster, detail: targetDtl
                                     , toRouteMasterCode: toRouteMasterCode, toRouteDetailCode: toRouteDetailCode
                                     , toLotNo: newStock.LotNo);
                                 // As for the good boxes, later defect types draw only what is left.

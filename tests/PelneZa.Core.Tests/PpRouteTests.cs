@@ -244,7 +244,7 @@ namespace PelneZa.Core.Tests
         [InlineData("CreateProductRouteResult_JGT")]
         [InlineData("CreateProductRouteResultNonWorkOrder")]
         [InlineData("CreateProductRouteResult_JGT2")]
-        public async Task MixResults_DrawEachDefectTypeFromWhatTheBoxesAndEarlierTypesLeftAndCancel(string job)
+        public async Task MixResults_DrawEachDefectTypeFromWhatTheBoxesAndEarlierTypesLeftLinkEachMovementToItsLineAndCancel(string job)
         {
             var r = new Route(db.ConnectionString);
             var a = r.NewLot(40);
@@ -271,6 +271,9 @@ namespace PelneZa.Core.Tests
             Assert.DoesNotContain(details, d => d.Qty == 0);
             Assert.Equal(new decimal[] { 50, 20, 20 }, details.GroupBy(d => d.ToLotNo).Select(g => r.Lot(g.Key).Qty));
             Assert.Equal(new decimal[] { 0, 0, 20 }, new[] { a, b, c }.Select(x => r.Lot(x.LotNo).Qty));
+            var full = dm.GetProductRouteResultMasterFullInfo(res.PrmID);
+            Assert.All(full.DetailItems, d => Assert.Equal(d.Qty, d.StockHistoryItems.Where(h => h.SdCode == "25").Sum(h => h.Qty)));
+            Assert.Equal(3, full.DetailItems.Sum(d => d.StockHistoryItems.Count(h => h.SdCode == "15")));
 
             await dm.CancelProductRouteResult(res, "TEST");
 
