@@ -74,10 +74,10 @@ namespace PelneZa.Core.DataManager
 
                 //생산실적 DETAIL 처리
                 //양품창고
-                string toWhCode = routeItem.CodeAttr07;
+                string toWhCode = routeItem?.CodeAttr07;
 
                 //불량창고
-                string toBadWhCode = routeItem.CodeAttr09;
+                string toBadWhCode = routeItem?.CodeAttr09;
                 //불량창고 설정 없을 시 양품창고로 대체
                 if (string.IsNullOrEmpty(toBadWhCode)) toBadWhCode = toWhCode;
 

@@ -219,7 +219,7 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
-        public async Task CreateProductRouteResultNonWorkOrder_MixTakesEachInputOnceAndUsesTheRouteItemsWarehousesAndItsCancelPutsThemBack()
+        public async Task CreateProductRouteResultNonWorkOrder_MixTakesEachInputOnceUsesTheRouteItemsWarehousesAndCancelsAndWorksWithoutARouteItem()
         {
             var r = new Route(db.ConnectionString);
             var a = r.NewLot(60);
@@ -237,6 +237,12 @@ namespace PelneZa.Core.Tests
             r.Company();
             await r.Ctx.Pp.DataManager.CancelProductRouteResult(res, "TEST");
             Assert.Equal(new decimal[] { 60, 80 }, new[] { a, b }.Select(x => r.Lot(x.LotNo).Qty));
+
+            // Without a route item the moved lot stays in its warehouse.
+            var c = r.NewLot(20);
+            await r.Ctx.Pp.DataManager.CreateProductRouteResultNonWorkOrder(r.Master(20), new[] { r.Input(c, 20) }, false, r.Order.RouteMasterCode, r.Step.CodeValue);
+            AssertLot(r.Lot(c.LotNo), 20, "WH-IN");
+            Assert.Equal(r.Step.CodeValue, r.Lot(c.LotNo).Attr02);
         }
 
         [Theory]
