@@ -339,15 +339,14 @@ namespace PelneZa.Core.DataManager
 
                     await DbContext.Pp.ProductRouteResultDetail.OnlyEntityInsert(dtlItem);
 
-                    // firstDtl is always null here, so good-lot stock-in is not linked to its
-                    // detail, unlike defective lots.
+                    // The good-lot stock-in is linked to its detail, as the defective lots' are.
                     await DbContext.St.DataManager.StockInOutUpdate(
                         newStock, 
                         "15", 
                         stockQty,
                         act_code,
                         resMaster,
-                        firstDtl,
+                        dtlItem,
                         toWhCode, toRouteMasterCode,toRouteDetailCode);
 
                     firstDtl = null;
@@ -390,7 +389,7 @@ namespace PelneZa.Core.DataManager
                         dtlItem.FrRouteDetailCode = newStock.Attr02;
                         dtlItem.ToRouteDetailCode = toRouteDetailCode;
                         dtlItem.FrWhCode = "";
-                        dtlItem.ToWhCode = toWhCode;
+                        dtlItem.ToWhCode = toBadWhCode;
                         dtlItem.IsBadLot = true;
                         dtlItem.BadTypeCode = newStock.BadTypeCode;
                         dtlItem.PrmID = resMaster.PrmID;
