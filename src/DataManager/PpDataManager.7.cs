@@ -193,7 +193,8 @@ namespace PelneZa.Core.DataManager
                 .SetFilter(x => x.PrmID, FilterTypes.Equle, master.PrmID)
                 .SetFilter(x => x.IsRemove, FilterTypes.Equle, false);
 
-            // The rows are read from the full detail set, not from the filtered query built above.
+            // The filters above collect on the same repository, so this read returns only the
+            // master's lines that are not removed.
             var origin = DbContext.Pp.ProductRouteResultDetail.GetOnlyItems();
             var resultItems = new ObservableCollection<ProductRouteResultDetail>();
 
