@@ -559,7 +559,7 @@ namespace PelneZa.Core.DataManager
             // [MM0060] 로트 정보 기준 이력정보 처리.
             if (sb_item.CodeValue == "30" && stock.ParentItemStockMaster != null)
             {
-                item.FrLotNo = item.LotNo;
+                item.FrLotNo = stock.ParentItemStockMaster.LotNo;
                 item.ToLotNo = item.LotNo;
             }
             else if (sb_item.CodeValue == "40" && stock.ChildItemStockMaster != null)

@@ -129,7 +129,7 @@ namespace PelneZa.Core.Tests
             Assert.NotEqual(lot.LotNo, stored.LotNo);
             var made = History(context, child.SmID).Single();
             var taken = History(context, lot.SmID).Last();
-            Assert.Equal(("30", 0m, 4m, stored.LotNo), (made.SdCode, made.OldQty, made.NewQty, made.ToLotNo));
+            Assert.Equal(("30", 0m, 4m, lot.LotNo, stored.LotNo), (made.SdCode, made.OldQty, made.NewQty, made.FrLotNo, made.ToLotNo));
             Assert.Equal(("40", 10m, 6m, lot.LotNo, stored.LotNo, made.ActCode), (taken.SdCode, taken.OldQty, taken.NewQty, taken.FrLotNo, taken.ToLotNo, taken.ActCode));
             await Assert.ThrowsAsync<Exception>(() => st.SplitStockItem(lot, 7, "U1"));
 
