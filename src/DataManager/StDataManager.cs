@@ -664,7 +664,7 @@ namespace PelneZa.Core.DataManager
                 // Any BadTypeCode other than the empty string, including null, marks the lot bad.
                 // IsGoodStock is not set in this branch, so it stays at its default, and the
                 // good/bad check below decides whether this passes.
-                stock.IsBadStock = master_item.BadTypeCode != "" ? true : false;
+                stock.IsBadStock = master_item.BadTypeCode != "";
 
                 stock.CreateUser = master_item.CreateUser;
                 stock.UpdateUser = master_item.UpdateUser;
@@ -827,11 +827,11 @@ namespace PelneZa.Core.DataManager
                     stock.Weight = 0;
 
 
-                stock.IsBadStock = master_item.BadTypeCode != "" ? true : false;
+                stock.IsBadStock = master_item.BadTypeCode != "";
 
 
                 //스크랩 입고여부가 TRUE이면 양품재고 0으로, 불량재고는 Qty으로 수정
-                if (master_item.IsScrap == true)
+                if (master_item.IsScrap)
                 {
                     stock.GoodQty = 0.0000M;
                     stock.BadQty = stock.Qty;
@@ -870,7 +870,7 @@ namespace PelneZa.Core.DataManager
                 stock.FsDate = DateTime.Now;
                 stock.BsDate = master_item.PrmDate;
                 stock.BsFullDate = DateTime.Now;
-                stock.IsBadStock = master_item.BadTypeCode != "" ? true : false;
+                stock.IsBadStock = master_item.BadTypeCode != "";
 
                 stock.CreateUser = master_item.CreateUser;
                 stock.UpdateUser = master_item.UpdateUser;
