@@ -107,8 +107,7 @@ namespace PelneZa.Core.Model.ST
                 if (CreateDate.DayOfWeek == System.DayOfWeek.Monday)
                 {
                     dayOfweek = " 월요일";
-                    var result = yearMonthDay + dayOfweek;
-                    return result;
+                    return yearMonthDay + dayOfweek;
                 }
                 else if (CreateDate.DayOfWeek == System.DayOfWeek.Tuesday)
                 {
