@@ -228,10 +228,10 @@ namespace PelneZa.Core.DataManager
                     // "C51" clears it again.
                     if (sb_code == "51")
                     {
-                        var x_51 = master as ItemStockOutMaster;
-                        if (x_51 != null)
+                        var stockOutMaster = master as ItemStockOutMaster;
+                        if (stockOutMaster != null)
                         {
-                            ret.Attr03 = x_51.CustCode;
+                            ret.Attr03 = stockOutMaster.CustCode;
                         }
                     }
                     else if (sb_code == "C51")
@@ -255,10 +255,10 @@ namespace PelneZa.Core.DataManager
                     }
                     else if (sb_code == "C61")
                     {
-                        var x_61 = master as ItemStockInMaster;
-                        if (x_61 != null)
+                        var stockInMaster = master as ItemStockInMaster;
+                        if (stockInMaster != null)
                         {
-                            ret.Attr03 = x_61.CustCode;
+                            ret.Attr03 = stockInMaster.CustCode;
                         }
                     }
                 }
@@ -489,26 +489,26 @@ namespace PelneZa.Core.DataManager
             }
             else if (master != null && master.GetType() == typeof(ItemStockMaster) && sb_item.CodeValue == "220")
             {
-                ItemStockMaster Packing = (ItemStockMaster)master;
+                ItemStockMaster packingBox = (ItemStockMaster)master;
                 item.FrLotNo = stock.LotNo;
-                item.ToLotNo = Packing.LotNo;
+                item.ToLotNo = packingBox.LotNo;
             }
             else if (master != null && master.GetType() == typeof(ItemStockMaster) && sb_item.CodeValue == "C220")
             {
-                ItemStockMaster Packing = (ItemStockMaster)master;
-                item.FrLotNo = Packing.LotNo;
+                ItemStockMaster packingBox = (ItemStockMaster)master;
+                item.FrLotNo = packingBox.LotNo;
                 item.ToLotNo = stock.LotNo;
             }
             else if (master != null && master.GetType() == typeof(ItemStockMaster) && sb_item.CodeValue == "20")
             {
-                ItemStockMaster Packing = (ItemStockMaster)master;
+                ItemStockMaster consumingStock = (ItemStockMaster)master;
                 item.FrLotNo = stock.LotNo;
-                item.ToLotNo = Packing.LotNo;
+                item.ToLotNo = consumingStock.LotNo;
             }
             else if (master != null && master.GetType() == typeof(ItemStockMaster) && sb_item.CodeValue == "C20")
             {
-                ItemStockMaster Packing = (ItemStockMaster)master;
-                item.FrLotNo = Packing.LotNo;
+                ItemStockMaster consumingStock = (ItemStockMaster)master;
+                item.FrLotNo = consumingStock.LotNo;
                 item.ToLotNo = stock.LotNo;
             }
 
@@ -608,8 +608,8 @@ namespace PelneZa.Core.DataManager
             }
             else if (sb_item.CodeValue == "C60" && detail as ItemStockInDetail != null)
             {
-                var y = (detail as ItemStockInDetail);
-                item.FrLotNo = y.LotNo;
+                var inDetail = (detail as ItemStockInDetail);
+                item.FrLotNo = inDetail.LotNo;
                 item.ToLotNo = stock.LotNo;
             }
 
