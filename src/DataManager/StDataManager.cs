@@ -109,7 +109,7 @@ namespace PelneZa.Core.DataManager
                 }
 
                 // The movement code must be one of the values of group code T0280. First() throws
-                // for an unknown code, and that happens before anything is written.
+                // for an unknown code, before this movement is written (a new lot is already inserted).
                 var sb_item = SbCodeItems.Where(x => x.CodeValue == sb_code).First();
 
                 // The history is built before ret is changed, so OldQty, FrWhCode, FrRouteMaster
@@ -149,7 +149,7 @@ namespace PelneZa.Core.DataManager
                 }
 
                 // The item master is loaded only when it is not already attached, because the
-                // scrap threshold above needs it.
+                // scrap threshold below needs it.
                 if (ret.Item == null)
                 {
                     ret.Item = await DbContext.Mm.ItemMaster.SetFilter(x => x.ItemID, FilterTypes.Equle, ret.ItemID).FirstOrDefaultAsync();
@@ -169,7 +169,7 @@ namespace PelneZa.Core.DataManager
                 }
 
                 // "9000" is the disposal movement. The lot is flagged as disposed, and
-                // SplitCancelSotckItem refuses to restore into a disposed lot.
+                // SplitCancelSotckItem refuses to cancel the split of a disposed lot.
                 if (sb_code == "9000") ret.IsDisposal = true;
 
                 // A "8000" stock count resets TrueQty to zero.
@@ -929,8 +929,7 @@ namespace PelneZa.Core.DataManager
             }
 
             if (stock.ItemID == 0) { throw new Exception("아이템 정보가 없습니다. (ItemID)"); }
-            // Exactly one of IsGoodStock and IsBadStock must be set, because the status and
-            // quantity split in StockInOutUpdate depend on it.
+            // Exactly one of IsGoodStock and IsBadStock must be set.
             if (stock.IsGoodStock == stock.IsBadStock) { throw new Exception("양품재고로트와 불량로트여부를 확인하세요. (IsGoodStock, IsBadStock)"); }
             // Without a business date, the lot is dated today, and FifoIndex1 below follows from
             // that date.
