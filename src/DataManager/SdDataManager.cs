@@ -485,7 +485,6 @@ namespace PelneZa.Core.DataManager
                 long somId = masterItem.SomID;
                 if (isNewMode)
                 {
-                    var resItem = res;
                     somId = res.SomID;
                 }
 
