@@ -351,7 +351,7 @@ namespace PelneZa.Core.DataManager {
             return true;
         }
         public async Task<bool> CreateProductReceiptResult(ProductRouteOrderDetail orderDetail, List<ItemStockMaster> stockItems, bool isUseGold, string frCustCode, ItemReceiptMaster receiptMaster) {
-            int lvs = 1;
+            int boxCount = 1;
             try {
                 var orderDetailItem = orderDetail;
                 // PromAttr01 holds a comma-separated list of related lot numbers that feed this
@@ -377,7 +377,7 @@ namespace PelneZa.Core.DataManager {
                 // Qty equals GoodQty.
                 resultMaster.GoodQty = orderDetail.ProdOrderLeftQty;
                 resultMaster.BoxQty = 0;
-                resultMaster.BoxCount = lvs;
+                resultMaster.BoxCount = boxCount;
                 resultMaster.MainWorkerCode = "";
                 resultMaster.ShiftCode = "";
 
@@ -386,9 +386,9 @@ namespace PelneZa.Core.DataManager {
                 var routeResultDetailSource = new EntityRepository<ProductRouteResultDetail>();
 
                 if(string.IsNullOrEmpty(relLots) == false) {
-                    var lakettst_tmp = relLots.Split(',');
+                    var relLotNos = relLots.Split(',');
                     var relationLotList = new List<ItemStockMaster>();
-                    foreach(string lotno in lakettst_tmp) {
+                    foreach(string lotno in relLotNos) {
 
                         // A lot only counts if it is good stock with positive quantity sitting at
                         // this order's route and the step named by CodeAttr08 of the route detail.
