@@ -444,7 +444,7 @@ namespace PelneZa.Core.DataManager {
                 DbContext.Dac.Command.CommandType = System.Data.CommandType.Text;
                 DbContext.Dac.ExecuteNonQuery();
 
-                // Gold Out (Lvcod+Pievel)
+                // Gold out: each lot's gold is issued from stock and noted on the lot as a GOLD tag.
                 if(isUseGold) {
                     foreach(var stock in stockItems) {
                         var procGold = stock.DeAttr04.Value;
