@@ -348,7 +348,7 @@ namespace PelneZa.Core.DataManager
             DbContext.Dac.CommandText = "PP.USP_ORDER_DTL_UPDATE_I";
             DbContext.Dac.Command.CommandType = System.Data.CommandType.StoredProcedure;
             DbContext.Dac.ClearParameter();
-            DbContext.Dac.AddParameter("@p1", (long)podId);
+            DbContext.Dac.AddParameter("@p1", podId);
             DbContext.Dac.ExecuteNonQuery();
             DbContext.Dac.Command.CommandType = System.Data.CommandType.Text;
 

@@ -259,7 +259,7 @@ namespace PelneZa.Core.DataManager
                         // 양품의 경우 신규로트를 생성하기 위해 가상 StockItem
                         ItemStockMaster newStock; 
                         newStock = DbContext.St.DataManager.CreateStockItem(
-                            details.First().StockItem) as ItemStockMaster;
+                            details.First().StockItem);
                         var newStockQty = stockQty;
 
                         ProductRouteResultDetail firstDtl = null; // 입고에 등록될 디테일아이디
@@ -346,7 +346,7 @@ namespace PelneZa.Core.DataManager
                             // Defect lots draw from the same in-memory remainders left after all
                             // good boxes, so good output is always allocated first.
                             ItemStockMaster newStock = DbContext.St.DataManager.CreateStockItem(
-                                    details.First().StockItem) as ItemStockMaster;
+                                    details.First().StockItem);
 
                             newStock.IsBadStock = true;
                             newStock.BadTypeCode = badItem.BadTypeCode;
