@@ -108,7 +108,7 @@ namespace PelneZa.Core.DataManager
                         dtl.ToWhCode = toWhCode;
 
                         //이적으로 인한 신규로트를 생성해야하는지 판단
-                        var isNewLotno = dtl.StockItem.Qty - (dtl.ToGoodQty + dtl.ToBadQty) == 0 ? false : true;
+                        var isNewLotno = dtl.StockItem.Qty - (dtl.ToGoodQty + dtl.ToBadQty) != 0;
 
                         var stock = dtl.StockItem;
 

@@ -115,7 +115,7 @@ namespace PelneZa.Core.DataManager
                         dtl.FrWhCode = dtl.StockItem.WhCode;
                         dtl.ToWhCode = toWhCode;
                         // 혼합이 아닌경우에만(단일)
-                        bool isNewLotno = (dtl.StockItem.Qty - (dtl.ToGoodQty + dtl.ToBadQty)) == 0 ? false : true;
+                        bool isNewLotno = dtl.StockItem.Qty - (dtl.ToGoodQty + dtl.ToBadQty) != 0;
                         var stock = dtl.StockItem;
                         // 불안정LOT 생성 처리
                         if (dtl.ToBadQty > 0)

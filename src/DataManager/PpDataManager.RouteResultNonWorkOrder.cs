@@ -132,7 +132,7 @@ namespace PelneZa.Core.DataManager
                         // whole lot exactly. For example, lot 100 with good 70 and bad 30 leaves
                         // 0, so the lot number is kept. Good 60 and bad 30 leaves 10, so the good
                         // quantity moves to a new lot.
-                        bool isNewLotno = dtl.StockItem.Qty - (dtl.ToGoodQty + dtl.ToBadQty) == 0 ? false : true;
+                        bool isNewLotno = dtl.StockItem.Qty - (dtl.ToGoodQty + dtl.ToBadQty) != 0;
                         ItemStockMaster stock = dtl.StockItem;
 
                         //불량수량이 있으면 불량재고를 생성한다.

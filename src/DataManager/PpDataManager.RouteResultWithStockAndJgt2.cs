@@ -227,7 +227,7 @@ namespace PelneZa.Core.DataManager
                         // example, a lot of 100 with 60 good and 10 bad leaves 30, so the good
                         // output gets a new lot. With 90 good and 10 bad, nothing is left, and the
                         // lot itself moves on.
-                        bool isNewLotno = (dtl.StockItem.Qty - (dtl.ToGoodQty + dtl.ToBadQty) == 0 ? 0 : 1) != 0;
+                        bool isNewLotno = dtl.StockItem.Qty - (dtl.ToGoodQty + dtl.ToBadQty) != 0;
                         var stock = dtl.StockItem;
                         // Each defect type gets its own detail line and its own zero-quantity bad
                         // lot. The bad quantity is moved out of the source lot ("25") and into the

@@ -74,13 +74,13 @@ namespace PelneZa.Core.DataManager
                     ppRelItem.IsMrpItem = true;
 
                 //제품인 경우 PLAN 대상
-                ppRelItem.IsPlanItem = (bom.Item.ItemOrderPolicyTypeCodeItem.CodeValue == "10") ? true : false;
+                ppRelItem.IsPlanItem = bom.Item.ItemOrderPolicyTypeCodeItem.CodeValue == "10";
                 // IsPlanItem is overwritten to false right after being computed, so every row this
                 // method returns has IsPlanItem false whatever the order policy code is.
                 ppRelItem.IsPlanItem = false;
                 // The text "True" is matched exactly, so "true" or a null CodeAttr01 gives false;
                 // a null ItemOrderPolicyTypeCodeItem throws here.
-                ppRelItem.IsMrpRegItem = (bom.Item.ItemOrderPolicyTypeCodeItem.CodeAttr01 == "True") ? true : false;
+                ppRelItem.IsMrpRegItem = bom.Item.ItemOrderPolicyTypeCodeItem.CodeAttr01 == "True";
                 ppRelItem.ParentItemID = bom.ParentItemID;
                 ppRelItem.ParentItem = bom.ParentItem;
                 ppRelItem.Requirements = bom.Requirements;
@@ -114,8 +114,8 @@ namespace PelneZa.Core.DataManager
                     ppRelItem.IsMrpItem = true;
 
                 //제품인 경우 PLAN 대상
-                ppRelItem.IsPlanItem = (bom.Item.ItemOrderPolicyTypeCodeItem.CodeValue == "10") ? true : false;
-                ppRelItem.IsMrpRegItem = (bom.Item.ItemOrderPolicyTypeCodeItem.CodeAttr01 == "True") ? true : false;
+                ppRelItem.IsPlanItem = bom.Item.ItemOrderPolicyTypeCodeItem.CodeValue == "10";
+                ppRelItem.IsMrpRegItem = bom.Item.ItemOrderPolicyTypeCodeItem.CodeAttr01 == "True";
                 ppRelItem.ParentItemID = bom.ParentItemID;
                 ppRelItem.ParentItem = bom.ParentItem;
                 ppRelItem.Requirements = bom.Requirements;
