@@ -282,7 +282,8 @@ namespace PelneZa.Core.DataManager
                             newStockQty -= qty;
 
                             Debug.WriteLine($"가감요청  :{qty}, LotQty : {dtl.StockItem.Qty}");
-                            // The second argument is passed as the Debug category.
+                            // The second argument fills no placeholder in the message, so it is
+                            // not printed.
                             Debug.WriteLine($"박스수량  :{newStockQty}", dtl.StockItem.Qty);
 
                             var targetDtl = dtl.Copy();
