@@ -73,8 +73,6 @@ namespace PelneZa.Core.DataManager
                 if (isOutTran == false)
                     this.DbContext.Dac.BeginTran();
 
-                String act_code = actCode;
-
                 foreach (var dtl_stock in detailStocks)
                 {
                     dtl_stock.MasterItem = master;
@@ -98,7 +96,7 @@ namespace PelneZa.Core.DataManager
                         stockItem,            // 재고item
                         "C16",                // 출고구분
                         lotnoQty,             // 출고할 재고수량
-                        act_code,             // 조치코드,작업코드
+                        actCode,              // 조치코드,작업코드
                         dtl_stock);
                     }
                     else if(dtl_stock.InOutType == "20")
@@ -121,7 +119,7 @@ namespace PelneZa.Core.DataManager
                             stockItem,            // 재고item
                             "C26",                // 출고구분
                             qty,
-                            act_code,             // 조치코드,작업코드
+                            actCode,              // 조치코드,작업코드
                             dtl_stock,
                             qty_deAttr03: dtl_stock.Qty_DeAttr03);
                         }

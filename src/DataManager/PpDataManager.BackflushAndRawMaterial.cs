@@ -130,7 +130,6 @@ namespace PelneZa.Core.DataManager
                 // finished units with Requirements 2.5 give 12.5 to deduct.
                 decimal reqQty = stockQty * bomItem.Requirements;
 
-                decimal qty = stockQty;
                 decimal procQty = reqQty; 
 
 

@@ -363,9 +363,7 @@ namespace PelneZa.Core.DataManager
             DbContext.Dac.AddParameter("@V_LOT_NO", lotno);
             DbContext.Dac.AddParameter("@V_HISTORY_CODE", historyCode);
 
-            object d = DbContext.Dac.ExecuteScalar();
-
-            return (string)d;
+            return (string)DbContext.Dac.ExecuteScalar();
         }
 
         public async Task CancelProductResult(long pmid, string user)
@@ -396,9 +394,6 @@ namespace PelneZa.Core.DataManager
                     DbContext.Dac.BeginTran();
 
 
-                // The reversing stock movements are tagged with the master's RemoveActCode.
-                string act_code = actCode;
-
                 //환원 시킨다.
                 foreach (ProductResultDetail detail in details)
                 {
@@ -415,7 +410,7 @@ namespace PelneZa.Core.DataManager
                             throw new Exception("일부 로트가 사용되어 실적 취소 할 수 없습니다.");
 
                         //제품에 대한 재고 수불
-                        await DbContext.St.DataManager.StockInOutUpdate(stockItem, "C10", lotnoQty, act_code, master, detail);
+                        await DbContext.St.DataManager.StockInOutUpdate(stockItem, "C10", lotnoQty, actCode, master, detail);
 
                     }
                     else if (detail.StockInOutType == "20")
@@ -437,7 +432,7 @@ namespace PelneZa.Core.DataManager
 
                             decimal qty = historyItem.Qty;
 
-                            await DbContext.St.DataManager.StockInOutUpdate(stockItem, "C20", qty, act_code, master, detail);
+                            await DbContext.St.DataManager.StockInOutUpdate(stockItem, "C20", qty, actCode, master, detail);
 
                         }
                     }

@@ -31,7 +31,6 @@ namespace PelneZa.Core.DataManager
             // recorded quantity, each lot is reversed with a C10 movement, the stock history
             // written under the master's AddActCode with SdCode 20 is reversed with C20, and both
             // master and details are marked removed and not in use.
-            String actCode = Guid.NewGuid().ToString().ToUpper();
             // When a caller already holds a transaction, this method neither begins, commits nor
             // rolls back, so the caller owns the outcome.
             bool isOutTran = DbContext.Dac.IsBeginTran();
@@ -296,7 +295,6 @@ namespace PelneZa.Core.DataManager
                 // A new status row starts with no input lots, RunStatus "1" and zero counts, and
                 // it is stamped as created by SYSTEM-POP.
                 item = DbContext.Pm.EquipmentStatus.NewItem();
-                item.EquipID  = equipID;
                 item.EquipID  = equipID;
                 item.TuipLots = "";
                 item.RunStatus = "1";

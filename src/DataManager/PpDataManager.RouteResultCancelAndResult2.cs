@@ -306,8 +306,6 @@ namespace PelneZa.Core.DataManager
                     // Input materials are consumed per lot, sized to that lot's quantity.
                     await __BFStockOutUpdateWithRouting(bomItems, frWhCodes, newStockQty, act_code);
 
-                    ProductRouteResultDetail firstDtl = null;
-
                     var dtlItem = DbContext.Pp.ProductRouteResultDetail.NewItem();
                     dtlCount++;
                     dtlItem.ProdID = resMaster.ProdID;
@@ -349,8 +347,6 @@ namespace PelneZa.Core.DataManager
                         resMaster,
                         dtlItem,
                         toWhCode, toRouteMasterCode,toRouteDetailCode);
-
-                    firstDtl = null;
                 }
 
                 if(badItems is object && badItems.Count() > 0)
@@ -363,8 +359,6 @@ namespace PelneZa.Core.DataManager
                         var newStockQty = badItem.BadQty;
 
                         await __BFStockOutUpdateWithRouting(bomItems, frWhCodes, newStockQty, act_code);
-
-                        decimal qty = newStockQty;
 
                         var dtlItem = DbContext.Pp.ProductRouteResultDetail.NewItem();
                         dtlCount++;
