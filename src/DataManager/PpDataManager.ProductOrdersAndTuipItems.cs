@@ -127,20 +127,20 @@ namespace PelneZa.Core.DataManager
 
                 long PomID = res.PomID;
                 int cnt = 1;
-                foreach (ProductOrderDetail equipOrder in DbContext.Pp.ProductOrderDetail)
+                foreach (ProductOrderDetail orderDetail in DbContext.Pp.ProductOrderDetail)
                 {
-                    equipOrder.PomID = PomID;
+                    orderDetail.PomID = PomID;
                     // Details are numbered from the order number, e.g. order "P100" gives
                     // "P100-01", "P100-02"; a plain order keeps "P100" itself. The "00" format
                     // only pads, so 100 details give "-100".
-                    equipOrder.PodNo = master.PomNo + "-" + cnt.ToString("00");
+                    orderDetail.PodNo = master.PomNo + "-" + cnt.ToString("00");
                     // Version and remaining quantity are reset on every save, including updates.
-                    equipOrder.Version = 1;
-                    equipOrder.OrderLeftQty = equipOrder.OrderQty;
+                    orderDetail.Version = 1;
+                    orderDetail.OrderLeftQty = orderDetail.OrderQty;
 
                     if (master.IsEquipOrder != true)
                     {
-                        equipOrder.PodNo = master.PomNo;
+                        orderDetail.PodNo = master.PomNo;
                     }
                     cnt++;
                 }
@@ -258,16 +258,16 @@ namespace PelneZa.Core.DataManager
                 
                 long PomID = res.PomID;
                 int cnt = 1;
-                foreach (ProductOrderDetail equipOrder in details)
+                foreach (ProductOrderDetail orderDetail in details)
                 {
-                    equipOrder.PomID = PomID;
-                    equipOrder.PodNo = master.PomNo + "-" + cnt.ToString("00");
-                    equipOrder.Version = 1;
-                    equipOrder.OrderLeftQty = equipOrder.OrderQty;
+                    orderDetail.PomID = PomID;
+                    orderDetail.PodNo = master.PomNo + "-" + cnt.ToString("00");
+                    orderDetail.Version = 1;
+                    orderDetail.OrderLeftQty = orderDetail.OrderQty;
 
                     if (master.IsEquipOrder != true)
                     {
-                        equipOrder.PodNo = master.PomNo;
+                        orderDetail.PodNo = master.PomNo;
                     }
                     cnt++;
                 }

@@ -671,10 +671,10 @@ namespace PelneZa.Core.DataManager
 
             // Back-flush rows get display indexes from 999 upward to keep them apart from the
             // other rows.
-            int cnt2 = 999;
+            int displayIndex = 999;
             foreach (ItemStockMaster smItem in bfStockMateriaList)
             {
-                smItem.DisplayIndex = cnt2++;
+                smItem.DisplayIndex = displayIndex++;
                 smItem.DisplayGroup = "BF";
                 selectedQty += smItem.Qty;
                 bfStockItems.Add(smItem);

@@ -177,21 +177,21 @@ namespace PelneZa.Core.DataManager
                         else
                         {
                             // 수량 0 로트 생성
-                            ItemStockMaster newStock1 = DbContext.St.DataManager.CreateStockItem(stock);
+                            ItemStockMaster newStock = DbContext.St.DataManager.CreateStockItem(stock);
                             // The new lot starts empty so that only the "15" movement gives it
                             // stock.
-                            newStock1.Qty = 0;
+                            newStock.Qty = 0;
                             // The detail must point at the new lot before the movements record it.
-                            dtl.ToLotNo = newStock1.LotNo;
+                            dtl.ToLotNo = newStock.LotNo;
                             await DbContext.Pp.ProductRouteResultDetail.OnlyEntityUpdate(dtl);
                             // 투입
                             // 전 로트 감량 처리
                             await DbContext.St.DataManager.StockInOutUpdate(stock, "25", dtl.ToGoodQty, act_code, resMaster, dtl, 
                                 null,
-                                toRouteMasterCode, toRouteDetailCode, newStock1.LotNo);
+                                toRouteMasterCode, toRouteDetailCode, newStock.LotNo);
 
                             // 생산실적 생성 및 가증감
-                            await DbContext.St.DataManager.StockInOutUpdate(newStock1, "15", dtl.ToGoodQty, act_code, resMaster, dtl, 
+                            await DbContext.St.DataManager.StockInOutUpdate(newStock, "15", dtl.ToGoodQty, act_code, resMaster, dtl, 
                                 toWhCode, 
                                 toRouteMasterCode, toRouteDetailCode);
                         }

@@ -280,13 +280,13 @@ namespace PelneZa.Core.DataManager
 
             // Work centers are active group code rows of group "M0010" whose CodeAttr04 equals the
             // item's process code.
-            IEnumerable<GroupCodeItem> sitemList = DbContext.Bs.GroupCodeItem.SetFilter(x => x.GroupCode, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, "M0010")
+            IEnumerable<GroupCodeItem> wcItemList = DbContext.Bs.GroupCodeItem.SetFilter(x => x.GroupCode, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, "M0010")
                                                                              .SetFilter(x => x.IsUse, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, true)
                                                                              .SetFilter(x => x.IsRemove, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, false)
                                                                              .SetFilter(x => x.CodeAttr04, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, item.ItemOpCode)
                                                                              .GetOnlyItems();
 
-            return sitemList;
+            return wcItemList;
         }
 
         /// <summary>
@@ -302,10 +302,10 @@ namespace PelneZa.Core.DataManager
 
             // opCode is read but not used afterwards.
             string opCode = item.ItemOpCode;
-            IEnumerable<Model.PM.Equipment> eitemList = DbContext.Pm.Equipment.SetFilter(x => x.WcCode, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, wcCode)
+            IEnumerable<Model.PM.Equipment> wcEquipList = DbContext.Pm.Equipment.SetFilter(x => x.WcCode, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, wcCode)
                                                     .SetFilter(x => x.IsUse, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, true)
                                                     .SetFilter(x => x.IsRemove, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, false).GetOnlyItems();
-            foreach (Model.PM.Equipment equip in eitemList)
+            foreach (Model.PM.Equipment equip in wcEquipList)
             {
                 ProductOrderDetail orderItem = DbContext.Pp.ProductOrderDetail.NewItem();
                 orderItem.Item = item;
