@@ -197,7 +197,6 @@ namespace PelneZa.Core.DataManager
                     // Mix mode works from the master totals, not per-detail quantities. Per-detail
                     // ToGoodQty and ToBadQty are not used here.
                     var targetQty = master.GoodQty;
-                    var targetBadQty = master.BadQty;
                     var boxCount = GetBoxCount(targetQty, boxQty);
                     var dtlCount = 0;
                     List<decimal> stockQtyList = new List<decimal>() ;

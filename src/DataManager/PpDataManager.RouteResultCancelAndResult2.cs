@@ -275,7 +275,6 @@ namespace PelneZa.Core.DataManager
                 resMaster = await DbContext.Pp.ProductRouteResultMaster.OnlyEntityInsert(master);
 
                 decimal targetQty = master.GoodQty;
-                decimal targetBadQty = master.BadQty;
 
                 var boxCount = GetBoxCount(targetQty, boxQty);
                 int dtlCount = 0;

@@ -202,7 +202,6 @@ namespace PelneZa.Core.DataManager
                 {
                     // 혼합
                     decimal targetQty = master.GoodQty;
-                    decimal targetBadQty = master.BadQty;
                     long boxCount = GetBoxCount(targetQty, boxQty);
                     int dtlCount = 0;
                     List<decimal> stockQtyList = new List<decimal>();

@@ -282,8 +282,6 @@ namespace PelneZa.Core.DataManager
                 {
                     //생산하고자 하는 양 
                     decimal targetQty = master.GoodQty;
-                    // targetBadQty is read but the bad lots below are driven by badItems.
-                    decimal targetBadQty = master.BadQty;
 
                     //생산하고자 하는 박스 카운트 반환 
                     long boxCount = GetBoxCount(targetQty, boxQty);

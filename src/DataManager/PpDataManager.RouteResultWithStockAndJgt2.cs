@@ -54,7 +54,6 @@ namespace PelneZa.Core.DataManager
                 master.IsRemove = false;
                 master.Remark = string.Empty;
 
-                string frWhCode = master.RouteOrderItem.RouteDetailItem.CodeAttr06;
                 string toWhCode = master.RouteOrderItem.RouteDetailItem.CodeAttr07;
                 string toBadWhCode = master.RouteOrderItem.RouteDetailItem.CodeAttr09;
                 // Defective output goes to the good-stock warehouse when the route step has no
@@ -63,8 +62,6 @@ namespace PelneZa.Core.DataManager
 
                 //2) 실적등록
                 resMaster = await DbContext.Pp.ProductRouteResultMaster.OnlyEntityInsert(master);
-
-                decimal procQty = master.Qty;
 
                 // The new lot is sorted for FIFO by the day number from yyyyMMdd read as an
                 // integer. It holds good stock only and is tagged with the target route in Attr01
@@ -312,7 +309,6 @@ namespace PelneZa.Core.DataManager
                 else
                 {
                     decimal targetQty = master.GoodQty;
-                    decimal targetBadQty = master.BadQty;
                     // Splits the good quantity into boxes. With a box count of 3 and a box size of
                     // 100, a good quantity of 250 gives boxes of 100, 100 and 50.
                     long boxCount = GetBoxCount(targetQty, boxQty);

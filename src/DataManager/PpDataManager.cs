@@ -300,8 +300,6 @@ namespace PelneZa.Core.DataManager
 
             List<ProductOrderDetail> equipItemList = new List<ProductOrderDetail>();
 
-            // opCode is read but not used afterwards.
-            string opCode = item.ItemOpCode;
             IEnumerable<Model.PM.Equipment> wcEquipList = DbContext.Pm.Equipment.SetFilter(x => x.WcCode, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, wcCode)
                                                     .SetFilter(x => x.IsUse, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, true)
                                                     .SetFilter(x => x.IsRemove, Wavegram.RxControls.Data.Entity.FilterTypes.Equle, false).GetOnlyItems();
