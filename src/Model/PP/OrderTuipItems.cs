@@ -9,9 +9,9 @@ namespace PelneZa.Core.Model.PP
     using Wavegram.RxControls.Data.Entity;
     
     /// <summary>
-    /// One row per material lot fed into an order. Every property is get-only, so values reach the
-    /// fields only through whatever populates them outside this class; nothing here can set or
-    /// validate them.
+    /// One row per material lot fed into an order. The key, EquipID and attribute columns are
+    /// get-only, so values reach those fields only through whatever populates them outside this
+    /// class; nothing here validates any of the values.
     /// </summary>
     [Table("OrderTuipItems", Schema = "PP")]
     public class OrderTuipItems : BaseEntity

@@ -105,8 +105,8 @@ namespace PelneZa.Core.Model.PP
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private string _RouteDetailCode;
         /// <summary>
-        /// Unlike the other code fields, this one is documented as the operation step within the
-        /// route named by RouteMasterCode.
+        /// The operation step (工序, named by RouteDetailName) within the route named by
+        /// RouteMasterCode.
         /// </summary>
         public string RouteDetailCode => _RouteDetailCode;
 

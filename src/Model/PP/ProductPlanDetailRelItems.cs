@@ -38,7 +38,7 @@ namespace PelneZa.Core.Model.PP
         public long PpdID { get; }
 
         /// <summary>
-        /// Getter only, like the other columns here. Values are set through the data framework, not
+        /// Getter only, like the key columns here. Values are set through the data framework, not
         /// by a setter on this class.
         /// </summary>
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]

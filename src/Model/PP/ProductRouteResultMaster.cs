@@ -65,8 +65,7 @@ namespace PelneZa.Core.Model.PP
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private bool isUse;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private bool isRemove;
         /// <summary>
-        /// The audit columns are read-only here, like every other property. Values reach them only
-        /// through the backing fields.
+        /// The audit columns have setters, which write these backing fields directly.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private DateTime createDate;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private string createUser;
