@@ -8,7 +8,7 @@ using Wavegram.RxControls.Data.Entity;
 namespace PelneZa.Core.Model.PP
 { 
     /// <summary>
-    /// Read-only report row: every property has only a getter and no shown member assigns the
+    /// Read-only report row: every property has only a getter and no member here assigns the
     /// backing fields, so values reach this object through whatever populates BaseEntity rows, not
     /// through the public surface.
     /// </summary>

@@ -8,7 +8,7 @@ namespace PelneZa.Core.Model.PP
     public class ProductPlanDetail_Day_ViewModel
     {
         /// <summary>
-        /// Planned quantity total for the day. PpdQty2 is a second total whose basis the shown code
+        /// Planned quantity total for the day. PpdQty2 is a second total whose basis this class
         /// does not fix.
         /// </summary>
         public decimal PpdQty { get; set; }

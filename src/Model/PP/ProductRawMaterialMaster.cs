@@ -118,7 +118,7 @@ public class ProductRawMaterialMaster : BaseEntity
     public string Worker { get; }
 
     /// <summary>
-    /// Stored as plain text. No rule for its values is shown here.
+    /// Stored as plain text. No rule for its values is set here.
     /// </summary>
     public string AddActCode { get; set; }
 

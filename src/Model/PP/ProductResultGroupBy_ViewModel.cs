@@ -5,7 +5,7 @@ using Wavegram.RxControls.Data.Entity;
 namespace PelneZa.Core.Model.PP
 {
 	/// <summary>
-	/// Read-only row: every property has only a getter and no setter or constructor is shown, so
+	/// Read-only row: every property has only a getter and the class has no setter or constructor, so
 	/// the backing fields must be filled from outside this class, such as by BaseEntity's data
 	/// mapping.
 	/// </summary>
