@@ -146,9 +146,9 @@ namespace PelneZa.Core.Model.PP
         /// Warehouse name comes from group code M0030, matched on both the code value and the
         /// division, and only from rows still in use.
         /// </summary>
-        [EntityJoin(Mapping = new[] { nameof(WhCode) + " = " + nameof(GroupCodeItem.CodeValue) + "", nameof(DivCode) + " = " + nameof(DivCode) },
+        [EntityJoin(Mapping = new[] { nameof(WhCode) + " = " + nameof(GroupCodeItem.CodeValue), nameof(DivCode) + " = " + nameof(DivCode) },
             TargetFilter = "[AUTO].GroupCode = 'M0030' AND [AUTO].IsUSE = 1",
-            Columns = new[] { nameof(GroupCodeItem.CodeName) + "", nameof(GroupCodeItem.CodeValue) },
+            Columns = new[] { nameof(GroupCodeItem.CodeName), nameof(GroupCodeItem.CodeValue) },
             Mode = EntityJoinMode.Auto)]
         public virtual GroupCodeItem WhCodeItem { get; } // 창고
 
