@@ -121,7 +121,7 @@ namespace PelneZa.Core.V2
             finally
             {
                 stopWatch.Stop();
-                // Get the elapsed time as a TimeSpan value.
+                // Record the elapsed time in milliseconds.
                 result.ProcessElapsed = stopWatch.Elapsed.TotalMilliseconds;
             }
 
@@ -184,7 +184,7 @@ namespace PelneZa.Core.V2
             finally
             {
                 stopWatch.Stop();
-                // Get the elapsed time as a TimeSpan value.
+                // Record the elapsed time in milliseconds.
                 result.ProcessElapsed = stopWatch.Elapsed.TotalMilliseconds;
             }
 

@@ -97,8 +97,9 @@ namespace PelneZa.Core.V2
     }
 
     /// <summary>
-    /// Input for changing one existing lot, picked by TargetLotSmID together with ItemID, SbCode
-    /// and SbCodeType; also used as a single entry in ChangeQtyStockItemOptions.Items.
+    /// Input for changing the stock of the lot named by TargetLotSmID (Manual) or of the lots
+    /// of ItemID (Auto); SbCode is the movement code written to the history. Also used as a single
+    /// entry in ChangeQtyStockItemOptions.Items.
     /// </summary>
     public class UpdateStockItemOptions : BaseOpts
     {
@@ -170,8 +171,8 @@ namespace PelneZa.Core.V2
     }
 
     /// <summary>
-    /// Re-counts several lots in one call; UpdateType and State sit at batch level while each entry
-    /// in Items carries its own as well.
+    /// Re-counts several lots in one call; the batch UpdateType and State apply to every entry in
+    /// Items, whose own UpdateType and State are not read.
     /// </summary>
     public class ChangeQtyStockItemOptions : BaseOpts
     {

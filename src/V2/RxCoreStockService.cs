@@ -309,8 +309,8 @@ namespace PelneZa.Core.V2
                     }
                     else
                     {
-                        // Unlike Single, this branch does not check for ItemID 0 or fill in a
-                        // missing FifoIndex1.
+                        // Unlike Single, this branch does not check for ItemID 0; CreateNewItem
+                        // has already set BsDate and FifoIndex1.
                         var new_item = await CreateNewItem();
                         var stockOpt = new CreateStockHistoryOptions
                         {
