@@ -398,9 +398,7 @@ namespace PelneZa.Core.V2
 
                 new_item.LotNo = await GenerateLOTNO(dac);
                 new_item.PrCode = new_item.LotNo;
-                var ins_res = await MesCoreDB.DB_ST_ItemStockMaster.OnlyEntityInsert(new_item, dac);
-
-                return ins_res;
+                return await MesCoreDB.DB_ST_ItemStockMaster.OnlyEntityInsert(new_item, dac);
 
             }
         }
@@ -687,7 +685,7 @@ namespace PelneZa.Core.V2
                         State = opts.State,
                         SbCode = item.SbCode
                     };
-                    var stockRes = await RxCoreService.StockService.UpdateStockItem(stockOpt, dac);
+                    await RxCoreService.StockService.UpdateStockItem(stockOpt, dac);
                 }
 
                 ///Commit
