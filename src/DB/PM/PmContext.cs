@@ -50,8 +50,8 @@ namespace PelneZa.Core.DB.PM {
         public PmContext(SqlDac dac) {
             this.Dac = dac;
 
-            // Each entity has both a history and a fix-history repository, and all of them share
-            // this Dac.
+            // Equipment and measuring each have a history and a fix-history repository, and all of
+            // them share this Dac.
             this.Equipment = new EquipmentContext() { Dac = this.Dac };
             this.EquipmentStatus = new EquipmentStatusContext() { Dac = this.Dac };
             this.EquipHistory = new EquipHistoryContext() { Dac = this.Dac };

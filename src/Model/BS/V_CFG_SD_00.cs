@@ -7,12 +7,12 @@ using Wavegram.RxControls.Data.Entity;
 
 namespace PelneZa.Core.Model.BS
 {
+    /// <summary>
+    /// Sales settings per company and division; every property has only a getter.
+    /// </summary>
     [Table("V_CFG_SD_00", Schema = "BS")]
     public partial class V_CFG_SD_00 : BaseEntity
     {
-        /// <summary>
-        /// Sales settings per company and division; every property has only a getter.
-        /// </summary>
         [DisplayName("회사")]
         public string ComCode { get; }
 

@@ -265,8 +265,8 @@ namespace PelneZa.Core.Model.QM
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private bool? isRemove;
 		/// <summary>
-		/// On a new record a null IsRemove is given the value 0, so rows are flagged as removed
-		/// rather than deleted.
+		/// On a new record a null IsRemove is given the value 0, so the item starts out not
+		/// removed.
 		/// </summary>
 		[DbValue(ApplyOption = DbValueAttribute.ApplyOptions.NullOrEmpty, IsNew = true, Value = 0)]
 		[DisplayName("삭제")]
