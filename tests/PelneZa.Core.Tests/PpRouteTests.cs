@@ -250,7 +250,7 @@ namespace PelneZa.Core.Tests
         [InlineData("CreateProductRouteResult_JGT")]
         [InlineData("CreateProductRouteResultNonWorkOrder")]
         [InlineData("CreateProductRouteResult_JGT2")]
-        public async Task MixResults_DrawEachDefectTypeFromWhatTheBoxesAndEarlierTypesLeftLinkEachMovementToItsLineAndCancel(string job)
+        public async Task MixResults_DrawEachDefectTypeFromWhatTheBoxesAndEarlierTypesLeftLinkEachMovementToItsLineAndCancel(string method)
         {
             var r = new Route(db.ConnectionString);
             var a = r.NewLot(40);
@@ -265,7 +265,7 @@ namespace PelneZa.Core.Tests
             var bad = new[] { r.Bad("B1", 20), r.Bad("B2", 20) };
             var dm = r.Ctx.Pp.DataManager;
 
-            var res = job switch
+            var res = method switch
             {
                 "CreateProductRouteResult" => await dm.CreateProductRouteResult(r.Master(50, 40), inputs, true, r.Order.RouteMasterCode, r.Step.CodeValue, 50, bad),
                 "CreateProductRouteResult_JGT" => await dm.CreateProductRouteResult_JGT(r.Master(50, 40), inputs, true, r.Order.RouteMasterCode, r.Step.CodeValue, 50, bad),

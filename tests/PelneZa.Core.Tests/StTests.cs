@@ -57,7 +57,7 @@ namespace PelneZa.Core.Tests
         }
         #endregion
 
-        #region jobs
+        #region stock operations
         [Fact]
         public async Task StockInOutUpdate_InsertsANewLotAndPostsEachMovementWithItsHistory()
         {
@@ -307,7 +307,7 @@ namespace PelneZa.Core.Tests
         }
         #endregion
 
-        #region rules
+        #region movement rules and transactions
         [Fact]
         public async Task T0280Directions_AddTakeSetOrMoveTheQuantity()
         {
@@ -348,7 +348,7 @@ namespace PelneZa.Core.Tests
         }
 
         [Fact]
-        public async Task ANestedJobInsideTheCallersTransactionRollsBackWithIt()
+        public async Task ANestedSplitAndMoveInsideTheCallersTransactionRollBackWithIt()
         {
             var context = new DbContext(db.ConnectionString);
             var st = context.St.DataManager;
