@@ -321,7 +321,6 @@ namespace PelneZa.Core.DataManager
             try
             {
                 var act_code = Guid.NewGuid().ToString().ToUpper();
-                int cnt = 0;
                 List<ItemStockMaster> stockItems = new List<ItemStockMaster>();
                 foreach (var item in details)
                 {
@@ -336,7 +335,6 @@ namespace PelneZa.Core.DataManager
                     stock = await DbContext.St.DataManager.StockInOutUpdate(stock, "110", master.ReceiptQty, act_code, master, item);
 
                     await Task.Delay(5);
-                    cnt++;
 
                     stockItems.Add(stock);
                 }
@@ -554,9 +552,7 @@ namespace PelneZa.Core.DataManager
                     }
                     // The route master is carried over unchanged. Only the route step changes, to
                     // the detail's ToRouteDetailCode.
-                    string frRouteMaster = stock.Attr01;
                     string toRouteMaster = stock.Attr01;
-                    string frRouteDetail = stock.Attr02;
                     string toRouteDetail = item.ToRouteDetailCode;
                     await DbContext.St.DataManager.StockInOutUpdate(stock, "61", item.Qty, act_code, master, item, toWhCode, toRouteMaster, toRouteDetail, null);
                     item.LotNo = stock.LotNo;
@@ -666,11 +662,9 @@ namespace PelneZa.Core.DataManager
             try
             {
                 var act_code = Guid.NewGuid().ToString().ToUpper();
-                var custCode = master.CustCode;
                 var routeDetails = DbContext.Bs.GroupCodeItem.SetFilter(x => x.GroupCode, FilterTypes.Equle, "M0081").SetFilter(x => x.IsRemove, FilterTypes.Equle, false).SetFilter(x => x.IsUse, FilterTypes.Equle, true).SetFilter(x => x.CodeAttr10, FilterTypes.Equle, true).SetFilter(x => x.CodeAttr11, FilterTypes.Equle, outProcessCode).GetOnlyItems();
                 foreach (var item in details)
                 {
-                    var remove_stock_lotno = item.LotNo;
                     var remove_stock_item = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, item.LotNo).GetOnlyItems().FirstOrDefault();
                     // The cancel is refused once any part of the merged lot has been used, because
                     // its quantity no longer equals the detail quantity.
@@ -1036,13 +1030,11 @@ namespace PelneZa.Core.DataManager
             try
             {
                 DbContext.Dac.BeginTran();
-                bool isNewMaster = false;
                 masterItem.UpdateUser = loginId;
                 masterItem.UpdateDate = DateTime.Now;
                 if (masterItem.__IsNew)
                 {
                     isNewMode = true;
-                    isNewMaster = true;
                     masterItem.CreateUser = loginId;
                     masterItem.CreateDate = DateTime.Now;
 
@@ -1105,7 +1097,6 @@ namespace PelneZa.Core.DataManager
                 #endregion
 
                 // 디테일 정보 세이브
-                var savedList = new List<ItemStockInDetail>();
                 foreach (var item in createBoxItems.ToList())
                 {
                     if (item.Qty == 0)
@@ -1152,7 +1143,6 @@ namespace PelneZa.Core.DataManager
                     res.ModelRaiseEvent();
                     res.Item = item.Item;
 
-                    savedList.Add(res);
                     row_cnt++;
                 }
 
@@ -1555,9 +1545,8 @@ namespace PelneZa.Core.DataManager
                 masterItem.UpdateDate = DateTime.Now;
 
                 var res = await DbContext.Mm.ItemStockOutMaster.OnlyEntityInsertOrUpdate(masterItem);
-                long sotId = masterItem.SotID;
+                long sotId = res.SotID;
                 ItemStockOutMaster saveMaster = res;
-                sotId = res.SotID;
 
                 int row_cnt = 1;
 
@@ -1731,7 +1720,7 @@ namespace PelneZa.Core.DataManager
                     // saved, and uses the ID that save returned.
                     dac.AddParameter("@CONTENTS", contents as object);
                     dac.AddParameter("@IMCID", resItem.ImcID);
-                    var res = dac.ExecuteScalar();
+                    dac.ExecuteScalar();
                 }
 
                 var historyItem = DbContext.Mm.ItemMasterContentsHistory.NewItem();
@@ -1770,7 +1759,7 @@ namespace PelneZa.Core.DataManager
                     // The same content is copied into the history row for this version.
                     dac.AddParameter("@CONTENTS", contents as object);
                     dac.AddParameter("@IMCHID", resHisItem.ImchID);
-                    var res = dac.ExecuteScalar();
+                    dac.ExecuteScalar();
                 }
 
                 DbContext.Dac.Commit();
@@ -1898,7 +1887,6 @@ namespace PelneZa.Core.DataManager
                         var stock = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.Equle, detail.LotNo).GetOnlyItems().First();
                         if (isNewStockOut)
                         {
-                            isNewStockOut = true;
                             var actCode = Guid.NewGuid().ToString().ToUpper();
 
                             // In this mode every new detail is split off first and posted under
@@ -1980,7 +1968,6 @@ namespace PelneZa.Core.DataManager
             try
             {
                 DbContext.Dac.BeginTran();
-                List<ItemStockMaster> stockList = new List<ItemStockMaster>();
 
                 if (master.__IsNew)
                 {
@@ -2432,7 +2419,7 @@ namespace PelneZa.Core.DataManager
                 master.UpdateUser = User;
 
                 // Removal only flags the pallet. It does not touch its details or stock.
-                var res = await DbContext.Mm.PalletItemMaster.OnlyEntityUpdate(master);
+                await DbContext.Mm.PalletItemMaster.OnlyEntityUpdate(master);
                 if (!isBeginTran) DbContext.Dac.Commit();
                 return true;
             }
