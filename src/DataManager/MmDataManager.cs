@@ -2284,9 +2284,7 @@ namespace PelneZa.Core.DataManager
             }
 
             // Stock of 25 over the listed warehouses with Requirements 4 gives 6.
-            var qty = Convert.ToInt32(Math.Truncate(stockItems.Sum(x => x.Qty) / routeBomItem.Requirements));
-
-            return qty;
+            return Convert.ToInt32(Math.Truncate(stockItems.Sum(x => x.Qty) / routeBomItem.Requirements));
         }
         #endregion
 
@@ -2472,9 +2470,7 @@ namespace PelneZa.Core.DataManager
                     NewStockItem.Attr02 = master.Item.ItemAttr03;
                     NewStockItem.WhCode = master.Item.WhCode;
 
-                    var stockRes = await DbContext.St.ItemStockMaster.OnlyEntityInsert(NewStockItem);
-
-                    return stockRes;
+                    return await DbContext.St.ItemStockMaster.OnlyEntityInsert(NewStockItem);
                 };
 
                 decimal sumNewDetailQty = 0;
