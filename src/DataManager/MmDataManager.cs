@@ -1718,7 +1718,7 @@ namespace PelneZa.Core.DataManager
 
                     // The file content is written with a separate statement, after the entity is
                     // saved, and uses the ID that save returned.
-                    dac.AddParameter("@CONTENTS", contents as object);
+                    dac.AddParameter("@CONTENTS", contents);
                     dac.AddParameter("@IMCID", resItem.ImcID);
                     dac.ExecuteScalar();
                 }
@@ -1757,7 +1757,7 @@ namespace PelneZa.Core.DataManager
                     dac.CommandText = "UPDATE [MM].[ITEMMASTERCONTENTSHISTORY] SET CONTENTS = @CONTENTS WHERE IMCHID = @IMCHID";
 
                     // The same content is copied into the history row for this version.
-                    dac.AddParameter("@CONTENTS", contents as object);
+                    dac.AddParameter("@CONTENTS", contents);
                     dac.AddParameter("@IMCHID", resHisItem.ImchID);
                     dac.ExecuteScalar();
                 }
