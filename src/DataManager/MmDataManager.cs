@@ -683,8 +683,8 @@ namespace PelneZa.Core.DataManager
                     // These are the code 60 moves of the same action that fed this merged lot.
                     // Each is reversed with code C60 for the quantity it moved.
                     var target_cancel_stock_historys = DbContext.St.ItemStockHistory.SetFilter(x => x.ActCode, FilterTypes.Equle, remove_stock_history.ActCode).SetFilter(x => x.SdCode, FilterTypes.Equle, "60").SetFilter(x => x.ToLotNo, FilterTypes.Equle, remove_stock_history.LotNo).GetOnlyItems();
-                    var target_sm_lotz = target_cancel_stock_historys.Select(target => target.LotNo);
-                    var target_cancel_stock_items = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.In, target_sm_lotz).GetOnlyItems();
+                    var target_lot_nos = target_cancel_stock_historys.Select(target => target.LotNo);
+                    var target_cancel_stock_items = DbContext.St.ItemStockMaster.SetFilter(x => x.LotNo, FilterTypes.In, target_lot_nos).GetOnlyItems();
                     foreach (var target_cancel_stock_history in target_cancel_stock_historys)
                     {
                         var cancel_stock_item = target_cancel_stock_items.Where(x => x.SmID == target_cancel_stock_history.SmID).First();
@@ -2447,7 +2447,7 @@ namespace PelneZa.Core.DataManager
                 // One lot number is drawn per call. Every new detail in this batch shares it.
                 var newLotNo = (string)DbContext.Dac.ExecuteScalar();
 
-                Func<Task<ItemStockMaster>> async_newItemStockMaster = async () =>
+                Func<Task<ItemStockMaster>> insertNewStockItem = async () =>
                 {
                     var NewStockItem = DbContext.St.ItemStockMaster.NewItem();
                     NewStockItem.ItemID = master.ItemID;
@@ -2518,7 +2518,7 @@ namespace PelneZa.Core.DataManager
                 if (sumNewDetailQty > 0 && sumNewDetailWeight > 0)
                 {
                     var actCode = Guid.NewGuid().ToString().ToUpper();
-                    var new_item = await async_newItemStockMaster();
+                    var new_item = await insertNewStockItem();
                     if (new_item.ItemID == 0)
                     {
                         throw new Exception("아이템 정보가 없습니다. (ItemID)");
