@@ -258,7 +258,7 @@ namespace PelneZa.Core.DataManager
         public IEnumerable<ItemStockMaster> Get_ItemStock_Qty(ProductResultDetail detailItem)
         {
             // This returns the lots of the item in the item's home warehouse whose quantity is
-            // above zero.
+            // zero or more.
             return DbContext.St.ItemStockMaster.SetFilter(x => x.ItemID, FilterTypes.Equle, detailItem.ItemID)
                                                 .SetFilter(x => x.WhCode, FilterTypes.Equle, detailItem.Item.WhCode)
                                                 .SetFilter(x => x.Qty, FilterTypes.ndOver, 0).GetOnlyItems();

@@ -7,8 +7,9 @@ using Wavegram.RxControls.Data.Entity;
 namespace PelneZa.Core.Model.MM
 {
     /// <summary>
-    /// Maps to the PalletItemMaster table in the MM schema. Every property has only a getter, so
-    /// callers cannot change a record, and values can only enter through the private fields.
+    /// Maps to the PalletItemMaster table in the MM schema. Every property is backed by a private
+    /// field; the key, the attribute columns and CustomerItem have only a getter, so their values
+    /// can only enter through the private fields.
     /// Renaming a field therefore changes what any code that fills those fields has to write to.
     /// </summary>
     [Table("PalletItemMaster", Schema = "MM")]

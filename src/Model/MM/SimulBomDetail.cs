@@ -8,8 +8,8 @@ using Wavegram.RxControls.Data.Entity;
 namespace PelneZa.Core.Model.MM
 {
     /// <summary>
-    /// Maps to the SimulBomDetail table in the MM schema. It is read-only in the same way as
-    /// PalletItemMaster: getters only, with values entering through the private fields.
+    /// Maps to the SimulBomDetail table in the MM schema. It is read-only: getters only, with
+    /// values entering through the private fields.
     /// </summary>
     [Table("SimulBomDetail", Schema = "MM")]
     public class SimulBomDetail : BaseEntity

@@ -10,7 +10,7 @@ namespace PelneZa.Core.Model.MM
     #region SimulBomMaster
 
     /// <summary>
-    /// Maps to table SimulBomMaster in schema MM. Every property is get-only, so rows are read
+    /// Maps to table SimulBomMaster in schema MM. Every column property is get-only, so rows are read
     /// through the entity layer rather than assigned in code.
     /// </summary>
     [Table("SimulBomMaster", Schema = "MM")]
