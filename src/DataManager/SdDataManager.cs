@@ -639,7 +639,6 @@ namespace PelneZa.Core.DataManager
                 resultMasterItem.OrderMaster = orderMasterItem;
 
                 long somId = 0;
-                long srmId = 0;
 
                 // The order master is saved first, so the result master can receive the order's
                 // SomID.
@@ -650,7 +649,6 @@ namespace PelneZa.Core.DataManager
                 resultMasterItem.SomID = somId;
                 var resResult = await this.DbContext.Sd.ShipmentOrderResultMaster.OnlyEntityInsertOrUpdate(resultMasterItem);
                 resultMasterItem = resResult;
-                srmId = resResult.SomID;
 
                 List<ItemStockMaster> stockList = new List<ItemStockMaster>();
                 bool isLotPrint = false;
