@@ -540,7 +540,7 @@ namespace PelneZa.Core.V2
 
             return res_val;
 
-            async Task<List<ItemStockMasterV2>> GetOnlyStockMaster(long itemID, int top, LotState state, string whcode = "", IEnumerable<long> smids = null)
+            async Task<List<ItemStockMasterV2>> GetOnlyStockMaster(long itemID, int top, LotState state, string whcode, IEnumerable<long> smids)
             {
                 var cmd = "";
                 // Quotes are doubled so that the warehouse code stays a single SQL literal.
@@ -560,7 +560,7 @@ namespace PelneZa.Core.V2
                                 AND SMID NOT IN ({2})
                                 {3}                                
                                 {4}
-                                ORDER BY FifoIndex1 ASC, SMID", top, opts.ItemID, string.Join(",", (smids ?? new long[0]).DefaultIfEmpty(0)), where_whcode, where_lotstate);
+                                ORDER BY FifoIndex1 ASC, SMID", top, opts.ItemID, string.Join(",", smids.DefaultIfEmpty(0)), where_whcode, where_lotstate);
                 dac.CommandText = cmd;
                 var target_items = await dac.ExecuteModels<ItemStockMasterV2>();
                 foreach (var item in target_items) item.ModelRaiseEvent();

@@ -105,7 +105,7 @@ namespace PelneZa.Core.Model.PP
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private string _RouteDetailCode;
         /// <summary>
-        /// The operation step (工序, named by RouteDetailName) within the route named by
+        /// The operation step, named by RouteDetailName, within the route named by
         /// RouteMasterCode.
         /// </summary>
         public string RouteDetailCode => _RouteDetailCode;
